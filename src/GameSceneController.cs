@@ -511,7 +511,7 @@ public class GameSceneController : MonoBehaviour
         // Spends the life at once; combined with CanRevive, a second crash can no longer offer a
         // revive while this stays at zero.
         ReviveLives--;
-        MainCylinderController.current.ReviveActions();
+        MainCylinderController.current.ReviveActions(1);
         MainAvatarController.current.ReviveAvatar();
 
         yield return new WaitForSeconds(1f);

@@ -60,6 +60,7 @@ public class InGameSFXManager : MonoBehaviour
 
             case InGameSFXManagerSoundTypes.GearSound:
             case InGameSFXManagerSoundTypes.IceSpray:
+            case InGameSFXManagerSoundTypes.HammerSound:
                 SFXSource_3.ignoreListenerPause = true;
                 SFXSource_3.pitch = Random.Range(0.9f, 1.1f);
                 SFXSource_3.Play();

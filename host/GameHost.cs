@@ -1,0 +1,307 @@
+// The start: plays the engine's part that Unity's player and its scenes would play (shared/DESIGN.md, "The host").
+// Builds the first scene and each scene a state loads, fills the inspector fields, runs frames and turns the
+// commands of standard input into what a player does.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public class GameHost
+{
+    public const float FrameTime = 1f / 60f;
+
+    /// <summary>Every component the host built, per scene name ("" = the first scene, kept for the whole run).</summary>
+    readonly Dictionary<string, List<Component>> built = new Dictionary<string, List<Component>>();
+    string activeScene = "";
+    int depth;
+
+    public static GameHost Boot(string dataDir)
+    {
+        EngineLoop.Reset();
+        Directory.CreateDirectory(dataDir);
+        Application.persistentDataPath = dataDir;
+        var host = new GameHost();
+        EngineLoop.SceneBuilder = host.BuildScene;
+        host.BuildPrefabs();
+        host.BuildFirstScene();
+        return host;
+    }
+
+    // ---------------------------------------------------------------- scenes
+
+    void BuildFirstScene()
+    {
+        var root = new GameObject("mAppController");
+        root.tag = "mAppController";
+        root.SetActive(false);
+        var list = new List<Component>();
+        foreach (var t in Scenes.FirstScene) list.Add(root.AddComponent(t));
+        var m = (m_AppController)list[0];
+        m.MakeRealShopTransactions = true;
+        m.AreGameServicesEnabled = true;
+        built[""] = list;
+        Wake(list, () => root.SetActive(true));
+    }
+
+    void BuildScene(string sceneName)
+    {
+        activeScene = sceneName;
+        var list = new List<Component>();
+        built[sceneName] = list;
+        if (!Scenes.ByName.TryGetValue(sceneName, out var types))
+        {
+            Debug.LogWarning("host: no scene named " + sceneName);
+            return;
+        }
+        var objects = new List<GameObject>();
+        foreach (var t in types)
+        {
+            var go = new GameObject(t.Name);
+            go.SetActive(false);
+            list.Add(go.AddComponent(t));
+            objects.Add(go);
+        }
+        Wake(list, () => { foreach (var go in objects) go.SetActive(true); });
+    }
+
+    void Wake(List<Component> list, Action activate)
+    {
+        foreach (var c in list.ToArray()) Fill(c);
+        activate();
+    }
+
+    IEnumerable<Component> Live => built.TryGetValue("", out var a) ? a.Concat(built.TryGetValue(activeScene, out var b) && activeScene != "" ? b : Enumerable.Empty<Component>()) : Enumerable.Empty<Component>();
+
+    // ---------------------------------------------------------------- inspector fields
+
+    static bool IsSerialized(FieldInfo f) =>
+        !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsNotSerialized
+        && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null);
+
+    static IEnumerable<FieldInfo> SerializedFields(Type t)
+    {
+        for (; t != null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject) && t != typeof(object); t = t.BaseType)
+            foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (IsSerialized(f)) yield return f;
+    }
+
+    /// <summary>Fills what Unity's serializer and the scene's inspector would have set.</summary>
+    void Fill(object target)
+    {
+        if (++depth > 6) { depth--; return; }
+        var owner = target as Component;
+        foreach (var f in SerializedFields(target.GetType()))
+        {
+            var v = f.GetValue(target);
+            if (v is Object uo ? uo != null : v != null)
+            {
+                if (v is IList l && l.Count == 0 && ListAssets(f, target) is IList filled) f.SetValue(target, filled);
+                continue;
+            }
+            var made = Make(f.FieldType, f.Name, owner, target);
+            if (made != null) f.SetValue(target, made);
+        }
+        depth--;
+    }
+
+    IList ListAssets(FieldInfo f, object target)
+    {
+        var t = f.FieldType;
+        var el = t.IsArray ? t.GetElementType() : t.IsGenericType ? t.GetGenericArguments()[0] : null;
+        if (el == null) return null;
+        IEnumerable<Object> items = null;
+        if (typeof(ScriptableObject).IsAssignableFrom(el)) items = LoadAll(el);
+        else if (Scenes.PrefabLists.TryGetValue(target.GetType().Name + "." + f.Name, out var paths)) items = paths.Select(p => Resources.Load(p));
+        else if (Scenes.Values.TryGetValue(target.GetType().Name + "." + f.Name, out var values)) return Convert(values, t);
+        if (items == null) return null;
+        var arr = items.Where(o => o != null).ToList();
+        if (arr.Count == 0) return null;
+        return Convert(arr, t);
+    }
+
+    static IList Convert(IEnumerable source, Type t)
+    {
+        var el = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+        var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(el));
+        foreach (var o in source) list.Add(o);
+        if (!t.IsArray) return list;
+        var a = Array.CreateInstance(el, list.Count);
+        list.CopyTo(a, 0);
+        return a;
+    }
+
+    static IEnumerable<Object> LoadAll(Type t)
+    {
+        var m = typeof(Resources).GetMethods().First(x => x.Name == "LoadAll" && x.IsGenericMethod && x.GetParameters().Length == 1);
+        return ((IEnumerable)m.MakeGenericMethod(t).Invoke(null, new object[] { t.Name })).Cast<Object>();
+    }
+
+    object Make(Type t, string name, Component owner, object target)
+    {
+        if (t == typeof(string)) return "";
+        if (t.IsArray || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)))
+        {
+            var f = target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            return (f != null ? ListAssets(f, target) : null) ?? Convert(Array.Empty<object>(), t);
+        }
+        if (typeof(ScriptableObject).IsAssignableFrom(t)) return LoadAll(t).FirstOrDefault();
+        if (t == typeof(GameObject))
+        {
+            if (Scenes.Prefabs.TryGetValue(target.GetType().Name + "." + name, out var path)) return Resources.Load(path);
+            return owner == null ? null : Child(owner, name).gameObject;
+        }
+        if (typeof(Component).IsAssignableFrom(t))
+        {
+            var found = Live.FirstOrDefault(c => c != null && t.IsInstanceOfType(c));
+            if (found != null) return found;
+            if (Scenes.Prefabs.TryGetValue(target.GetType().Name + "." + name, out var path)) return ((GameObject)Resources.Load(path)).GetComponent(t);
+            if (owner == null || IsSingleton(t)) return null;
+            if (t == typeof(Transform) || t == typeof(RectTransform)) return Child(owner, name).transform;
+            var c2 = Child(owner, name).gameObject.AddComponent(t);
+            if (t.Assembly == typeof(GameHost).Assembly || t.Assembly == typeof(GamePageState).Assembly) Fill(c2);
+            return c2;
+        }
+        if (typeof(Object).IsAssignableFrom(t) && !t.IsAbstract)
+        {
+            var o = (Object)Activator.CreateInstance(t);
+            o.name = name;
+            return o;
+        }
+        if (t.IsClass && !t.IsAbstract && t.GetCustomAttribute<SerializableAttribute>() != null && t.GetConstructor(Type.EmptyTypes) != null)
+        {
+            var o = Activator.CreateInstance(t);
+            Fill(o);
+            return o;
+        }
+        return null;
+    }
+
+    static bool IsSingleton(Type t) => t.GetField("current", BindingFlags.Static | BindingFlags.Public) is FieldInfo f && f.FieldType == t;
+
+    static Transform Child(Component owner, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(owner.transform);
+        return go.transform;
+    }
+
+    // ---------------------------------------------------------------- placeholder prefabs
+
+    /// <summary>Prefabs are assets: they live under an inactive holder, so they never wake; their clones do.</summary>
+    void BuildPrefabs()
+    {
+        var holder = new GameObject("[Prefabs]");
+        holder.SetActive(false);
+        Object.DontDestroyOnLoad(holder);
+        foreach (var p in Scenes.PrefabParts)
+        {
+            var go = new GameObject(p.Key.Substring(p.Key.LastIndexOf('/') + 1));
+            go.transform.SetParent(holder.transform);
+            foreach (var part in p.Value)
+            {
+                var child = part.Item1 == null ? go : new GameObject(part.Item1);
+                if (child != go) child.transform.SetParent(go.transform);
+                if (part.Item2 != null) child.tag = part.Item2;
+                foreach (var t in part.Item3) child.AddComponent(t);
+            }
+            Resources.Register(p.Key, go);
+        }
+        foreach (var go in holder.GetComponentsInChildren<Component>(true).Select(c => c.gameObject).Distinct().ToList())
+            foreach (var c in go.GetComponents<MonoBehaviour>()) Fill(c);
+    }
+
+    // ---------------------------------------------------------------- commands
+
+    public void Frames(int n)
+    {
+        for (int i = 0; i < n; i++) EngineLoop.RunFrame(FrameTime);
+    }
+
+    /// <summary>Runs one command line; false on quit.</summary>
+    public bool Command(string line)
+    {
+        var w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0 || w[0].StartsWith("#")) return true;
+        try
+        {
+            switch (w[0])
+            {
+                case "frames": Frames(int.Parse(w[1])); break;
+                case "tap": Tap(w[1], w.Length > 2 ? string.Join(" ", w.Skip(2)) : null); break;
+                case "touch": Touch(TouchPhase.Began, new Vector2(F(w[1]), F(w[2])), Vector2.zero); break;
+                case "drag": Touch(TouchPhase.Moved, touch + new Vector2(F(w[1]), F(w[2])), new Vector2(F(w[1]), F(w[2]))); break;
+                case "release": Touch(TouchPhase.Ended, touch, Vector2.zero); break;
+                case "hit": Hit(w[1]); break;
+                case "quit": Quit(); return false;
+                default: Console.WriteLine("host: unknown command " + w[0]); break;
+            }
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine("host: " + (e.InnerException ?? e).Message);
+        }
+        return true;
+    }
+
+    static float F(string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
+
+    Vector2 touch;
+
+    /// <summary>The touch state the game reads: one frame with the phase, then held (Stationary) until the next command.</summary>
+    void Touch(TouchPhase phase, Vector2 pos, Vector2 delta)
+    {
+        touch = pos;
+        Input.SetTouches(new Touch { fingerId = 0, position = pos, deltaPosition = delta, phase = phase });
+        EngineLoop.RunFrame(FrameTime);
+        if (phase == TouchPhase.Ended) Input.SetTouches();
+        else Input.SetTouches(new Touch { fingerId = 0, position = pos, deltaPosition = Vector2.zero, phase = TouchPhase.Stationary });
+    }
+
+    /// <summary>What a button's onClick does: the method of the live instance of the type.</summary>
+    public object Tap(string typeAndMethod, string arg = null)
+    {
+        int dot = typeAndMethod.LastIndexOf('.');
+        var type = FindType(typeAndMethod.Substring(0, dot));
+        var target = Object.FindObjectsOfType(type).FirstOrDefault();
+        if (target == null) throw new InvalidOperationException("no live " + type.Name);
+        var ms = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            .Where(m => m.Name == typeAndMethod.Substring(dot + 1) && m.GetParameters().Length == (arg == null ? 0 : 1)).ToList();
+        if (ms.Count == 0) throw new MissingMethodException(typeAndMethod);
+        var p = ms[0].GetParameters();
+        object[] args = p.Length == 0 ? null : new[] { p[0].ParameterType.IsEnum ? Enum.Parse(p[0].ParameterType, arg) : System.Convert.ChangeType(arg, p[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
+        Console.WriteLine("host: tap " + typeAndMethod + (arg == null ? "" : " " + arg));
+        var r = ms[0].Invoke(target, args);
+        EngineLoop.RunFrame(FrameTime);
+        return r;
+    }
+
+    /// <summary>A physics contact: the avatar's collider (tag "Player") enters the live instance of the type nearest to the avatar.</summary>
+    public void Hit(string typeName)
+    {
+        var type = FindType(typeName);
+        var player = Object.FindObjectsOfType<Collider>().FirstOrDefault(c => c.CompareTag("Player"));
+        if (player == null) throw new InvalidOperationException("no collider tagged Player");
+        var target = Object.FindObjectsOfType(type).Cast<Component>()
+            .OrderBy(c => (c.transform.position - player.transform.position).sqrMagnitude).FirstOrDefault();
+        if (target == null) throw new InvalidOperationException("no live " + typeName);
+        Console.WriteLine("host: hit " + typeName);
+        var m = type.GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        m.Invoke(target, new object[] { player });
+        EngineLoop.RunFrame(FrameTime);
+    }
+
+    public void Quit()
+    {
+        PlayerPrefs.Save();
+        Console.WriteLine("host: quit");
+        EngineLoop.Reset();
+    }
+
+    public static Type FindType(string name) =>
+        typeof(GamePageState).Assembly.GetType(name) ?? typeof(Debug).Assembly.GetTypes().FirstOrDefault(t => t.Name == name)
+        ?? throw new TypeLoadException("no type " + name);
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Render-texture scale step of DynamicQualitySystemManager.
+/// </summary>
+public enum DynamicQualityLevel
+{
+    High,
+    Normal,
+    Low
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// What the summary canvas is showing (HyperGameSummaryInfoCanvasManager.ShowCanvas).
+/// </summary>
+public enum HyperGameSummaryInfoCanvasManagerState
+{
+    GameReady,
+    Revive,
+    GameOver,
+    LevelCompleted,
+    EndlessGameOver
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Resource a prize-wheel slice pays (the spelling is the callers').
+/// </summary>
+public enum PrizeSpinerPrizeType
+{
+    Bolts,
+    Hearts
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Where the prize wheel was opened from.
+/// </summary>
+public enum PrizeSpinnerContext
+{
+    SpinnerWindow,
+    ChallengePrize,
+    FreeSpinTime
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Fake-touch holder kept for InputHelper.lastFakeTouch (never used).
+/// </summary>
+public class TouchCreator
+{
+}
