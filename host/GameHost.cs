@@ -27,6 +27,7 @@ public class GameHost
         var host = new GameHost();
         EngineLoop.SceneBuilder = host.BuildScene;
         host.BuildPrefabs();
+        host.LoadAssets();
         host.BuildFirstScene();
         return host;
     }
@@ -152,7 +153,10 @@ public class GameHost
         if (t == typeof(GameObject))
         {
             if (Scenes.Prefabs.TryGetValue(target.GetType().Name + "." + name, out var path)) return Resources.Load(path);
-            return owner == null ? null : Child(owner, name).gameObject;
+            if (owner == null) return null;
+            var blank = Child(owner, name).gameObject;
+            if (Scenes.FieldParts.TryGetValue(target.GetType().Name + "." + name, out var parts)) foreach (var p in parts) Add(blank, p);
+            return blank;
         }
         if (typeof(Component).IsAssignableFrom(t))
         {
@@ -161,7 +165,9 @@ public class GameHost
             if (Scenes.Prefabs.TryGetValue(target.GetType().Name + "." + name, out var path)) return ((GameObject)Resources.Load(path)).GetComponent(t);
             if (owner == null || IsSingleton(t)) return null;
             if (t == typeof(Transform) || t == typeof(RectTransform)) return Child(owner, name).transform;
-            var c2 = Child(owner, name).gameObject.AddComponent(t);
+            var go = Child(owner, name).gameObject;
+            if (Scenes.Siblings.TryGetValue(t, out var with)) foreach (var w in with) Add(go, w);
+            var c2 = Add(go, t);
             if (t.Assembly == typeof(GameHost).Assembly || t.Assembly == typeof(GamePageState).Assembly) Fill(c2);
             return c2;
         }
@@ -178,6 +184,14 @@ public class GameHost
             return o;
         }
         return null;
+    }
+
+    /// <summary>Adds a component; a renderer gets a blank material, as every renderer in a scene has one.</summary>
+    static Component Add(GameObject go, Type t)
+    {
+        var c = go.AddComponent(t);
+        if (c is Renderer r) r.sharedMaterial = new Material();
+        return c;
     }
 
     static bool IsSingleton(Type t) => t.GetField("current", BindingFlags.Static | BindingFlags.Public) is FieldInfo f && f.FieldType == t;
@@ -212,6 +226,14 @@ public class GameHost
         }
         foreach (var go in holder.GetComponentsInChildren<Component>(true).Select(c => c.gameObject).Distinct().ToList())
             foreach (var c in go.GetComponents<MonoBehaviour>()) Fill(c);
+    }
+
+    /// <summary>Loads every asset of the game's data once and gives its missing art a blank placeholder.</summary>
+    void LoadAssets()
+    {
+        foreach (var dir in Directory.GetDirectories(Resources.RootPath))
+            foreach (var file in Directory.GetFiles(dir, "*.json"))
+                if (Resources.Load(Path.GetFileName(dir) + "/" + Path.GetFileNameWithoutExtension(file)) is ScriptableObject so) Fill(so);
     }
 
     // ---------------------------------------------------------------- commands

@@ -29,14 +29,14 @@ public static class Scenes
         {
             typeof(PostProcessingManager), typeof(GameCameraManager), typeof(HelixColorManager),
             typeof(CurvedWorldAnimationGeneralManager), typeof(InGameTimeScaleManager), typeof(InGameSFXManager),
-            typeof(InGameMusicManager), typeof(TouchPanelManager), typeof(MainCylinderController),
-            typeof(EnergyDischargeManager), typeof(DynamicDifficultyBalanceSystem), typeof(HyperAppController),
-            typeof(GameModeManager), typeof(IntegratedDynamicResolutionSystem), typeof(DynamicQualitySystemManager),
+            typeof(InGameMusicManager), typeof(TouchPanelManager), typeof(HyperAppController), typeof(GameModeManager),
+            typeof(InGameReflectionMapManager), typeof(BackGroundWorldManager), typeof(BackgroundEnvironmentManager),
+            typeof(MainCylinderController), typeof(EnergyDischargeManager), typeof(DynamicDifficultyBalanceSystem),
+            typeof(IntegratedDynamicResolutionSystem), typeof(DynamicQualitySystemManager),
             typeof(InGameDeviceBasedQualitySystem), typeof(InGameCommentaryActionSystemDataManager),
             typeof(InGameCanvasManager), typeof(InGameContextualInfoManager), typeof(InGameCommentaryActionSystem),
             typeof(HyperScoreManager), typeof(GameTimerManager), typeof(MainAvatarController),
-            typeof(AvatarEnergyChargeController), typeof(AvatarEngineController), typeof(BackGroundWorldManager),
-            typeof(BackgroundEnvironmentManager), typeof(InGameReflectionMapManager), typeof(LevelClearedAnimationSystem),
+            typeof(AvatarEnergyChargeController), typeof(AvatarEngineController), typeof(LevelClearedAnimationSystem),
             typeof(inGameLoaderManager), typeof(AlmostHitVisualizationManager), typeof(HyperGameSummaryInfoCanvasManager),
             typeof(EndlessGameOverCanvasManager), typeof(ReviveCanvasManager), typeof(GameReadyCanvasManager),
             typeof(InGameTipsSystemManager), typeof(AvatarSelectCanvasManager), typeof(HyperLevelSelectCanvasManager),
@@ -107,6 +107,19 @@ public static class Scenes
     public static readonly Dictionary<string, string[]> PrefabLists = new Dictionary<string, string[]>
     {
         ["BackgroundEnvironmentManager.EnvironmentItemsList"] = new[] { "Prefabs/BGItem" },
+    };
+
+    /// <summary>Components a script finds beside it on its own object.</summary>
+    public static readonly Dictionary<Type, Type[]> Siblings = new Dictionary<Type, Type[]>
+    {
+        [typeof(ManualTrail)] = new[] { typeof(UnityEngine.LineRenderer) },
+    };
+
+    /// <summary>Components the object behind a GameObject field carries: "Type.field" -> components.</summary>
+    public static readonly Dictionary<string, Type[]> FieldParts = new Dictionary<string, Type[]>
+    {
+        ["StartPrefabColliderManager.GameObjectToTurnON"] = new[] { typeof(UnityEngine.MeshRenderer) },
+        ["NewContentAvailableSceneController.StandardTextureObject"] = new[] { typeof(UnityEngine.UI.RawImage) },
     };
 
     /// <summary>Inspector values of scene components that no asset holds.</summary>

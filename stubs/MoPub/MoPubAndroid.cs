@@ -5,16 +5,13 @@ using UnityEngine;
 
 public static class MoPubAndroid
 {
-    public static bool IsSdkInitialized { get; private set; }
-
-    static readonly HashSet<string> loadedRewardedVideos = new HashSet<string>();
-    static MoPubBase.Consent.Status consentStatus = MoPubBase.Consent.Status.Unknown;
+    public static bool IsSdkInitialized { get { return MoPubManager.Live != null && MoPubManager.Live.sdkInitialized; } }
 
     public static void InitializeSdk(MoPubBase.SdkConfiguration sdkConfiguration)
     {
         string adUnitId = sdkConfiguration != null ? sdkConfiguration.AdUnitId : null;
         Debug.Log("[MoPub] InitializeSdk " + adUnitId);
-        MoPubManager.SdkInitialized(adUnitId, () => IsSdkInitialized = true);
+        MoPubManager.SdkInitialized(adUnitId);
     }
 
     public static void LoadInterstitialPluginsForAdUnits(string[] adUnitIds) { Debug.Log("[MoPub] LoadInterstitialPlugins " + adUnitIds.Length); }
@@ -46,12 +43,12 @@ public static class MoPubAndroid
     public static void RequestRewardedVideo(string adUnitId)
     {
         Debug.Log("[MoPub] RequestRewardedVideo " + adUnitId);
-        MoPubManager.RewardedVideoLoaded(adUnitId, () => loadedRewardedVideos.Add(adUnitId));
+        MoPubManager.RewardedVideoLoaded(adUnitId);
     }
 
     public static void ShowRewardedVideo(string adUnitId)
     {
-        if (!loadedRewardedVideos.Remove(adUnitId))
+        if (!MoPubManager.Get().loadedRewardedVideos.Remove(adUnitId))
         {
             Debug.Log("[MoPub] ShowRewardedVideo " + adUnitId + ": no video loaded");
             MoPubManager.RewardedVideoFailedToPlay(adUnitId, "no video loaded");
@@ -88,9 +85,10 @@ public static class MoPubAndroid
     static void SetConsent(MoPubBase.Consent.Status status)
     {
         Debug.Log("[MoPub] consent " + status);
-        MoPubBase.Consent.Status old = consentStatus;
+        MoPubManager sdk = MoPubManager.Get();
+        MoPubBase.Consent.Status old = sdk.consentStatus;
         if (old == status) return;
-        consentStatus = status;
+        sdk.consentStatus = status;
         MoPubManager.ConsentStatusChanged(old, status, status == MoPubBase.Consent.Status.Consented);
     }
 }

@@ -36,20 +36,28 @@ public class MoPubManager : MonoBehaviour
     public static event Action<string> OnConsentDialogFailedEvent;
     public static event Action OnConsentDialogShownEvent;
 
+    // The SDK's state lives on this hidden object, kept across scene loads: an engine reset (a fresh boot) starts a fresh SDK.
     static MoPubManager instance;
-    static readonly List<Action> pending = new List<Action>();
+    internal bool sdkInitialized;
+    internal MoPubBase.Consent.Status consentStatus = MoPubBase.Consent.Status.Unknown;
+    internal readonly HashSet<string> loadedRewardedVideos = new HashSet<string>();
+    readonly List<Action> pending = new List<Action>();
 
-    // Accoda un callback dell'SDK: parte al prossimo frame del motore.
-    static void Post(Action action)
+    internal static MoPubManager Live { get { return instance != null ? instance : null; } }
+
+    internal static MoPubManager Get()
     {
-        pending.Add(action);
         if (instance == null)
         {
             var go = new GameObject("MoPubManager");
             DontDestroyOnLoad(go);
             instance = go.AddComponent<MoPubManager>();
         }
+        return instance;
     }
+
+    // Accoda un callback dell'SDK: parte al prossimo frame del motore.
+    static void Post(Action action) { Get().pending.Add(action); }
 
     void Update()
     {
@@ -63,9 +71,9 @@ public class MoPubManager : MonoBehaviour
         }
     }
 
-    internal static void SdkInitialized(string adUnitId, Action markInitialized)
+    internal static void SdkInitialized(string adUnitId)
     {
-        Post(() => { markInitialized(); OnSdkInitializedEvent?.Invoke(adUnitId); });
+        Post(() => { Get().sdkInitialized = true; OnSdkInitializedEvent?.Invoke(adUnitId); });
     }
 
     internal static void AdLoaded(string adUnitId, float height) { Post(() => OnAdLoadedEvent?.Invoke(adUnitId, height)); }
@@ -78,9 +86,9 @@ public class MoPubManager : MonoBehaviour
         Post(() => OnInterstitialDismissedEvent?.Invoke(adUnitId));
     }
 
-    internal static void RewardedVideoLoaded(string adUnitId, Action markLoaded)
+    internal static void RewardedVideoLoaded(string adUnitId)
     {
-        Post(() => { markLoaded(); OnRewardedVideoLoadedEvent?.Invoke(adUnitId); });
+        Post(() => { Get().loadedRewardedVideos.Add(adUnitId); OnRewardedVideoLoadedEvent?.Invoke(adUnitId); });
     }
 
     internal static void RewardedVideoFailedToPlay(string adUnitId, string error)

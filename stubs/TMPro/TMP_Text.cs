@@ -1,22 +1,19 @@
-// Stand-in for TextMesh Pro's TMP_Text (text plug-in; not rebuilt): a text component that holds its values; no mesh is built.
+// Stand-in for TextMesh Pro's TMP_Text (text plug-in; not rebuilt): a UI Graphic (color, rectTransform) that holds its text values; no mesh is built.
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace TMPro
 {
-    public class TMP_Text : MonoBehaviour
+    public class TMP_Text : MaskableGraphic
     {
         [SerializeField] protected string m_text = "";
-        [SerializeField] protected Color m_fontColor = Color.white;
         [SerializeField] protected float m_fontSize = 36f;
         [SerializeField] protected FontStyles m_fontStyle = FontStyles.Normal;
 
         public string text { get { return m_text; } set { m_text = value; } }
-        public Color color { get { return m_fontColor; } set { m_fontColor = value; } }
         public float fontSize { get { return m_fontSize; } set { m_fontSize = value; } }
         public FontStyles fontStyle { get { return m_fontStyle; } set { m_fontStyle = value; } }
-
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
 
         // Nessuna mesh da ricostruire: textBounds si calcola a ogni lettura.
         public void ForceMeshUpdate() { }

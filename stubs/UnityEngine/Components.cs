@@ -64,9 +64,10 @@ namespace UnityEngine
         public Mesh sharedMesh { get => mesh; set => mesh = value; }
     }
 
+    // Starts with a blank material of its own (the art is missing here, not the material slot).
     public class Renderer : Component
     {
-        Material[] m_materials = new Material[1];
+        Material[] m_materials = { new Material { name = "Default-Material" } };
         [NonSerialized] bool m_instanced;
         public bool enabled { get; set; } = true;
         public bool isVisible => enabled && gameObject.activeInHierarchy;
