@@ -63,8 +63,18 @@ public class GameHost
         {
             var go = new GameObject(t.Name);
             go.SetActive(false);
+            if (Scenes.Siblings.TryGetValue(t, out var with)) foreach (var w in with) Add(go, w);
             list.Add(go.AddComponent(t));
             objects.Add(go);
+            if (t == typeof(MainAvatarController)) go.transform.position = new Vector3(0, Scenes.AvatarY, 0);
+            if (Scenes.Colliders.TryGetValue(t, out var cols))
+                foreach (var (tag, pos) in cols)
+                {
+                    var c = Child(go.GetComponent(t), tag);
+                    c.gameObject.tag = tag;
+                    c.localPosition = pos;
+                    c.gameObject.AddComponent<BoxCollider>();
+                }
         }
         Wake(list, () => { foreach (var go in objects) go.SetActive(true); });
     }
@@ -117,7 +127,8 @@ public class GameHost
         IEnumerable<Object> items = null;
         if (typeof(ScriptableObject).IsAssignableFrom(el)) items = LoadAll(el);
         else if (Scenes.PrefabLists.TryGetValue(target.GetType().Name + "." + f.Name, out var paths)) items = paths.Select(p => Resources.Load(p));
-        else if (Scenes.Values.TryGetValue(target.GetType().Name + "." + f.Name, out var values)) return Convert(values, t);
+        else if (Scenes.Values.TryGetValue(target.GetType().Name + "." + f.Name, out var values))
+            return Convert(values.Select(v => v is Type vt ? Make(vt, f.Name, target as Component, target) : v), t);
         if (items == null) return null;
         var arr = items.Where(o => o != null).ToList();
         if (arr.Count == 0) return null;
@@ -155,7 +166,14 @@ public class GameHost
             if (Scenes.Prefabs.TryGetValue(target.GetType().Name + "." + name, out var path)) return Resources.Load(path);
             if (owner == null) return null;
             var blank = Child(owner, name).gameObject;
+            if (Scenes.FieldParents.TryGetValue(target.GetType().Name + "." + name, out var parentField))
+            {
+                var pf = target.GetType().GetField(parentField, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (pf.GetValue(target) == null) pf.SetValue(target, Make(pf.FieldType, parentField, owner, target));
+                blank.transform.SetParent(((GameObject)pf.GetValue(target)).transform);
+            }
             if (Scenes.FieldParts.TryGetValue(target.GetType().Name + "." + name, out var parts)) foreach (var p in parts) Add(blank, p);
+            if (Scenes.FieldTags.TryGetValue(target.GetType().Name + "." + name, out var tag)) blank.tag = tag;
             return blank;
         }
         if (typeof(Component).IsAssignableFrom(t))
@@ -240,7 +258,37 @@ public class GameHost
 
     public void Frames(int n)
     {
-        for (int i = 0; i < n; i++) EngineLoop.RunFrame(FrameTime);
+        for (int i = 0; i < n; i++) Step();
+    }
+
+    /// <summary>One frame, then the contacts of the tunnel's static colliders.</summary>
+    void Step()
+    {
+        EngineLoop.RunFrame(FrameTime);
+        Contacts();
+    }
+
+    readonly HashSet<(int, int)> touching = new HashSet<(int, int)>();
+
+    /// <summary>
+    /// The physics the scene would do without a player's input: a section entering the bottom colliders below the
+    /// avatar, or the shockwave's collider stretching ahead of it (its length is its local Z scale).
+    /// </summary>
+    void Contacts()
+    {
+        var sources = Object.FindObjectsOfType<Collider>().Where(c => c.enabled && (c.CompareTag("BottomCollider_ItemDestroy")
+            || c.CompareTag("BottomCollider_SectionDestroy") || c.CompareTag("EnergyDischarge"))).ToList();
+        if (sources.Count == 0) return;
+        var enter = typeof(CylinderSectionPrefabManager).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic);
+        foreach (var section in Object.FindObjectsOfType<CylinderSectionPrefabManager>())
+            foreach (var src in sources)
+            {
+                float y = section.transform.position.y, top = src.transform.position.y;
+                bool inside = src.CompareTag("EnergyDischarge") ? y >= Scenes.AvatarY && y <= Scenes.AvatarY + src.transform.lossyScale.z : y <= top;
+                var key = (src.GetInstanceID(), section.GetInstanceID());
+                if (!inside) touching.Remove(key);
+                else if (touching.Add(key)) enter.Invoke(section, new object[] { src });
+            }
     }
 
     /// <summary>Runs one command line; false on quit.</summary>
@@ -264,7 +312,7 @@ public class GameHost
         }
         catch (Exception e)
         {
-            Console.WriteLine("host: " + (e.InnerException ?? e).Message);
+            Console.WriteLine("host: " + (e.InnerException ?? e));
         }
         return true;
     }
@@ -278,7 +326,7 @@ public class GameHost
     {
         touch = pos;
         Input.SetTouches(new Touch { fingerId = 0, position = pos, deltaPosition = delta, phase = phase });
-        EngineLoop.RunFrame(FrameTime);
+        Step();
         if (phase == TouchPhase.Ended) Input.SetTouches();
         else Input.SetTouches(new Touch { fingerId = 0, position = pos, deltaPosition = Vector2.zero, phase = TouchPhase.Stationary });
     }
@@ -297,7 +345,7 @@ public class GameHost
         object[] args = p.Length == 0 ? null : new[] { p[0].ParameterType.IsEnum ? Enum.Parse(p[0].ParameterType, arg) : System.Convert.ChangeType(arg, p[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
         Console.WriteLine("host: tap " + typeAndMethod + (arg == null ? "" : " " + arg));
         var r = ms[0].Invoke(target, args);
-        EngineLoop.RunFrame(FrameTime);
+        Step();
         return r;
     }
 
@@ -313,7 +361,7 @@ public class GameHost
         Console.WriteLine("host: hit " + typeName);
         var m = type.GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
         m.Invoke(target, new object[] { player });
-        EngineLoop.RunFrame(FrameTime);
+        Step();
     }
 
     public void Quit()

@@ -109,15 +109,39 @@ public static class Scenes
         ["BackgroundEnvironmentManager.EnvironmentItemsList"] = new[] { "Prefabs/BGItem" },
     };
 
+    /// <summary>Objects behind GameObject fields that sit under the object of another field: "Type.field" -> that field.</summary>
+    public static readonly Dictionary<string, string> FieldParents = new Dictionary<string, string>
+    {
+        ["EnergyDischargeManager.ColliderObject"] = "Container",
+    };
+
+    /// <summary>Tags of the objects behind GameObject fields: "Type.field" -> tag.</summary>
+    public static readonly Dictionary<string, string> FieldTags = new Dictionary<string, string>
+    {
+        ["EnergyDischargeManager.ColliderObject"] = "EnergyDischarge",
+    };
+
+    /// <summary>Colliders a scene object carries as children: owner type -> (child name = tag, local position).</summary>
+    public static readonly Dictionary<Type, (string, UnityEngine.Vector3)[]> Colliders = new Dictionary<Type, (string, UnityEngine.Vector3)[]>
+    {
+        [typeof(MainAvatarController)] = new[] { ("Player", UnityEngine.Vector3.zero), ("LeftBump", new UnityEngine.Vector3(-0.1f, 0, 0)), ("RightBump", new UnityEngine.Vector3(0.1f, 0, 0)), ("AlmostHit", UnityEngine.Vector3.zero) },
+        [typeof(MainCylinderController)] = new[] { ("BottomCollider_ItemDestroy", new UnityEngine.Vector3(0, AvatarY - 0.8f, 0)), ("BottomCollider_SectionDestroy", new UnityEngine.Vector3(0, AvatarY - 2f, 0)) },
+    };
+
+    /// <summary>Height of the avatar over the tunnel's origin: the start gate (the ninth section) lies ahead of it.</summary>
+    public const float AvatarY = 1.6f;
+
     /// <summary>Components a script finds beside it on its own object.</summary>
     public static readonly Dictionary<Type, Type[]> Siblings = new Dictionary<Type, Type[]>
     {
         [typeof(ManualTrail)] = new[] { typeof(UnityEngine.LineRenderer) },
+        [typeof(GameCameraManager)] = new[] { typeof(UnityEngine.Camera) },
     };
 
     /// <summary>Components the object behind a GameObject field carries: "Type.field" -> components.</summary>
     public static readonly Dictionary<string, Type[]> FieldParts = new Dictionary<string, Type[]>
     {
+        ["EnergyDischargeManager.ColliderObject"] = new[] { typeof(UnityEngine.BoxCollider) },
         ["StartPrefabColliderManager.GameObjectToTurnON"] = new[] { typeof(UnityEngine.MeshRenderer) },
         ["NewContentAvailableSceneController.StandardTextureObject"] = new[] { typeof(UnityEngine.UI.RawImage) },
     };
@@ -128,6 +152,8 @@ public static class Scenes
         ["InGameCommentaryActionSystem.GenEncouragement_labels"] = new object[] { "NICE!", "GREAT!", "AWESOME!", "AMAZING!", "UNSTOPPABLE!" },
         ["InGameCommentaryActionSystem.GenHazard_labels"] = new object[] { "WATCH OUT!", "CAREFUL!" },
         ["InGameCommentaryActionSystem.FailHazard_labels"] = new object[] { "OUCH!", "TOO CLOSE!" },
+        ["InGameMusicManager.audioSourceArray"] = new object[] { typeof(UnityEngine.AudioSource), typeof(UnityEngine.AudioSource) },
+        ["InGameMusicManager.audioClipArray"] = new object[] { typeof(UnityEngine.AudioClip), typeof(UnityEngine.AudioClip) },
         ["PlayerRankingSystemManager.RankStepsList"] = new object[] { 500, 1500, 3000, 6000, 10000 },
     };
 }

@@ -69,7 +69,10 @@ namespace UnityEngine
         internal static void LogException(Exception e)
         {
             while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-            Debug.LogError(e.GetType().FullName + ": " + e.Message + "\n" + e.StackTrace);
+            var stack = new System.Text.StringBuilder();
+            foreach (var line in (e.StackTrace ?? "").Split('\n'))   // drop the reflection frames of the call itself
+                if (!line.Contains("System.Reflection.") && !line.Contains("InvokeStub_")) stack.Append('\n').Append(line.TrimEnd('\r'));
+            Debug.LogError(e.GetType().FullName + ": " + e.Message + stack);
         }
         internal static object Call(object target, MethodInfo m, object[] args = null)
         {
