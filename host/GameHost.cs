@@ -90,7 +90,7 @@ public class GameHost
     // ---------------------------------------------------------------- inspector fields
 
     static bool IsSerialized(FieldInfo f) =>
-        !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsNotSerialized
+        !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && (f.Attributes & FieldAttributes.NotSerialized) == 0
         && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null);
 
     static IEnumerable<FieldInfo> SerializedFields(Type t)
