@@ -22,6 +22,7 @@ public class GameHost
     public static GameHost Boot(string dataDir)
     {
         EngineLoop.Reset();
+        VoxelBusters.NativePlugins.NPBinding.ResetStandIn();
         Directory.CreateDirectory(dataDir);
         Application.persistentDataPath = dataDir;
         var host = new GameHost();
