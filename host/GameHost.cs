@@ -23,6 +23,7 @@ public class GameHost
     {
         EngineLoop.Reset();
         VoxelBusters.NativePlugins.NPBinding.ResetStandIn();
+        ResetStatics();
         Directory.CreateDirectory(dataDir);
         Application.persistentDataPath = dataDir;
         var host = new GameHost();
@@ -31,6 +32,27 @@ public class GameHost
         host.LoadAssets();
         host.BuildFirstScene();
         return host;
+    }
+
+    /// <summary>
+    /// A start is a new process: the game's static fields (the saved data MyDataManager holds, events, singletons) begin
+    /// from their initial values, not from those of a run this process ended before (tests boot many runs).
+    /// </summary>
+    static void ResetStatics()
+    {
+        foreach (var t in typeof(GamePageState).Assembly.GetTypes())
+        {
+            if (t.ContainsGenericParameters) continue;
+            foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            if (t.TypeInitializer == null) continue;
+            // Reflection will not run a type initializer twice; a call from emitted code does.
+            var rerun = new System.Reflection.Emit.DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
+            var il = rerun.GetILGenerator();
+            il.Emit(System.Reflection.Emit.OpCodes.Call, t.TypeInitializer);
+            il.Emit(System.Reflection.Emit.OpCodes.Ret);
+            ((Action)rerun.CreateDelegate(typeof(Action)))();
+        }
     }
 
     // ---------------------------------------------------------------- scenes
@@ -109,6 +131,11 @@ public class GameHost
         foreach (var f in SerializedFields(target.GetType()))
         {
             var v = f.GetValue(target);
+            if (f.FieldType.IsValueType && Scenes.Values.TryGetValue(target.GetType().Name + "." + f.Name, out var set))
+            {
+                f.SetValue(target, set[0]);
+                continue;
+            }
             if (v is Object uo ? uo != null : v != null)
             {
                 if (v is IList l && l.Count == 0 && ListAssets(f, target) is IList filled) f.SetValue(target, filled);
@@ -166,6 +193,7 @@ public class GameHost
         {
             if (Scenes.Prefabs.TryGetValue(target.GetType().Name + "." + name, out var path)) return Resources.Load(path);
             if (owner == null) return null;
+            if (Scenes.FieldChildren.TryGetValue(target.GetType().Name + "." + name, out var childName) && owner.transform.Find(childName) is Transform part) return part.gameObject;
             var blank = Child(owner, name).gameObject;
             if (Scenes.FieldParents.TryGetValue(target.GetType().Name + "." + name, out var parentField))
             {
@@ -173,7 +201,8 @@ public class GameHost
                 if (pf.GetValue(target) == null) pf.SetValue(target, Make(pf.FieldType, parentField, owner, target));
                 blank.transform.SetParent(((GameObject)pf.GetValue(target)).transform);
             }
-            if (Scenes.FieldParts.TryGetValue(target.GetType().Name + "." + name, out var parts)) foreach (var p in parts) Add(blank, p);
+            if (Scenes.FieldParts.TryGetValue(target.GetType().Name + "." + name, out var parts))
+                foreach (var p in parts) { var made = Add(blank, p); if (p.Assembly == typeof(GamePageState).Assembly) Fill(made); }
             if (Scenes.FieldTags.TryGetValue(target.GetType().Name + "." + name, out var tag)) blank.tag = tag;
             return blank;
         }
@@ -182,7 +211,10 @@ public class GameHost
             var found = Live.FirstOrDefault(c => c != null && t.IsInstanceOfType(c));
             if (found != null) return found;
             if (Scenes.Prefabs.TryGetValue(target.GetType().Name + "." + name, out var path)) return ((GameObject)Resources.Load(path)).GetComponent(t);
-            if (owner == null || IsSingleton(t)) return null;
+            // A prefab's part points at the component its own object or a parent holds (a gate's colliders at the gate).
+            if (t.Assembly == typeof(GamePageState).Assembly)
+                for (var up = owner?.transform; up != null; up = up.parent) if (up.GetComponent(t) is Component own) return own;
+            if (owner == null || IsSingleton(t) || (fillingPrefabs && IsSceneRoot(t))) return null;
             if (t == typeof(Transform) || t == typeof(RectTransform)) return Child(owner, name).transform;
             var go = Child(owner, name).gameObject;
             if (Scenes.Siblings.TryGetValue(t, out var with)) foreach (var w in with) Add(go, w);
@@ -215,6 +247,11 @@ public class GameHost
 
     static bool IsSingleton(Type t) => t.GetField("current", BindingFlags.Static | BindingFlags.Public) is FieldInfo f && f.FieldType == t;
 
+    /// <summary>A prefab cannot reference a scene's objects: such fields stay empty until the code sets them on the clone.</summary>
+    bool fillingPrefabs;
+
+    static bool IsSceneRoot(Type t) => Scenes.FirstScene.Contains(t) || Scenes.ByName.Values.Any(s => s.Contains(t));
+
     static Transform Child(Component owner, string name)
     {
         var go = new GameObject(name);
@@ -243,8 +280,10 @@ public class GameHost
             }
             Resources.Register(p.Key, go);
         }
+        fillingPrefabs = true;
         foreach (var go in holder.GetComponentsInChildren<Component>(true).Select(c => c.gameObject).Distinct().ToList())
             foreach (var c in go.GetComponents<MonoBehaviour>()) Fill(c);
+        fillingPrefabs = false;
     }
 
     /// <summary>Loads every asset of the game's data once and gives its missing art a blank placeholder.</summary>
@@ -339,16 +378,29 @@ public class GameHost
         var type = FindType(typeAndMethod.Substring(0, dot));
         var target = Object.FindObjectsOfType(type).FirstOrDefault();
         if (target == null) throw new InvalidOperationException("no live " + type.Name);
-        var ms = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .Where(m => m.Name == typeAndMethod.Substring(dot + 1) && m.GetParameters().Length == (arg == null ? 0 : 1)).ToList();
+        // One argument (spaces kept), or one word a parameter when no one-parameter method fits.
+        var words = arg == null ? new string[0] : new[] { arg };
+        var named = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(m => m.Name == typeAndMethod.Substring(dot + 1)).ToList();
+        var ms = named.Where(m => m.GetParameters().Length == words.Length).ToList();
+        if (ms.Count == 0 && arg != null)
+        {
+            words = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            ms = named.Where(m => m.GetParameters().Length == words.Length).ToList();
+        }
         if (ms.Count == 0) throw new MissingMethodException(typeAndMethod);
         var p = ms[0].GetParameters();
-        object[] args = p.Length == 0 ? null : new[] { p[0].ParameterType.IsEnum ? Enum.Parse(p[0].ParameterType, arg) : System.Convert.ChangeType(arg, p[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
+        object[] args = p.Length == 0 ? null : p.Select((q, i) => Arg(q.ParameterType, words[i])).ToArray();
         Console.WriteLine("host: tap " + typeAndMethod + (arg == null ? "" : " " + arg));
         var r = ms[0].Invoke(target, args);
         Step();
         return r;
     }
+
+    /// <summary>A button's argument: an enum value, an asset of the game's data by name (as an inspector reference), or a plain value.</summary>
+    static object Arg(Type t, string s) =>
+        t.IsEnum ? Enum.Parse(t, s)
+        : typeof(Object).IsAssignableFrom(t) ? LoadAll(t).FirstOrDefault(o => o.name == s) ?? throw new ArgumentException("no " + t.Name + " named " + s)
+        : System.Convert.ChangeType(s, t, System.Globalization.CultureInfo.InvariantCulture);
 
     /// <summary>A physics contact: the avatar's collider (tag "Player") enters the live instance of the type nearest to the avatar.</summary>
     public void Hit(string typeName)
@@ -367,6 +419,9 @@ public class GameHost
 
     public void Quit()
     {
+        // Leaving a phone app pauses it first: the scripts that save on pause do so.
+        foreach (var go in Object.FindObjectsOfType<MonoBehaviour>().Select(c => c.gameObject).Distinct().ToList())
+            go.SendMessage("OnApplicationPause", true, SendMessageOptions.DontRequireReceiver);
         PlayerPrefs.Save();
         Console.WriteLine("host: quit");
         EngineLoop.Reset();

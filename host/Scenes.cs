@@ -17,7 +17,8 @@ public static class Scenes
         typeof(ArcadeLockedContentsManager), typeof(PlayerRankingSystemManager), typeof(ArcadeScoreManager),
         typeof(AchievementsManager), typeof(CrossPlatformNativesManager), typeof(LocalNotificationsManager),
         typeof(HyperAvatarManager), typeof(HyperChallengeSystemGeneralManager), typeof(DynamicCanvasSystemManager),
-        typeof(GameModesDataListManager), typeof(m_SceneManager), typeof(GeneralMenuManager),
+        // The level progress: on the root, so its Start sets the game page's level once and a route to another mode holds.
+        typeof(GameModesDataListManager), typeof(HyperAppController), typeof(m_SceneManager), typeof(GeneralMenuManager),
         typeof(BottomMenuManager), typeof(MessageWindow),
     };
 
@@ -29,7 +30,7 @@ public static class Scenes
         {
             typeof(PostProcessingManager), typeof(GameCameraManager), typeof(HelixColorManager),
             typeof(CurvedWorldAnimationGeneralManager), typeof(InGameTimeScaleManager), typeof(InGameSFXManager),
-            typeof(InGameMusicManager), typeof(TouchPanelManager), typeof(HyperAppController), typeof(GameModeManager),
+            typeof(InGameMusicManager), typeof(TouchPanelManager), typeof(GameModeManager),
             typeof(InGameReflectionMapManager), typeof(BackGroundWorldManager), typeof(BackgroundEnvironmentManager),
             typeof(MainCylinderController), typeof(EnergyDischargeManager), typeof(DynamicDifficultyBalanceSystem),
             typeof(IntegratedDynamicResolutionSystem), typeof(DynamicQualitySystemManager),
@@ -42,18 +43,26 @@ public static class Scenes
             typeof(InGameTipsSystemManager), typeof(AvatarSelectCanvasManager), typeof(HyperLevelSelectCanvasManager),
             typeof(HyperShopManager), typeof(PrizeSpinnerGeneralManager), typeof(HyperChallengeCompletedCanvasManager),
             typeof(HyperChallengeHomeCanvasManager), typeof(EndlessDifficultyLogicSystem), typeof(GameSceneController),
+            typeof(RewardeBoltsBtnPrefabManager),
         },
         ["GeometrySlalomHome"] = new[]
         {
             typeof(HomePageController), typeof(HomePageCanvasManager), typeof(GameModesListCanvasManager),
             typeof(AvatarSelectCanvasManager), typeof(HyperChallengeHomeCanvasManager), typeof(PrizeSpinnerGeneralManager),
             typeof(RewardedChestButton), typeof(PlayerRankingController), typeof(ActiveChallengesBoxManager),
+            typeof(TopInfoPanel_PrefabManager), typeof(HyperChallengeButtonManager), typeof(PrizeSpinnerButtonManager),
+            typeof(SocialRandomButtonManager),
         },
         ["GeometrySlalomGameModeHome"] = new[] { typeof(GameModeLevelSelectCanvasManager), typeof(GameModeLevelSelectPageController) },
         ["LanguageSelect"] = new[] { typeof(LanguageSelectController) },
         ["LeaderboardsScene"] = new[] { typeof(LeaderboardsPageController) },
         ["NewContentAvailableScene"] = new[] { typeof(SingleObjectToTextureManager), typeof(CollectingEffectController), typeof(NewContentAvailableSceneController) },
-        ["ShopScene"] = new[] { typeof(ShopPageController) },
+        ["ShopScene"] = new[] { typeof(ShopPageController), typeof(StaticShopItemRewardedResource) },
+        // No script of src/ belongs to these: the achievements screen is the game services' own view, the others hold art only.
+        ["AchievementsScene"] = new Type[0],
+        ["AppSettingsScene"] = new Type[0],
+        ["TutorialScene"] = new Type[0],
+        ["SplashScreen"] = new Type[0],
     };
 
     /// <summary>Placeholder prefabs: path -> parts (child name or null for the root, tag, components).</summary>
@@ -115,6 +124,13 @@ public static class Scenes
         ["EnergyDischargeManager.ColliderObject"] = "Container",
     };
 
+    /// <summary>GameObject fields that point at a part of the prefab's own object: "Type.field" -> child name.</summary>
+    public static readonly Dictionary<string, string> FieldChildren = new Dictionary<string, string>
+    {
+        ["FlagPrefabManager.FlagTAKEN_COLLIDER"] = "FlagOK",
+        ["FlagPrefabManager.FlagFAILED_COLLIDER"] = "FlagMissed",
+    };
+
     /// <summary>Tags of the objects behind GameObject fields: "Type.field" -> tag.</summary>
     public static readonly Dictionary<string, string> FieldTags = new Dictionary<string, string>
     {
@@ -136,6 +152,9 @@ public static class Scenes
     {
         [typeof(ManualTrail)] = new[] { typeof(UnityEngine.LineRenderer) },
         [typeof(GameCameraManager)] = new[] { typeof(UnityEngine.Camera) },
+        [typeof(UnityEngine.UI.Button)] = new[] { typeof(UnityEngine.UI.Image) },
+        [typeof(HyperChallengeButtonManager)] = new[] { typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button) },
+        [typeof(PrizeSpinnerButtonManager)] = new[] { typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button) },
     };
 
     /// <summary>Components the object behind a GameObject field carries: "Type.field" -> components.</summary>
@@ -143,10 +162,12 @@ public static class Scenes
     {
         ["EnergyDischargeManager.ColliderObject"] = new[] { typeof(UnityEngine.BoxCollider) },
         ["StartPrefabColliderManager.GameObjectToTurnON"] = new[] { typeof(UnityEngine.MeshRenderer) },
+        ["EndPrefabColliderManager.GameObjectToTurnON"] = new[] { typeof(UnityEngine.MeshRenderer) },
         ["NewContentAvailableSceneController.StandardTextureObject"] = new[] { typeof(UnityEngine.UI.RawImage) },
+        ["PrizeSpinnerGeneralManager.PrizeSpinnerPrefab"] = new[] { typeof(PrizeSpinnerPrefabManager) },
     };
 
-    /// <summary>Inspector values of scene components that no asset holds.</summary>
+    /// <summary>Inspector values of scene components that no asset holds: a list's items, or one value for a plain field.</summary>
     public static readonly Dictionary<string, object[]> Values = new Dictionary<string, object[]>
     {
         ["InGameCommentaryActionSystem.GenEncouragement_labels"] = new object[] { "NICE!", "GREAT!", "AWESOME!", "AMAZING!", "UNSTOPPABLE!" },
@@ -155,5 +176,29 @@ public static class Scenes
         ["InGameMusicManager.audioSourceArray"] = new object[] { typeof(UnityEngine.AudioSource), typeof(UnityEngine.AudioSource) },
         ["InGameMusicManager.audioClipArray"] = new object[] { typeof(UnityEngine.AudioClip), typeof(UnityEngine.AudioClip) },
         ["PlayerRankingSystemManager.RankStepsList"] = new object[] { 500, 1500, 3000, 6000, 10000 },
+        // A rank-up is announced on the new-content screen with its gem prize (rank x step).
+        ["PlayerRankingSystemManager.NotifyNewContentsAvailable"] = new object[] { true },
+        ["PlayerRankingSystemManager.GemPrizeStep"] = new object[] { 50 },
+        ["RewardeBoltsBtnPrefabManager.BoltsToGive"] = new object[] { 100 },
+        ["AvatarIconPrefabManager.AvatarSelected_Color"] = new object[] { new UnityEngine.Color(0.3f, 1f, 0.4f, 1f) },
+        ["AvatarIconPrefabManager.AvatarAvailable_Color"] = new object[] { UnityEngine.Color.white },
+        ["AvatarIconPrefabManager.AvatarLocked_Color"] = new object[] { new UnityEngine.Color(0.3f, 0.3f, 0.3f, 1f) },
+        ["LevelItemPrefabManager.LevelCompletedColor"] = new object[] { new UnityEngine.Color(0.3f, 1f, 0.4f, 1f) },
+        ["LevelItemPrefabManager.LevelNotCompletedColor"] = new object[] { UnityEngine.Color.white },
+        ["LevelItemPrefabManager.LevelUnlockableColor"] = new object[] { new UnityEngine.Color(1f, 0.8f, 0.2f, 1f) },
+        ["LevelItemPrefabManager.LevelLockedColor"] = new object[] { new UnityEngine.Color(0.3f, 0.3f, 0.3f, 1f) },
+        // Switch of a release build (as MakeRealShopTransactions): the achievements are synced with game services at sign-in.
+        ["CrossPlatformNativesManager.CheckAndSyncGameServicesAtLogin"] = new object[] { true },
+        // Release switches: local notifications on; the bottom banner on until remote settings say otherwise.
+        ["LocalNotificationsManager.EnableLocalNotifications"] = new object[] { true },
+        ["RemoteCommunicationsManager.ShowBottomBanner"] = new object[] { true },
+        // The avatar list of the unlock-with-gems offers (new-content screen): names and their models.
+        ["mAvatarsList.AvatarList"] = new object[] { "Rocket", "Comet", "Saucer" },
+        ["mAvatarsList.AvatarPrefabsList"] = new object[] { typeof(UnityEngine.GameObject), typeof(UnityEngine.GameObject), typeof(UnityEngine.GameObject) },
+        // The level grid's medal icons: bronze, silver, gold.
+        ["HyperLevelIconPrefabManager.MedalIconsList"] = new object[] { typeof(UnityEngine.Sprite), typeof(UnityEngine.Sprite), typeof(UnityEngine.Sprite) },
+        // The revive offer: a run must last 5 s to earn it, and it counts down 5 s.
+        ["GameSceneController.SecondForRevive"] = new object[] { 5 },
+        ["ReviveCanvasManager.SecondsToCount"] = new object[] { 5 },
     };
 }

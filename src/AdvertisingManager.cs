@@ -23,7 +23,7 @@ public class AdvertisingManager : MonoBehaviour
     [SerializeField] int VideoAdsInterval = 180;   // secondi minimi tra due video in-game
     [SerializeField] int interstitialsShowIndex = 3; // un interstitial ogni N richieste
 
-    System.DateTime lastVideoAdsReset;
+    float lastVideoAdsReset; // Time.realtimeSinceStartup dell'ultimo azzeramento
     int interstitialRequestsIndex;
     bool isBannerRequested;
     int bannerAttempts;
@@ -32,7 +32,7 @@ public class AdvertisingManager : MonoBehaviour
     {
         current = this;
         // Il primo video in-game arriva solo dopo un intervallo intero dall'avvio.
-        lastVideoAdsReset = System.DateTime.UtcNow;
+        lastVideoAdsReset = Time.realtimeSinceStartup;
     }
 
     /// <summary>
@@ -154,7 +154,7 @@ public class AdvertisingManager : MonoBehaviour
     {
         if (MyDataManager.playerData.isProVersion) return false;
         if (RemoteCommunicationsManager.current != null && !RemoteCommunicationsManager.current.ShowVideoAds) return false;
-        if ((System.DateTime.UtcNow - lastVideoAdsReset).TotalSeconds < VideoAdsInterval) return false;
+        if (Time.realtimeSinceStartup - lastVideoAdsReset < VideoAdsInterval) return false;
 
         if (mUnityVideoAdsProvider != null && mUnityVideoAdsProvider.ShowVideoAds())
         {
@@ -190,7 +190,7 @@ public class AdvertisingManager : MonoBehaviour
 
     public void ResetVideoAdsTimer()
     {
-        lastVideoAdsReset = System.DateTime.UtcNow;
+        lastVideoAdsReset = Time.realtimeSinceStartup;
     }
 
     public void ResetInterstitialRequestsIndex()

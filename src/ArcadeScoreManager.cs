@@ -91,14 +91,14 @@ public class ArcadeScoreManager : MonoBehaviour {
     /// <functionExplainedWith_AI>
     /// The `GetHighScore` function takes in a string `ScoreGroupStringID`, a `GameMode` value `gameMode`, and an optional integer parameter `LevelNumber`.
     /// It then iterates through a list called `HighScoreList` in `MyDataManager` to find an `ActualScore` object that matches the given parameters.
-    /// If `gameMode` is equal to `GameMode.Adventure`, it checks if `ScoreGroupStringID` and `LevelNumber` match the corresponding values in each `ActualScore` object.
+    /// If `gameMode` is equal to `GameMode.Adventure` or `GameMode.Normal`, it checks if `ScoreGroupStringID` and `LevelNumber` match the corresponding values in each `ActualScore` object.
     /// If `gameMode` is equal to `GameMode.Endless`, it checks if only `ScoreGroupStringID` matches.
     /// </functionExplainedWith_AI>
     public ActualScore GetHighScore(string ScoreGroupStringID, GameMode gameMode, int LevelNumber = -1)
     {
-        // Adventure entries are matched by group, mode and level. Endless entries are matched by
+        // Adventure and Normal (level) entries are matched by group, mode and level. Endless entries are matched by
         // group and mode only, and LevelNumber is ignored. Any other mode returns null.
-        if (gameMode == GameMode.Adventure)
+        if (gameMode == GameMode.Adventure || gameMode == GameMode.Normal)
         {
             foreach (ActualScore mActualScore in MyDataManager.highScore.HighScoreList)
             {
@@ -386,7 +386,7 @@ public class ArcadeScoreManager : MonoBehaviour {
 
 
     /// <functionExplainedWith_AI>
-    /// The `UpdateHighScore` function replaces the entry of the high score list that matches the given `ActualScore` (same score group and game mode, and same level in Adventure mode) and saves the list.
+    /// The `UpdateHighScore` function replaces the entry of the high score list that matches the given `ActualScore` (same score group and game mode, and same level in Adventure and Normal mode) and saves the list.
     /// </functionExplainedWith_AI>
     void UpdateHighScore(ActualScore actualScore)
     {
@@ -408,7 +408,7 @@ public class ArcadeScoreManager : MonoBehaviour {
                     break;
                 }
             }
-            else if (actualScore.gameMode == GameMode.Adventure)
+            else if (actualScore.gameMode == GameMode.Adventure || actualScore.gameMode == GameMode.Normal)
             {
 
                 if (MyDataManager.highScore.HighScoreList[a].ScoreGroupStringID == actualScore.ScoreGroupStringID &&

@@ -85,7 +85,7 @@ public class AvatarEnergyChargeController : MonoBehaviour
                 GameCameraManager.current.StartVibrato(0.4f);
             }
         }
-        else if (CurrentCharge> MinCharge && (CurrentCharge < MaxCharge))
+        else if (CurrentCharge >= MinCharge && (CurrentCharge < MaxCharge))
         {
             
             MaxChargeHasBeenNotified = false;

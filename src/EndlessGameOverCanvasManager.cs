@@ -102,7 +102,7 @@ public class EndlessGameOverCanvasManager : MonoBehaviour
     
         GameModeTitle_TMP.text = GameModeTitle;
 
-        ActualScore previousHighScore = ArcadeScoreManager.current.GetHighScore(GameModeStringID, CurrentGameMode, -1);
+        ActualScore previousHighScore = ArcadeScoreManager.current.GetHighScore(GameModeStringID, CurrentGameMode, currentLevel);
         // Hidden until the bolt count-up ends; AddingBolts then shows it.
         BestScore_TMP.gameObject.SetActive(false);
         ActualScore currentScore = new ActualScore();
@@ -305,6 +305,9 @@ public class EndlessGameOverCanvasManager : MonoBehaviour
             {
                 Debug.Log("LEVEL previousHighScore.score: NULL isLevelCompleted" + isLevelCompleted);
             }
+
+            // Stored per level: the level lists read stars and completion from here.
+            ArcadeScoreManager.current.IsHighScore(currentScore);
         }
 
 
@@ -622,8 +625,8 @@ public class EndlessGameOverCanvasManager : MonoBehaviour
             HyperScoreManager.current.UpdateTotalScore(LevelScore,0);
             // Shown as 1-based, the same as the level label.
             HyperCurrentLevel_TMP.text = "SCR " + (LevelNumber + 1).ToString();
-            // Endless displays the session score plus this round's score.
-            HyperCurrentScore_TMP.text = (HyperScoreManager.current.GetCurrentSessionScore() + LevelScore).ToString();
+            // Endless displays the session score, which already holds this round's score.
+            HyperCurrentScore_TMP.text = HyperScoreManager.current.GetCurrentSessionScore().ToString();
             HyperPercentCompleted_TMP.gameObject.SetActive(false);
             if (HyperScoreManager.current.IsSessionScoreRecord())
             {

@@ -113,9 +113,8 @@ public class InGameMusicManager : MonoBehaviour
 
     int ChoseClipToPlay()
     {
-        // The int overload excludes the upper bound, so this picks from index 0 to Length - 2 and
-        // the last clip is never chosen; with a single clip the range is 0 to 0.
-        return UnityEngine.Random.Range(0, (audioClipArray.Length - 1));
+        // The int overload excludes the upper bound, so this picks any index from 0 to Length - 1.
+        return UnityEngine.Random.Range(0, audioClipArray.Length);
     }
 
 

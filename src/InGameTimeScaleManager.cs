@@ -32,13 +32,12 @@ public class InGameTimeScaleManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Priority order: GameSceneController requests always apply, bullet time needs canChangeTime,
-    /// and in-game events also need bullet time to be off. Other request types, such as
-    /// GameStatusChange, change nothing here.
+    /// Priority order: GameSceneController and GameStatusChange requests always apply, bullet time
+    /// needs canChangeTime, and in-game events also need bullet time to be off.
     /// </summary>
     private void ChangeTime(float newTimeScale, InGameTimeScaleManagerRequestType RequestType, float timeToResetToDefault = -1f)
     {
-        if (RequestType == InGameTimeScaleManagerRequestType.GameSceneController)
+        if (RequestType == InGameTimeScaleManagerRequestType.GameSceneController || RequestType == InGameTimeScaleManagerRequestType.GameStatusChange)
         {
             Time.timeScale = newTimeScale;
         }

@@ -28,6 +28,7 @@ public class InGameTipsSystemManager : MonoBehaviour
     System.TimeSpan ElapsedTime;
 
     bool RunCheckCycle;
+    Coroutine TipCycleRoutine;
     
     void Awake()
     {
@@ -71,9 +72,11 @@ public class InGameTipsSystemManager : MonoBehaviour
         ElapsedTime = new System.TimeSpan();
         RunCheckCycle = false;
         ListOfTips = GameModeManager.current.CurrentGameMode_SO.ListOfTips;        
-        // A new enumerator instance is not the running coroutine, so this call does not stop a
-        // cycle that is already running.
-        StopCoroutine(CheckForTipCycle());
+        // Stops the cycle already running, so a new start never leaves two cycles.
+        if (TipCycleRoutine != null)
+        {
+            StopCoroutine(TipCycleRoutine);
+        }
     }
 
     IEnumerator CheckForTipCycle()
@@ -116,7 +119,7 @@ public class InGameTipsSystemManager : MonoBehaviour
         else
         {
             TipToShow = ListOfTips[TipIndexToShow];
-            StartCoroutine(CheckForTipCycle());
+            TipCycleRoutine = StartCoroutine(CheckForTipCycle());
         }
     }
 

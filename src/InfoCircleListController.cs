@@ -42,8 +42,10 @@ public class InfoCircleListController : MonoBehaviour
             LockedContentManager.current.LoadUnlockedContentListCache();
         }
 
-        StartCoroutine(GenerateItinerariSummaryData());
+        summaryRoutine = StartCoroutine(GenerateItinerariSummaryData());
     }
+
+    Coroutine summaryRoutine;
 
     IEnumerator GenerateItinerariSummaryData()
     {
@@ -70,7 +72,7 @@ public class InfoCircleListController : MonoBehaviour
 
     void OnDisable()
     {
-        StopCoroutine(GenerateItinerariSummaryData());
+        if (summaryRoutine != null) StopCoroutine(summaryRoutine);
     }
 
     void DrawInterface()

@@ -30,6 +30,9 @@ public class InternalAnalyticsManager : MonoBehaviour {
     void Awake(){
 
 		current = this;
+		// Start of this launch: AppIsReadyLoadingTimeEvent sends the loading time once, then sets the flag.
+		PlayerPrefs.SetString ("AppStartDateTime", DateTime.UtcNow.ToBinary ().ToString ());
+		PlayerPrefs.SetInt ("AppStartDateTimeHasBennSaved", 0);
 	}
 
 	
@@ -83,8 +86,7 @@ public class InternalAnalyticsManager : MonoBehaviour {
 						
 		IsFirstEverPlay ();
 
-		// Returns whenever the flag is 1, and 1 is also the default, so the loading-time event is
-		// skipped unless something elsewhere has stored a different value.
+		// Already sent in this launch (Awake clears the flag).
 		if (PlayerPrefs.GetInt ("AppStartDateTimeHasBennSaved", 1) == 1) {
 			return;
 		}
@@ -116,8 +118,7 @@ public class InternalAnalyticsManager : MonoBehaviour {
 	}
 			
 	/// <summary>
-	/// The first-play flag is only stored when Firebase is enabled, so with Firebase off the
-	/// AppsFlyer event is sent on every call.
+	/// The first play of the install goes to AppsFlyer (and Firebase when enabled), once.
 	/// </summary>
 	void IsFirstEverPlay(){
 		//Firsttime ever play
@@ -127,12 +128,12 @@ public class InternalAnalyticsManager : MonoBehaviour {
 		}
 		//by appsflyer
 		internalAppsFlyerSDKController.current.SendFirstAppStartEvent ();
+		PlayerPrefs.SetInt ("AnalyticsIsFirstEverPlay", 1);
 
 
 		if(EnableFirebaseAnalytics){
 
 				FirebaseAnalytics.LogEvent ("Game_Start");
-				PlayerPrefs.SetInt ("AnalyticsIsFirstEverPlay", 1);
 
 				if (!m_AppController.current.isReleaseVersion) {
 					Debug.LogWarning ("IsFirstEverPlay!!!!!!!!!!!");

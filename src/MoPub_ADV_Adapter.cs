@@ -48,7 +48,7 @@ public class MoPub_ADV_Adapter : MonoBehaviour
     {
         // Any stored value other than 0 counts as consent. A missing key reads as 0, so consent is
         // revoked until a response has been saved.
-        bool HasGDPRConsent = ((PlayerPrefs.GetInt("AppStart_GDPRConsentResponse") == 0) ? false : true);
+        HasGDPRConsent = ((PlayerPrefs.GetInt("AppStart_GDPRConsentResponse") == 0) ? false : true);
         Debug.Log("MoPub GDPR CONSENT CHECK:" + HasGDPRConsent);
         if (HasGDPRConsent)
         {
@@ -328,11 +328,8 @@ public class MoPub_ADV_Adapter : MonoBehaviour
                 // The next rewarded video is requested as soon as this one is shown, so one is
                 // loading while the player watches.
                 RequestRewardedAds(GetRewardedVideoAdsUnitID());                
-                // HasGDPRConsent is set only by OnConsentStatusChangedEvent; the local variable in
-                // CheckAndSetGDPRConsent does not change it. While it is false, the reward is
-                // granted by this timer half a second after the show call.
-                // OnRewardedVideoShownEvent also calls GiveRewardActions, so each path runs the
-                // reward steps on its own.
+                // OnRewardedVideoShownEvent grants the reward; without GDPR consent this timer also
+                // grants it half a second after the show call.
                 if (!HasGDPRConsent) Invoke("GiveRewardActions", 0.5f);
                 
                 return true;

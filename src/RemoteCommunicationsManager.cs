@@ -113,10 +113,9 @@ public class RemoteCommunicationsManager : MonoBehaviour
         ADSRewardedChestButton_IntervalMinutes = RemoteSettings.GetInt("ADSRewardedChestButton_IntervalMinutes", ADSRewardedChestButton_IntervalMinutes);
         Debug.Log("RemoteCommunicationsManager: ADSRewardedChestButton_IntervalMinutes:" + ADSRewardedChestButton_IntervalMinutes.ToString());
        
-        // The ad manager receives VideoAdsInterval before the "Adv_ADFrequency" override below,
-        // which only takes effect on the next update.
-        SetAdvertisingFrequency(ADSManagerFrequency, VideoAdsInterval,interstitialsShowIndex);
+        // The "Adv_ADFrequency" override is read first, so the ad manager receives it in this update.
         VideoAdsInterval = RemoteSettings.GetInt("Adv_ADFrequency", VideoAdsInterval);
+        SetAdvertisingFrequency(ADSManagerFrequency, VideoAdsInterval,interstitialsShowIndex);
 
         UnlockWGems_GemsStep = RemoteSettings.GetInt("UnlockWithGems_GemsStep", UnlockWGems_GemsStep);
         UnlockWGems_MaxMultiplier = RemoteSettings.GetInt("UnlockWithGems_MaxMultiplier", UnlockWGems_MaxMultiplier);

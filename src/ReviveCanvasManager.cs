@@ -341,9 +341,11 @@ public class ReviveCanvasManager : MonoBehaviour
         yield return null;
     }
 
+    Coroutine CountDownRoutine;
+
     void StartCountDown()
     {
-        StartCoroutine(CountDownCycle());
+        CountDownRoutine = StartCoroutine(CountDownCycle());
     }
 
     /// <summary>
@@ -357,8 +359,7 @@ public class ReviveCanvasManager : MonoBehaviour
         SecondsRemaining = SecondsToCount;
         float currentSecond;
         float currentCountdown = SecondsToCount;
-        // Ends early once ShouldCountDown is cleared by a purchase or a close; the finishing lines
-        // below then still run.
+        // Runs to the end only when the time is up; a purchase or a close stops it in StopCountDown.
         while (ShouldCountDown && (SecondsRemaining > 0))
         {
             currentSecond = 1;
@@ -403,9 +404,13 @@ public class ReviveCanvasManager : MonoBehaviour
 
     void StopCountDown()
     {
-        // Clearing the flag is what ends CountDownCycle at its next check.
+        // Stops the running countdown, so its closing lines (ad button hidden, failure haptic) do
+        // not run after a revive or a close.
         ShouldCountDown = false;
-        StopCoroutine(CountDownCycle());
+        if (CountDownRoutine != null)
+        {
+            StopCoroutine(CountDownRoutine);
+        }
     }
 
     /// <summary>

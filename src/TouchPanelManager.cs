@@ -158,12 +158,13 @@ public class TouchPanelManager : MonoBehaviour {
         MainCylinderController.current.StartConsumingTurbo();
 
         DeltaRotation = 0;
+        // Each touch may snap one step again, whatever the shockwave controls.
+        hasSnapped = false;
 
         if (ReleaseShockwaveOnPointerUp) {
             GameSceneController.current.ReleaseEnergy();
         }
         else if (ReleaseShockwaveOnFrontSwipe) {
-            hasSnapped = false;
             if (VerticalDrag >= VerticalDragForAction) {
                 GameSceneController.current.ReleaseEnergy();
             }

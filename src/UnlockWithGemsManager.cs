@@ -74,6 +74,7 @@ public class UnlockWithGemsManager : MonoBehaviour
         ArcadeLockedContentsManager.current.UnlockHyperContent(contentCode, ContentAvailableType.Avatar, false);
         PlayerPrefs.SetInt(UnlocksCountKey, unlocksCount + 1);
         LastUnlockSucceeded = true;
+        InternalAnalyticsManager.current.UnlockAvatarWithGems(id);
         Debug.Log("UnlockWithGemsManager: unlocked " + contentCode + " for " + LastPrice + " gems");
     }
 

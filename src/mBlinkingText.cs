@@ -9,16 +9,17 @@ public class mBlinkingText : MonoBehaviour
     [SerializeField] TextMeshProUGUI TextToBlink;
 
     bool CanBlink = true;
+    Coroutine blinking;
     private void OnEnable()
     {
         // Reset so re-enabling restarts blinking.
         CanBlink = true;
-        StartCoroutine(BlinkingCycle());
+        blinking = StartCoroutine(BlinkingCycle());
     }
     private void OnDisable()
     {
         CanBlink = false;
-        StopCoroutine(BlinkingCycle());
+        StopCoroutine(blinking);
     }
     /// <summary>
     /// Visible 1.5 s, hidden 0.5 s, a 2 s cycle.

@@ -8,16 +8,17 @@ public class mBlinkngObject : MonoBehaviour
     [SerializeField] GameObject ObjToBlink;
 
     bool CanBlink = true;
+    Coroutine blinking;
     private void OnEnable()
     {
         // Reset so re-enabling restarts blinking.
         CanBlink = true;
-        StartCoroutine(BlinkingCycle());
+        blinking = StartCoroutine(BlinkingCycle());
     }
     private void OnDisable()
     {
         CanBlink = false;
-        StopCoroutine(BlinkingCycle());
+        StopCoroutine(blinking);
     }
     /// <summary>
     /// Active 1.5 s, inactive 0.5 s, a 2 s cycle.

@@ -89,6 +89,7 @@ public static class MoPubAndroid
         MoPubBase.Consent.Status old = sdk.consentStatus;
         if (old == status) return;
         sdk.consentStatus = status;
+        System.IO.File.WriteAllText(MoPubManager.ConsentFile, status.ToString());
         MoPubManager.ConsentStatusChanged(old, status, status == MoPubBase.Consent.Status.Consented);
     }
 }

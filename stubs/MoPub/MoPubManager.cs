@@ -1,5 +1,6 @@
 // Stand-in for the MoPub Unity plug-in's MoPubManager (ads SDK; not rebuilt): the SDK's static events, raised on a later
-// engine frame (as the native SDK's callbacks arrive) from a hidden object kept across scene loads.
+// engine frame (as the native SDK's callbacks arrive) from a hidden object kept across scene loads. As on a device, the
+// consent status outlives the app (persistentDataPath/MoPubConsent.txt): a launch that sets the same status raises no event.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -52,9 +53,13 @@ public class MoPubManager : MonoBehaviour
             var go = new GameObject("MoPubManager");
             DontDestroyOnLoad(go);
             instance = go.AddComponent<MoPubManager>();
+            string saved = System.IO.File.Exists(ConsentFile) ? System.IO.File.ReadAllText(ConsentFile).Trim() : "";
+            if (Enum.TryParse(saved, out MoPubBase.Consent.Status status)) instance.consentStatus = status;
         }
         return instance;
     }
+
+    internal static string ConsentFile { get { return System.IO.Path.Combine(Application.persistentDataPath, "MoPubConsent.txt"); } }
 
     // Accoda un callback dell'SDK: parte al prossimo frame del motore.
     static void Post(Action action) { Get().pending.Add(action); }

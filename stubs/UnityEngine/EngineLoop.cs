@@ -28,6 +28,7 @@ namespace UnityEngine
             AssetBundle.Reset();
             PlayerPrefs.Reset();
             Resources.Reset();
+            RemoteSettings.Clear();
             Debug.Reset();
             EventSystems.EventSystem.current = null;
         }

@@ -12,7 +12,11 @@ namespace UnityEngine.UI
         [SerializeField] protected Color m_Color = Color.white;
         [SerializeField] protected Material m_Material;
         public virtual Color color { get => m_Color; set => m_Color = value; }
-        public virtual Material material { get => m_Material; set => m_Material = value; }
+        // As in Unity: with no material set, a graphic reports the default UI material, never null.
+        static Material s_DefaultGraphicMaterial;
+        public static Material defaultGraphicMaterial => s_DefaultGraphicMaterial ??= new Material();
+        public virtual Material defaultMaterial => defaultGraphicMaterial;
+        public virtual Material material { get => m_Material != null ? m_Material : defaultMaterial; set => m_Material = value; }
         public virtual Material materialForRendering => material;
         public bool raycastTarget { get; set; } = true;
         public virtual Texture mainTexture => null;
