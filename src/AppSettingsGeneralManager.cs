@@ -85,16 +85,6 @@ public class AppSettingsGeneralManager : MonoBehaviour
         }
     }
 
-    public void SetHapticFeedback(bool enabled, bool save)
-    {
-        HapticFeedback = enabled;
-
-        if (save)
-        {
-            MyDataManager.playerData.HapticFeedback = enabled;
-            MyDataManager.current.SavePlayerData();
-        }
-    }
 
     public QualitySettingsScriptableObject GetCurrentQualitySettingsScriptableObject()
     {

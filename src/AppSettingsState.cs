@@ -1,142 +1,16 @@
-using UnityEngine;
-
 /// <summary>
 /// App settings screen state. Opening the language picker from here brings the player back to settings.
 /// </summary>
-public class AppSettingsState : IAppStates
+public class AppSettingsState : AppStateBase
 {
-    private readonly AppStatesManager appStatesManager;
-
-    public AppSettingsState(AppStatesManager AppStatesManager)
-    {
-        //first we set the scene to load
-        SceneToLoadName = "AppSettingsScene";
-        appStatesManager = AppStatesManager;
-    }
-
-    //now the manager can access the SceneToLoadName of each Appstate without brutal switch
-    public string SceneToLoadName { get; set; }
-
-    public void StartState()
-    {
-        // Schermata di menu: niente bottom menu, musica del menu.
-        appStatesManager.SetBottomMenuVisibility(false);
-        mSoundsManager.current.PlayMusic();
-    }
-
-    public void UpdateState()
+    public AppSettingsState(AppStatesManager AppStatesManager) : base(AppStatesManager, "AppSettingsScene", true)
     {
     }
 
-    //here we define state switch method methods.
-
-    public void ToSplashScreenState()
-    {
-        appStatesManager.LoadScene(appStatesManager.splashScreenPageState.SceneToLoadName);
-        appStatesManager.SetCurrentState(appStatesManager.splashScreenPageState);
-    }
-
-    public void ToMainPage()
-    {
-        // Main, game, level select e achievements passano prima dalla schermata dei nuovi contenuti.
-        if (NewContentsAvailableGeneralManager.current.AreContentsAvailable())
-        {
-            NewContentsAvailableGeneralManager.current.StateToGo = appStatesManager.mainPageState;
-            ToNewContentAvailableState();
-        }
-        else
-        {
-            appStatesManager.LoadScene(appStatesManager.mainPageState.SceneToLoadName);
-            appStatesManager.SetCurrentState(appStatesManager.mainPageState);
-        }
-    }
-
-    public void ToGamePage()
-    {
-        if (NewContentsAvailableGeneralManager.current.AreContentsAvailable())
-        {
-            NewContentsAvailableGeneralManager.current.StateToGo = appStatesManager.gamePageState;
-            ToNewContentAvailableState();
-        }
-        else
-        {
-            appStatesManager.LoadScene(appStatesManager.gamePageState.SceneToLoadName);
-            appStatesManager.SetCurrentState(appStatesManager.gamePageState);
-        }
-    }
-
-    public void ToLevelSelectPage()
-    {
-        if (NewContentsAvailableGeneralManager.current.AreContentsAvailable())
-        {
-            NewContentsAvailableGeneralManager.current.StateToGo = appStatesManager.levelSelectPageState;
-            ToNewContentAvailableState();
-        }
-        else
-        {
-            appStatesManager.LoadScene(appStatesManager.levelSelectPageState.SceneToLoadName);
-            appStatesManager.SetCurrentState(appStatesManager.levelSelectPageState);
-        }
-    }
-
-    public void ToShopPage()
-    {
-        // Shop, leaderboards, lingua, impostazioni e tutorial si aprono direttamente.
-        appStatesManager.LoadScene(appStatesManager.shopPageState.SceneToLoadName);
-        appStatesManager.SetCurrentState(appStatesManager.shopPageState);
-    }
-
-    public void ToLeaderboardsPage()
-    {
-        appStatesManager.LoadScene(appStatesManager.leaderboardsPageState.SceneToLoadName);
-        appStatesManager.SetCurrentState(appStatesManager.leaderboardsPageState);
-    }
-
-    public void ToNewContentAvailableState()
-    {
-        appStatesManager.LoadScene(appStatesManager.newContentAvailableState.SceneToLoadName);
-        appStatesManager.SetCurrentState(appStatesManager.newContentAvailableState);
-    }
-
-    public void ToLanguageSelectState()
+    public override void ToLanguageSelectState()
     {
         // Dopo la scelta della lingua si torna alle impostazioni.
         appStatesManager.languageSelectState.ReturnToAppSettingsPage = true;
-        appStatesManager.LoadScene(appStatesManager.languageSelectState.SceneToLoadName);
-        appStatesManager.SetCurrentState(appStatesManager.languageSelectState);
-    }
-
-    public void ToAchievementsState()
-    {
-        if (NewContentsAvailableGeneralManager.current.AreContentsAvailable())
-        {
-            NewContentsAvailableGeneralManager.current.StateToGo = appStatesManager.achievementsPageState;
-            ToNewContentAvailableState();
-        }
-        else
-        {
-            appStatesManager.LoadScene(appStatesManager.achievementsPageState.SceneToLoadName);
-            appStatesManager.SetCurrentState(appStatesManager.achievementsPageState);
-        }
-    }
-
-    public void ToAppSettingsPage()
-    {
-        appStatesManager.LoadScene(appStatesManager.appSettingsState.SceneToLoadName);
-        appStatesManager.SetCurrentState(appStatesManager.appSettingsState);
-    }
-
-    public void ToTutorialPage()
-    {
-        appStatesManager.LoadScene(appStatesManager.tutorialSceneState.SceneToLoadName);
-        appStatesManager.SetCurrentState(appStatesManager.tutorialSceneState);
-    }
-
-    ///<summary>
-    ///Runs the commands of this state's scene (message window buttons, scene buttons); unknown commands are ignored.
-    ///</summary>
-    public void ExecCommand(string Command)
-    {
-        Debug.Log("ExecCommand for State: " + GetType() + " Requested Command: " + Command);
+        base.ToLanguageSelectState();
     }
 }

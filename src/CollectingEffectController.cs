@@ -10,25 +10,19 @@ public class CollectingEffectController : MonoBehaviour
     public float _emissionRate = 0.1f; // secondi tra due gemme
     [SerializeField] ParticleSystem GemsParticleSystem;
 
-    public int EmittedCount { get; private set; }
     Coroutine emitting;
 
     public void CollectItem(int count)
     {
         Debug.Log("CollectingEffectController CollectItem: " + count + " every " + _emissionRate + "s");
         if (emitting != null) StopCoroutine(emitting);
-        EmittedCount = 0;
         emitting = StartCoroutine(EmitGems(count));
     }
 
     IEnumerator EmitGems(int count)
     {
         if (GemsParticleSystem != null) GemsParticleSystem.Play();
-        for (int i = 0; i < count; i++)
-        {
-            EmittedCount++;
-            yield return new WaitForSeconds(_emissionRate);
-        }
+        yield return new WaitForSeconds(_emissionRate * count);
         if (GemsParticleSystem != null) GemsParticleSystem.Stop();
     }
 }

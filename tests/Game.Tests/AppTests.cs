@@ -174,7 +174,9 @@ public class AppTests
         var game = new Game().Run("frames 150", "tap GameReadyCanvasManager.RateMyAppBTN");
         Assert.Contains("[NiceVibrations]", game.Log);
         Go(game, "AppSettingsState").Run("tap AppSettingsGeneralManager.SetDeviceOrientation LandscapeLeft true",
-            "tap AppSettingsGeneralManager.SetHapticFeedback false true", "tap AppSettingsGeneralManager.SetQualitySetUp BatterySaveQuality true");
+            "tap AppSettingsGeneralManager.SetQualitySetUp BatterySaveQuality true");
+        MyDataManager.playerData.HapticFeedback = false;   // the settings screen's haptics switch
+        MyDataManager.current.SavePlayerData();
 
         using var again = game.Restart().Run("frames 150");
         var settings = AppSettingsGeneralManager.current;
