@@ -430,7 +430,9 @@ public class NewContentAvailableSceneController : MonoBehaviour
     {
         HapticSystemInternalManager.current.DoFeedback(HapticFeedbacksInGameType.SelectionChange);
         CollectAudio.Play();
-        // A negative punch makes the panel briefly shrink as feedback.
+        // A negative punch makes the panel briefly shrink as feedback; the show punch still running
+        // is killed first, so it cannot go on scaling the next item's panel.
+        ItemPanelTween.Kill();
         ItemPanelTween = ItemPanel_GO.transform.DOPunchScale(new Vector3(-0.2f, -0.2f, -0.2f), 1f, 10, 1);
 
         if (contentAvailableItem.type == ContentAvailableType.newAppVersion)

@@ -166,6 +166,18 @@ public class AroundTests
     }
 
     [Fact]
+    public void Job16_NewContent_AnItemCollectedMidPunchLeavesTheNextItemsPanelAtItsSize()
+    {
+        using var game = new Game().Run("frames 150", "tap ArcadeScoreManager.AddAchievementsScore 600", Home);
+        for (int i = 0; i < 200 && Live<NewContentAvailableSceneController>() == null; i++) game.Run("frames 1");
+        var panel = (GameObject)typeof(NewContentAvailableSceneController).GetField("ItemPanel_GO", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .GetValue(Live<NewContentAvailableSceneController>());
+        game.Run("frames 20", "tap NewContentAvailableSceneController.Collect_BTN", "frames 300");
+        Assert.True(panel.activeSelf);
+        Assert.Equal(Vector3.one, panel.transform.localScale);
+    }
+
+    [Fact]
     public void Job17_Missions_TheHomeBoxShowsProgress_GoPlaysAFittingGame_TheRewardIsCollectedAfterTheGameOver()
     {
         using var game = new Game().Run("frames 150", Home, "frames 60");
