@@ -219,7 +219,7 @@ public class GameHost
             var go = Child(owner, name).gameObject;
             if (Scenes.Siblings.TryGetValue(t, out var with)) foreach (var w in with) Add(go, w);
             var c2 = Add(go, t);
-            if (t.Assembly == typeof(GameHost).Assembly || t.Assembly == typeof(GamePageState).Assembly) Fill(c2);
+            if (t.Assembly == typeof(GamePageState).Assembly) Fill(c2);
             return c2;
         }
         if (typeof(Object).IsAssignableFrom(t) && !t.IsAbstract)
