@@ -371,7 +371,7 @@ public class GameHost
         else Input.SetTouches(new Touch { fingerId = 0, position = pos, deltaPosition = Vector2.zero, phase = TouchPhase.Stationary });
     }
 
-    /// <summary>What a button's onClick does: the method of the live instance of the type.</summary>
+    /// <summary>What a button's onClick does: the public method of the live instance of the type.</summary>
     public object Tap(string typeAndMethod, string arg = null)
     {
         int dot = typeAndMethod.LastIndexOf('.');
@@ -380,7 +380,7 @@ public class GameHost
         if (target == null) throw new InvalidOperationException("no live " + type.Name);
         // One argument (spaces kept), or one word a parameter when no one-parameter method fits.
         var words = arg == null ? new string[0] : new[] { arg };
-        var named = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(m => m.Name == typeAndMethod.Substring(dot + 1)).ToList();
+        var named = type.GetMethods(BindingFlags.Instance | BindingFlags.Public).Where(m => m.Name == typeAndMethod.Substring(dot + 1)).ToList();
         var ms = named.Where(m => m.GetParameters().Length == words.Length).ToList();
         if (ms.Count == 0 && arg != null)
         {

@@ -202,6 +202,8 @@ public class AppTests
         Assert.Equal(3, Object.FindObjectsOfType<ShopItemPrefabManager>().Length);
         Assert.Equal("$0.99", Item("shopItem_GemsSmall").Price);
         Assert.Single(Object.FindObjectsOfType<RestorePurchasesPrefabManager>());
+        game.Run("tap ShopPageController.GiveProductToPlayer 01_GemsSmall false");      // private: no button reaches it
+        Assert.Contains("MissingMethodException: ShopPageController.GiveProductToPlayer", game.Log);
 
         Item("shopItem_GemsSmall").BuyProduct_BTN();
         Item("shopItem_NoAds").BuyProduct_BTN();
