@@ -74,6 +74,17 @@ public class AppSettingsGeneralManager : MonoBehaviour
         }
     }
 
+    public void SetHapticFeedback(bool on, bool save)
+    {
+        HapticFeedback = on;
+
+        if (save)
+        {
+            MyDataManager.playerData.HapticFeedback = on;
+            MyDataManager.current.SavePlayerData();
+        }
+    }
+
     public void SetQualitySetUp(QualitySetUp setup, bool save)
     {
         currentQualitySetup = setup;

@@ -77,6 +77,8 @@ public class AppStatesManager : MonoBehaviour
             statesHistory.Add(currentState);
         }
 
+        // Leaving the language picker, with or without a pick, ends its return to the settings.
+        if (currentState == languageSelectState && state != languageSelectState) languageSelectState.ReturnToAppSettingsPage = false;
         currentState = state;
         Debug.Log("AppStatesManager SetCurrentState: " + state.GetType());
         state.StartState();

@@ -431,9 +431,9 @@ public class GameSceneController : MonoBehaviour
 
             mReviveCanvasManager.OpenCanvas(ReviveLives);
 
-            // A crash raises the difficulty balance index, by 1 in Classic and 2 in Endless, while
-            // a completed level lowers it by 3.
-            if (mAppStatesManager.gamePageState.CurrentGameMode == GameMode.Classic)
+            // A crash raises the difficulty balance index, by 1 in Normal (or Classic) levels and 2 in
+            // Endless, while a completed level lowers it by 3.
+            if (mAppStatesManager.gamePageState.CurrentGameMode == GameMode.Classic || mAppStatesManager.gamePageState.CurrentGameMode == GameMode.Normal)
             {
                 DynamicDifficultyBalanceSystem.current.UpdateDifficultyBalanceIndex(1f);
             }

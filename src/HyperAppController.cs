@@ -86,6 +86,9 @@ public class HyperAppController : MonoBehaviour {
 
         int LevelSettingToLoad = -1;
 
+        // The level a screen picked for a Normal game (home, level select, missions) is the one played.
+        if (mAppStatesManager.gamePageState.CurrentGameMode == GameMode.Normal) { LevelToPlay = mAppStatesManager.gamePageState.ActualLevelNumber; }
+
         if (LevelToPlay >= actualLevelsCount) {
             // With 20 levels and LevelToPlay 23: additional levels are 15, (23-5)%15 = 3, so index
             // 8 is loaded with seed offset 3. A list of exactly five levels would make this a

@@ -285,9 +285,10 @@ public class HyperGameSummaryInfoCanvasManager : MonoBehaviour
     //---------------------------------------------------------
     void UpdateLevelMedal(int medalIndex)
     {
-        // The medal is stored for the current mode and the level number.
+        // The medal is stored for the current mode and the level just played (the summary may open after
+        // SetNextLevelIndex has moved the page state on).
         HyperScoreManager.current.SetLevelMedal(GameModeManager.current.CurrentGameMode_SO.GameModeFIXEDStringID,
-                                           mAppStatesManager.gamePageState.ActualLevelNumber, //it is manged throutghout the app
+                                           InGameCanvasManager.current.GetCurrentLevel(),
                                            medalIndex);
     }
 

@@ -4,6 +4,5 @@
 public enum PrizeSpinnerContext
 {
     SpinnerWindow,
-    ChallengePrize,
-    FreeSpinTime
+    ChallengePrize
 }

@@ -391,6 +391,7 @@ public class ReviveCanvasManager : MonoBehaviour
         CountDownCircle.fillAmount = 0f;
         ReviveWithAds_Button.gameObject.SetActive(false);
         HapticSystemInternalManager.current.DoFeedback(HapticFeedbacksInGameType.Failure);
+        TryToClose();
         yield break;
     }
 

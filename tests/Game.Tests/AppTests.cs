@@ -105,6 +105,9 @@ public class AppTests
         Assert.Equal("EN", MyDataManager.playerData.appLanguage);
         Assert.Equal("Confirm", MyLocalizedStrings.current.GetLocalizedString("labelConferma"));
         At(s.languageSelectState);
+        Go(Go(Go(game, "AppSettingsState"), "LanguageSelectState"), "AppSettingsState");  // from the settings and back, no pick
+        Go(game, "MainPageState");
+        Go(game, "LanguageSelectState");
 
         game.Run("tap LanguageSelectController.BTN_SelectLanguage LanguageIT", "tap MessageWindow.BTN_Command BTN_SET_LANG_IT", "frames 40");
         Assert.Equal("IT", MyDataManager.playerData.appLanguage);
@@ -174,9 +177,10 @@ public class AppTests
         var game = new Game().Run("frames 150", "tap GameReadyCanvasManager.RateMyAppBTN");
         Assert.Contains("[NiceVibrations]", game.Log);
         Go(game, "AppSettingsState").Run("tap AppSettingsGeneralManager.SetDeviceOrientation LandscapeLeft true",
-            "tap AppSettingsGeneralManager.SetQualitySetUp BatterySaveQuality true");
-        MyDataManager.playerData.HapticFeedback = false;   // the settings screen's haptics switch
-        MyDataManager.current.SavePlayerData();
+            "tap AppSettingsGeneralManager.SetQualitySetUp BatterySaveQuality true", "tap AppSettingsGeneralManager.SetHapticFeedback false true");
+        int off = game.Log.Length;
+        Go(game, "GamePageState").Run("frames 120", "tap GameReadyCanvasManager.RateMyAppBTN");   // applied at once
+        Assert.DoesNotContain("[NiceVibrations]", game.Log.Substring(off));
 
         using var again = game.Restart().Run("frames 150");
         var settings = AppSettingsGeneralManager.current;

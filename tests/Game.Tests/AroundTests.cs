@@ -53,9 +53,12 @@ public class AroundTests
         Assert.Equal(("LEVEL 2", "3 of 24"), (Part<TextMeshProUGUI>(panel, "NextLevelLabel_TMP").text, Part<TextMeshProUGUI>(panel, "SliderLabel_TMP").text));
         game.Run("tap GameModesListCanvasManager.SelectLevelOfSelectedGameMode_BTN", "frames 90");
         Assert.Equal(("GeometrySlalomGameModeHome", "C3 N0 L"), (Scene, Tiles()));
-        Part<Transform>(GameModeLevelSelectCanvasManager.current, "LevelsGroupContainer_EASY").GetChild(1).GetComponent<LevelItemPrefabManager>().HitLevel_BTN();
-        game.Run("frames 120");
-        Assert.Equal((Scenes.GameScene, GameMode.Normal, 1), (Scene, Page.CurrentGameMode, Page.ActualLevelNumber));
+        int Loaded() => int.Parse(Regex.Matches(game.Log, @"LevelToPlay:(\d+) ").Last().Groups[1].Value);
+        Part<Transform>(GameModeLevelSelectCanvasManager.current, "LevelsGroupContainer_EASY").GetChild(0).GetComponent<LevelItemPrefabManager>().HitLevel_BTN();
+        game.Run("frames 120");   // the finished level, not the next one, is the one loaded
+        Assert.Equal((Scenes.GameScene, GameMode.Normal, 0, 0), (Scene, Page.CurrentGameMode, Page.ActualLevelNumber, Loaded()));
+        game.Run("tap GameSceneController.GoHome_BTN", "frames 120", "tap HomePageController.BigPlay_BTN", "frames 120");
+        Assert.Equal((1, 1), (Page.ActualLevelNumber, Loaded()));
 
         game.Run("tap GameSceneController.GoHome_BTN", "frames 120", "tap HomePageController.SelectGameMode_BTN",
             "tap GameModesListCanvasManager.SelectGameMode 1", "tap GameModesListCanvasManager.PlayArcade_BTN", "frames 120");
@@ -256,6 +259,7 @@ public class AroundTests
         game.Run("tap PrizeSpinnerPrefabManager.SpinNOW", "frames 480");
         StopsOnThePaidSector();
         Assert.True(wheel.isSecondChanceWindowOpen);  // a spin lasts 5-6.5 s; a video is ready: a second spin is offered 1 s later
+        Assert.False(wheel.isPrizeAvailable());       // the free spin is spent, whatever follows
         game.Run("tap PrizeSpinnerPrefabManager.WhatchADSToSpin_BTN", "frames 30", "tap PrizeSpinnerPrefabManager.SpinNOW", "frames 480");
         StopsOnThePaidSector();  // on from where the first stopped
 

@@ -169,6 +169,10 @@ public class PlayingTests
         Assert.True(!Scene.isGameOver && Scene.NeedsSlideToStartGame);
         Assert.True(F<Button>(Live<ReviveCanvasManager>(), "ReviveWithAds_Button").gameObject.activeSelf);
         Assert.DoesNotContain("Haptic Failure", game.Log);
+
+        CrashLate();
+        game.Run("frames 700");  // no tap: the offer closes itself when the count ends
+        Assert.True(!ReviveOffered && !Scene.isGameOver && Scene.NeedsSlideToStartGame);
     }
 
     [Fact]
@@ -247,8 +251,11 @@ public class PlayingTests
         Assert.Equal(4f, Balance);
         CompleteLevel(game);
         Assert.Equal(1f, Balance);  // a win lowers it by 3
+        game.Run("frames 400", "tap EndlessGameOverCanvasManager.TapToAction_BTN", "frames 30").Run(Go).Run("frames 400", "tap GameSceneController.HitObstacle", "frames 150");
+        Assert.True(ReviveOffered);
+        Assert.Equal(2f, Balance);  // a crash in a level raises it by 1
         using var again = game.Restart().Run("frames 150");
-        Assert.Equal(1f, Balance);
+        Assert.Equal(2f, Balance);
         Assert.Equal(0f, Cyl.DifficultyBalanceSystemSpeed);
     }
 
@@ -271,12 +278,14 @@ public class PlayingTests
     {
         using var game = new Game();
         CompleteLevel(game);
-        game.Run("frames 400", "tap EndlessGameOverCanvasManager.TapToAction_BTN", "frames 30", "tap GameReadyCanvasManager.LevelSelect_BTN", "frames 5");
+        game.Run("frames 400", "tap EndlessGameOverCanvasManager.TapToAction_BTN", "frames 30");
+        CompleteLevel(game);  // the first mission (20 gates) ends with level 2: its prize, then the summary
+        game.Run("frames 400", "tap HyperChallengeCompletedCanvasManager.CollectPrize_BTN", "frames 200", "tap EndlessGameOverCanvasManager.TapToAction_BTN", "frames 30", "tap GameReadyCanvasManager.LevelSelect_BTN", "frames 5");
         var icons = O.FindObjectsOfType<HyperLevelIconPrefabManager>().OrderBy(i => F<int>(i, "LevelNumber")).ToList();
-        Assert.Equal(new[] { (1, 3, false), (2, 0, false), (3, 0, true) }, icons.Select(i => (F<int>(i, "LevelNumber"), F<int>(i, "MedalIndex"), F<bool>(i, "isLocked"))));
+        Assert.Equal(new[] { (1, 3, false), (2, 3, false), (3, 0, false), (4, 0, true) }, icons.Select(i => (F<int>(i, "LevelNumber"), F<int>(i, "MedalIndex"), F<bool>(i, "isLocked"))));
         icons[0].PlayLevel_BTN();
         game.Run("frames 10");
-        Assert.Equal((0, 0, 1), (App.GetLevelToPlay(), Page.ActualLevelNumber, App.GetHighestLevelUnlocked()));
+        Assert.Equal((0, 0, 2), (App.GetLevelToPlay(), Page.ActualLevelNumber, App.GetHighestLevelUnlocked()));
         Assert.True(Scene.NeedsSlideToStartGame);
 
         game.Run("frames 59", Pick1).Run(Go).Run("frames 300");  // replayed twice: one tip cycle
