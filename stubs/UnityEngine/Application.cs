@@ -29,18 +29,10 @@ namespace UnityEngine
             set { s_persistentDataPath = value; }
         }
         public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-        public static string dataPath => AppContext.BaseDirectory;
-        public static string temporaryCachePath => Path.GetTempPath();
         public static string productName => "Game";
-        public static string companyName => "DefaultCompany";
         public static string identifier => "com.defaultcompany.game";
         public static string version => "1.0";
-        public static string unityVersion => "2019.4.0f1";
-        public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isMobilePlatform => true;
-        public static bool isEditor => false;
         public static bool isPlaying => true;
-        public static bool isFocused => true;
         public static bool runInBackground { get; set; }
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static int targetFrameRate { get; set; } = -1;
@@ -75,15 +67,9 @@ namespace UnityEngine
         public static float dpi { get; set; } = 420f;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
         public static bool fullScreen { get; set; } = true;
-        public static bool autorotateToPortrait { get; set; } = true;
-        public static bool autorotateToPortraitUpsideDown { get; set; } = true;
-        public static bool autorotateToLandscapeLeft { get; set; } = true;
-        public static bool autorotateToLandscapeRight { get; set; } = true;
         public static int sleepTimeout { get; set; } = -2;
         public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
-        public static Resolution[] resolutions => new[] { currentResolution };
         public static Rect safeArea => new Rect(0f, 0f, width, height);
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
         internal static void Reset()
         {
             width = 1080; height = 1920; dpi = 420f; orientation = ScreenOrientation.Portrait; fullScreen = true; sleepTimeout = -2;
@@ -95,17 +81,6 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static Rendering.GraphicsDeviceType graphicsDeviceType => Rendering.GraphicsDeviceType.OpenGLES3;
-        public static string graphicsDeviceName => "Stand-in GPU";
-        public static int graphicsMemorySize => 1024;
-        public static string deviceModel => "Stand-in Device";
-        public static string deviceName => "Stand-in";
-        public static string deviceUniqueIdentifier => "00000000000000000000000000000000";
-        public static DeviceType deviceType => DeviceType.Handheld;
-        public static string operatingSystem => "Android OS 10 / API-29";
-        public static int systemMemorySize => 4096;
-        public static int processorCount => Environment.ProcessorCount;
-        public static string processorType => "ARM64";
-        public static bool supportsVibration => true;
     }
 
     public static class Handheld
@@ -129,8 +104,6 @@ namespace UnityEngine
 
     public struct FrameTiming
     {
-        public ulong cpuTimePresentCalled;
-        public ulong cpuTimeFrameComplete;
         public double cpuFrameTime;
         public double gpuFrameTime;
         public float heightScale;
@@ -150,15 +123,12 @@ namespace UnityEngine
                 timings[i] = new FrameTiming { cpuFrameTime = Time.unscaledDeltaTime * 1000.0, gpuFrameTime = Time.unscaledDeltaTime * 1000.0, heightScale = ScalableBufferManager.heightScaleFactor, widthScale = ScalableBufferManager.widthScaleFactor, syncInterval = 1 };
             return n;
         }
-        public static ulong GetCpuTimerFrequency() => 1000000;
-        public static ulong GetGpuTimerFrequency() => 1000000;
     }
 
     public static class AudioSettings
     {
         internal static double s_dspTime;
         public static double dspTime => s_dspTime;
-        public static int outputSampleRate => 48000;
     }
 
     public static class AudioListener

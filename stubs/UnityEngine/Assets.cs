@@ -37,7 +37,6 @@ namespace UnityEngine
             Engine.Call(so, m.Awake);
             Engine.Call(so, m.OnEnable);
         }
-        public void SetDirty() { }
     }
 
     public class TextAsset : Object
@@ -46,7 +45,6 @@ namespace UnityEngine
         public TextAsset() : this("") { }
         public TextAsset(string text) { m_text = text ?? ""; }
         public string text => m_text;
-        public byte[] bytes => Encoding.UTF8.GetBytes(m_text);
         public override string ToString() => m_text;
     }
 
@@ -59,9 +57,6 @@ namespace UnityEngine
     {
         public virtual int width { get; set; } = 4;
         public virtual int height { get; set; } = 4;
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; }
-        public int anisoLevel { get; set; } = 1;
     }
 
     public class Texture2D : Texture
@@ -70,15 +65,9 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { format = textureFormat; }
         public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
-        public static Texture2D whiteTexture => new Texture2D(4, 4) { name = "white" };
-        public static Texture2D blackTexture => new Texture2D(4, 4) { name = "black" };
         public void Apply() { }
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false) { }
-        public void SetPixel(int x, int y, Color color) { }
-        public Color GetPixel(int x, int y) => Color.white;
-        public void ReadPixels(Rect source, int destX, int destY) { }
         public bool Resize(int w, int h) { width = w; height = h; return true; }
-        public byte[] EncodeToPNG() => Array.Empty<byte>();
     }
 
     public class Cubemap : Texture
@@ -95,15 +84,9 @@ namespace UnityEngine
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth) { this.format = format; }
         public int depth { get; set; }
         public RenderTextureFormat format { get; set; }
-        public int antiAliasing { get; set; } = 1;
-        public bool useMipMap { get; set; }
         public static RenderTexture active { get; set; }
         public bool Create() { m_created = true; return true; }
         public void Release() { m_created = false; }
-        public bool IsCreated() => m_created;
-        public void DiscardContents() { }
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0) => new RenderTexture(width, height, depthBuffer);
-        public static void ReleaseTemporary(RenderTexture temp) { }
     }
 
     public class Sprite : Object
@@ -111,10 +94,8 @@ namespace UnityEngine
         public Sprite() { }
         public Texture2D texture { get; set; }
         public Rect rect { get; set; } = new Rect(0, 0, 4, 4);
-        public Rect textureRect => rect;
         public Vector2 pivot { get; set; } = new Vector2(2, 2);
         public float pixelsPerUnit { get; set; } = 100f;
-        public Vector4 border { get; set; }
         public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f));
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
             => new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit };
@@ -122,21 +103,10 @@ namespace UnityEngine
 
     public class Shader : Object
     {
-        static readonly Dictionary<string, int> s_ids = new Dictionary<string, int>();
-        static readonly List<string> s_names = new List<string>();
         public Shader() { }
         public static Shader Find(string name) => new Shader { name = name };
-        public static int PropertyToID(string name)
-        {
-            if (!s_ids.TryGetValue(name, out int id)) { id = s_names.Count; s_ids[name] = id; s_names.Add(name); }
-            return id;
-        }
-        internal static string NameOf(int id) => id >= 0 && id < s_names.Count ? s_names[id] : "#" + id;
         public static void EnableKeyword(string keyword) { }
         public static void DisableKeyword(string keyword) { }
-        public static void SetGlobalFloat(string name, float value) { }
-        public static void SetGlobalColor(string name, Color value) { }
-        public static void SetGlobalTexture(string name, Texture value) { }
         public bool isSupported => true;
         public int renderQueue => 2000;
     }
@@ -145,8 +115,6 @@ namespace UnityEngine
     {
         public ShaderVariantCollection() { }
         public bool isWarmedUp { get; private set; }
-        public int shaderCount => 0;
-        public int variantCount => 0;
         public void WarmUp() { isWarmedUp = true; }
         public void Clear() { }
     }
@@ -166,41 +134,20 @@ namespace UnityEngine
         }
         public Shader shader { get; set; }
         public int renderQueue { get; set; } = -1;
-        public bool enableInstancing { get; set; }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
-        public Vector2 mainTextureScale { get => GetTextureScale("_MainTex"); set => SetTextureScale("_MainTex", value); }
-        public string[] shaderKeywords { get { var a = new string[m_keywords.Count]; m_keywords.CopyTo(a); return a; } set { m_keywords = new HashSet<string>(value ?? Array.Empty<string>()); } }
 
         T Get<T>(string n, T def) => m_props.TryGetValue(n, out var v) && v is T t ? t : def;
-        public bool HasProperty(string name) => true;
-        public bool HasProperty(int id) => true;
         public void SetColor(string name, Color value) => m_props[name] = value;
-        public void SetColor(int id, Color value) => SetColor(Shader.NameOf(id), value);
         public Color GetColor(string name) => Get(name, Color.white);
-        public Color GetColor(int id) => GetColor(Shader.NameOf(id));
         public void SetFloat(string name, float value) => m_props[name] = value;
-        public void SetFloat(int id, float value) => SetFloat(Shader.NameOf(id), value);
         public float GetFloat(string name) => Get(name, 0f);
-        public float GetFloat(int id) => GetFloat(Shader.NameOf(id));
         public void SetInt(string name, int value) => SetFloat(name, value);
         public int GetInt(string name) => (int)GetFloat(name);
-        public void SetVector(string name, Vector4 value) => m_props[name] = value;
-        public void SetVector(int id, Vector4 value) => SetVector(Shader.NameOf(id), value);
-        public Vector4 GetVector(string name) => Get(name, Vector4.zero);
-        public Vector4 GetVector(int id) => GetVector(Shader.NameOf(id));
         public void SetTexture(string name, Texture value) => m_props[name] = value;
-        public void SetTexture(int id, Texture value) => SetTexture(Shader.NameOf(id), value);
         public Texture GetTexture(string name) => Get<Texture>(name, null);
-        public Texture GetTexture(int id) => GetTexture(Shader.NameOf(id));
-        public void SetTextureOffset(string name, Vector2 value) => m_props[name + "_ST_offset"] = value;
-        public Vector2 GetTextureOffset(string name) => Get(name + "_ST_offset", Vector2.zero);
-        public void SetTextureScale(string name, Vector2 value) => m_props[name + "_ST_scale"] = value;
-        public Vector2 GetTextureScale(string name) => Get(name + "_ST_scale", Vector2.one);
         public void EnableKeyword(string keyword) => m_keywords.Add(keyword);
         public void DisableKeyword(string keyword) => m_keywords.Remove(keyword);
-        public bool IsKeywordEnabled(string keyword) => m_keywords.Contains(keyword);
         public void CopyPropertiesFromMaterial(Material mat)
         {
             m_props = new Dictionary<string, object>(mat.m_props);
@@ -215,7 +162,6 @@ namespace UnityEngine
         public int frequency { get; private set; } = 44100;
         public int channels { get; private set; } = 2;
         public float length => frequency > 0 ? (float)samples / frequency : 0f;
-        public bool LoadAudioData() => true;
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
             => new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
     }
@@ -228,10 +174,7 @@ namespace UnityEngine
         public Vector2[] uv { get; set; } = Array.Empty<Vector2>();
         public Color[] colors { get; set; } = Array.Empty<Color>();
         public Bounds bounds { get; set; }
-        public int vertexCount => vertices.Length;
         public void Clear() { vertices = Array.Empty<Vector3>(); triangles = Array.Empty<int>(); uv = Array.Empty<Vector2>(); colors = Array.Empty<Color>(); }
-        public void RecalculateBounds() { }
-        public void RecalculateNormals() { }
     }
 
     public class Font : Object
@@ -254,12 +197,10 @@ namespace UnityEngine
             return b;
         }
         public static IEnumerable<AssetBundle> GetAllLoadedAssetBundles() => s_loaded.ToArray();
-        public static void UnloadAllAssetBundles(bool unloadAllObjects) => s_loaded.Clear();
         public T LoadAsset<T>(string name) where T : Object => null;
         public Object LoadAsset(string name) => null;
         public Object LoadAsset(string name, Type type) => null;
         public T[] LoadAllAssets<T>() where T : Object => Array.Empty<T>();
-        public string[] GetAllAssetNames() => Array.Empty<string>();
         public bool Contains(string name) => false;
         public void Unload(bool unloadAllLoadedObjects) => s_loaded.Remove(this);
         internal static void Reset() => s_loaded.Clear();

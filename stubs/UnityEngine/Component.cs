@@ -60,7 +60,6 @@ namespace UnityEngine
     {
         [NonSerialized] internal bool m_awoken, m_started, m_enableCalled;
 
-        public bool useGUILayout { get; set; } = true;
         public static void print(object message) => Debug.Log(message);
 
         // ---- coroutines --------------------------------------------------------------------------------------
@@ -77,7 +76,6 @@ namespace UnityEngine
             Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
             return null;
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
         public void StopCoroutine(IEnumerator routine)
         {
             if (routine == null) return;
@@ -106,16 +104,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             foreach (var i in Engine.invokes) if (ReferenceEquals(i.target, this) && i.name == methodName) i.cancelled = true;
-        }
-        public bool IsInvoking()
-        {
-            foreach (var i in Engine.invokes) if (ReferenceEquals(i.target, this) && !i.cancelled) return true;
-            return false;
-        }
-        public bool IsInvoking(string methodName)
-        {
-            foreach (var i in Engine.invokes) if (ReferenceEquals(i.target, this) && !i.cancelled && i.name == methodName) return true;
-            return false;
         }
     }
 }

@@ -117,7 +117,6 @@ namespace UnityEngine
         public bool isDone => m_isDone;
         public float progress => m_progress;
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         public event Action<AsyncOperation> completed
         {
             add { if (m_isDone) value?.Invoke(this); else m_completed += value; }

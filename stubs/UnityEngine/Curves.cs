@@ -28,7 +28,6 @@ namespace UnityEngine
         public float outTangent { get => m_OutTangent; set => m_OutTangent = value; }
         public float inWeight { get => m_InWeight; set => m_InWeight = value; }
         public float outWeight { get => m_OutWeight; set => m_OutWeight = value; }
-        public WeightedMode weightedMode { get => (WeightedMode)m_WeightedMode; set => m_WeightedMode = (int)value; }
     }
 
     [Serializable]
@@ -48,16 +47,6 @@ namespace UnityEngine
         public WrapMode preWrapMode { get; set; } = WrapMode.ClampForever;
         public WrapMode postWrapMode { get; set; } = WrapMode.ClampForever;
 
-        public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-        public int AddKey(Keyframe key)
-        {
-            foreach (var k in m_keys) if (k.time == key.time) return -1;
-            var l = new List<Keyframe>(m_keys) { key };
-            keys = l.ToArray();
-            return Array.FindIndex(m_keys, k => k.time == key.time);
-        }
-        public int MoveKey(int index, Keyframe key) { RemoveKey(index); return AddKey(key); }
-        public void RemoveKey(int index) { var l = new List<Keyframe>(m_keys); l.RemoveAt(index); m_keys = l.ToArray(); }
 
         public float Evaluate(float time)
         {
@@ -93,11 +82,6 @@ namespace UnityEngine
             if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
             float t = (valueEnd - valueStart) / (timeEnd - timeStart);
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, t), new Keyframe(timeEnd, valueEnd, t, 0f));
-        }
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
         }
         public bool Equals(AnimationCurve other) => other != null && ReferenceEquals(this, other);
     }
@@ -136,7 +120,6 @@ namespace UnityEngine
             get => (GradientAlphaKey[])m_alphaKeys.Clone();
             set { m_alphaKeys = value == null ? Array.Empty<GradientAlphaKey>() : (GradientAlphaKey[])value.Clone(); Array.Sort(m_alphaKeys, (a, b) => a.time.CompareTo(b.time)); }
         }
-        public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys) { this.colorKeys = colorKeys; this.alphaKeys = alphaKeys; }
 
         public Color Evaluate(float time)
         {

@@ -44,8 +44,6 @@ namespace UnityEngine
     {
         static readonly Logger s_logger = new Logger();
         public static ILogger unityLogger => s_logger;
-        public static bool isDebugBuild => true;
-        public static bool developerConsoleVisible { get; set; }
 
         public static void Log(object message) => s_logger.Log(LogType.Log, message);
         public static void Log(object message, Object context) => s_logger.Log(LogType.Log, message);
@@ -55,19 +53,10 @@ namespace UnityEngine
         public static void LogError(object message, Object context) => s_logger.Log(LogType.Error, message);
         public static void LogFormat(string format, params object[] args) => s_logger.LogFormat(LogType.Log, format, args);
         public static void LogFormat(Object context, string format, params object[] args) => s_logger.LogFormat(LogType.Log, format, args);
-        public static void LogWarningFormat(string format, params object[] args) => s_logger.LogFormat(LogType.Warning, format, args);
-        public static void LogWarningFormat(Object context, string format, params object[] args) => s_logger.LogFormat(LogType.Warning, format, args);
-        public static void LogErrorFormat(string format, params object[] args) => s_logger.LogFormat(LogType.Error, format, args);
-        public static void LogErrorFormat(Object context, string format, params object[] args) => s_logger.LogFormat(LogType.Error, format, args);
         public static void LogException(Exception exception) => s_logger.LogException(exception);
         public static void LogException(Exception exception, Object context) => s_logger.LogException(exception);
-        public static void LogAssertion(object message) => s_logger.Log(LogType.Assert, message);
         public static void Assert(bool condition) { if (!condition) s_logger.Log(LogType.Assert, "Assertion failed"); }
         public static void Assert(bool condition, object message) { if (!condition) s_logger.Log(LogType.Assert, message); }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f, bool depthTest = true) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f, bool depthTest = true) { }
-        public static void Break() { }
-        public static void ClearDeveloperConsole() { }
 
         internal static void Reset() { s_logger.logEnabled = true; s_logger.filterLogType = LogType.Log; }
     }

@@ -34,7 +34,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public string tag { get => m_tag; set => m_tag = value ?? "Untagged"; }
         public int layer { get; set; }
-        public bool isStatic { get; set; }
         public Scene scene => m_destroyed ? default : (transform.root.gameObject.m_dontDestroy ? SceneManager.s_dontDestroyScene : SceneManager.GetActiveScene());
         public bool activeSelf => m_activeSelf && !m_destroyed;
         public bool activeInHierarchy
@@ -191,23 +190,6 @@ namespace UnityEngine
             foreach (var go in Engine.objects)
                 if (!go.m_destroyed && go.m_tag == tag && go.activeInHierarchy) return go;
             return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var l = new List<GameObject>();
-            foreach (var go in Engine.objects)
-                if (!go.m_destroyed && go.m_tag == tag && go.activeInHierarchy) l.Add(go);
-            return l.ToArray();
-        }
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            var go = new GameObject(type.ToString());
-            go.AddComponent<MeshFilter>();
-            go.AddComponent<MeshRenderer>();
-            if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
-            else if (type == PrimitiveType.Capsule) go.AddComponent<CapsuleCollider>();
-            else go.AddComponent<BoxCollider>();
-            return go;
         }
     }
 

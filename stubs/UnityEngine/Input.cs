@@ -10,13 +10,10 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 rawPosition { get; set; }
         public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
         public TouchType type { get; set; }
-        public float pressure { get; set; }
     }
 
     public static class Input
@@ -33,8 +30,6 @@ namespace UnityEngine
             return s_touches[index];
         }
         public static Touch[] touches => (Touch[])s_touches.Clone();
-        public static bool touchSupported => true;
-        public static bool multiTouchEnabled { get; set; } = true;
         internal static void Reset() { s_touches = Array.Empty<Touch>(); }
     }
 }

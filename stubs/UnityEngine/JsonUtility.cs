@@ -119,15 +119,6 @@ namespace UnityEngine
             [typeof(Gradient)] = new[] { "colorKeys", "alphaKeys", "mode" },
         };
 
-        public static string ToJson(object obj) => ToJson(obj, false);
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            if (obj == null) return "";
-            using var stream = new MemoryStream();
-            using (var w = new Utf8JsonWriter(stream, new JsonWriterOptions { Indented = prettyPrint }))
-                Write(w, obj, obj.GetType(), 0);
-            return System.Text.Encoding.UTF8.GetString(stream.ToArray());
-        }
         static void Write(Utf8JsonWriter w, object v, Type t, int depth)
         {
             switch (v)

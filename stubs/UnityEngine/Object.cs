@@ -17,7 +17,6 @@ namespace UnityEngine
         internal string m_name = "";
 
         public virtual string name { get => m_name; set => m_name = value ?? ""; }
-        public HideFlags hideFlags { get; set; }
         public int GetInstanceID() => m_id;
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.m_destroyed;

@@ -129,8 +129,6 @@ namespace UnityEngine
             r.Finish();
             return r;
         }
-        public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Finish(); return op; }
-        public static void UnloadAsset(Object assetToUnload) { }
         public static T[] FindObjectsOfTypeAll<T>() where T : Object => Object.FindObjectsOfType<T>(true);
         public static Object[] FindObjectsOfTypeAll(Type type) => Object.FindObjectsOfType(type, true);
 

@@ -13,11 +13,8 @@ namespace UnityEngine
         public static float smoothDeltaTime => s_smoothDeltaTime;
         public static float time => (float)s_time;
         public static double timeAsDouble => s_time;
-        public static float unscaledTime => (float)s_unscaledTime;
-        public static double unscaledTimeAsDouble => s_unscaledTime;
         public static float realtimeSinceStartup => (float)s_realtime;
         public static double realtimeSinceStartupAsDouble => s_realtime;
-        public static float timeSinceLevelLoad => (float)(s_time - s_levelLoadTime);
         public static int frameCount { get; private set; }
         public static float timeScale
         {
@@ -25,11 +22,8 @@ namespace UnityEngine
             set { if (value < 0f) Debug.LogError("Time.timeScale cannot be negative"); else s_timeScale = value; }
         }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedUnscaledDeltaTime => fixedDeltaTime;
-        public static float fixedTime => (float)s_time;
         public static float maximumDeltaTime { get; set; } = 1f / 3f;
         public static float captureDeltaTime { get; set; }
-        public static bool inFixedTimeStep => false;
 
         internal static void Advance(float dt)
         {

@@ -4,6 +4,5 @@ namespace UnityEngine.AI
 {
     public static class NavMesh
     {
-        public const int AllAreas = -1;
     }
 }

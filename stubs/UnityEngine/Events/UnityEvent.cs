@@ -14,8 +14,6 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEventBase
     {
-        public int GetPersistentEventCount() => 0;
-        public string GetPersistentMethodName(int index) => "";
         public abstract void RemoveAllListeners();
         internal static void Run<TD>(List<TD> listeners, Action<TD> call)
         {
@@ -29,7 +27,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] readonly List<UnityAction> m_calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { if (call != null) m_calls.Add(call); }
-        public void RemoveListener(UnityAction call) => m_calls.Remove(call);
         public override void RemoveAllListeners() => m_calls.Clear();
         public void Invoke() => Run(m_calls, c => c());
     }
@@ -38,7 +35,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] readonly List<UnityAction<T0>> m_calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { if (call != null) m_calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) => m_calls.Remove(call);
         public override void RemoveAllListeners() => m_calls.Clear();
         public void Invoke(T0 arg0) => Run(m_calls, c => c(arg0));
     }
@@ -47,7 +43,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] readonly List<UnityAction<T0, T1>> m_calls = new List<UnityAction<T0, T1>>();
         public void AddListener(UnityAction<T0, T1> call) { if (call != null) m_calls.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) => m_calls.Remove(call);
         public override void RemoveAllListeners() => m_calls.Clear();
         public void Invoke(T0 arg0, T1 arg1) => Run(m_calls, c => c(arg0, arg1));
     }
@@ -56,7 +51,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] readonly List<UnityAction<T0, T1, T2>> m_calls = new List<UnityAction<T0, T1, T2>>();
         public void AddListener(UnityAction<T0, T1, T2> call) { if (call != null) m_calls.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1, T2> call) => m_calls.Remove(call);
         public override void RemoveAllListeners() => m_calls.Clear();
         public void Invoke(T0 arg0, T1 arg1, T2 arg2) => Run(m_calls, c => c(arg0, arg1, arg2));
     }

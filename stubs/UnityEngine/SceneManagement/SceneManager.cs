@@ -17,17 +17,6 @@ namespace UnityEngine.SceneManagement
         public int handle => m_handle;
         public string name => m_name ?? "";
         public string path => m_handle > 0 ? "Assets/Scenes/" + m_name + ".unity" : "";
-        public int buildIndex => -1;
-        public bool isLoaded => m_handle != 0 && (SceneManager.s_active.m_handle == m_handle || m_handle == SceneManager.s_dontDestroyScene.m_handle);
-        public bool IsValid() => m_handle != 0;
-        public int rootCount => GetRootGameObjects().Length;
-        public GameObject[] GetRootGameObjects()
-        {
-            var l = new List<GameObject>();
-            foreach (var go in Engine.objects)
-                if (!go.m_destroyed && go.m_transform.m_parent == null && go.scene.m_handle == m_handle) l.Add(go);
-            return l.ToArray();
-        }
         public static bool operator ==(Scene a, Scene b) => a.m_handle == b.m_handle;
         public static bool operator !=(Scene a, Scene b) => a.m_handle != b.m_handle;
         public bool Equals(Scene o) => m_handle == o.m_handle;
@@ -47,12 +36,7 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene> sceneUnloaded;
         public static event Action<Scene, Scene> activeSceneChanged;
 
-        public static int sceneCount => 1;
-        public static int sceneCountInBuildSettings => 0;
         public static Scene GetActiveScene() => s_active;
-        public static bool SetActiveScene(Scene scene) => scene == s_active;
-        public static Scene GetSceneByName(string name) => s_active.name == name ? s_active : default;
-        public static Scene GetSceneAt(int index) => s_active;
 
         // Loads at the start of the next frame, as in Unity.
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
@@ -63,7 +47,6 @@ namespace UnityEngine.SceneManagement
         }
         public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => Queue(sceneName, mode);
-        public static AsyncOperation UnloadSceneAsync(string sceneName) { var op = new AsyncOperation(); op.Finish(); return op; }
         static AsyncOperation Queue(string name, LoadSceneMode mode)
         {
             var op = new AsyncOperation();
