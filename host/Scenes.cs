@@ -187,6 +187,8 @@ public static class Scenes
         ["LevelItemPrefabManager.LevelNotCompletedColor"] = new object[] { UnityEngine.Color.white },
         ["LevelItemPrefabManager.LevelUnlockableColor"] = new object[] { new UnityEngine.Color(1f, 0.8f, 0.2f, 1f) },
         ["LevelItemPrefabManager.LevelLockedColor"] = new object[] { new UnityEngine.Color(0.3f, 0.3f, 0.3f, 1f) },
+        ["EndlessGameOverCanvasManager.Star_ON_Color"] = new object[] { new UnityEngine.Color(1f, 0.8f, 0.2f, 1f) },
+        ["EndlessGameOverCanvasManager.Star_OFF_Color"] = new object[] { new UnityEngine.Color(0.3f, 0.3f, 0.3f, 1f) },
         // Switch of a release build (as MakeRealShopTransactions): the achievements are synced with game services at sign-in.
         ["CrossPlatformNativesManager.CheckAndSyncGameServicesAtLogin"] = new object[] { true },
         // Release switches: local notifications on; the bottom banner on until remote settings say otherwise.

@@ -372,6 +372,7 @@ public class EndlessGameOverCanvasManager : MonoBehaviour
 
             case GameMode.Normal:
                 SetCanvasValues();
+                StartCoroutine(AnimateStars());
                 if (isLevelCompleted)
                 {
                     HyperGameSummaryInfoCanvasManager.current.ShowCanvas(HyperGameSummaryInfoCanvasManagerState.LevelCompleted);

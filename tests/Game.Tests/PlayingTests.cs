@@ -83,6 +83,8 @@ public class PlayingTests
         Assert.Equal(0.5f, Time.timeScale);  // slow motion at the end
         game.Run("frames 400");
         Assert.True(Scene.hasReachedTheEndPrefab);
+        var over = Live<EndlessGameOverCanvasManager>();  // the stars earned are lit
+        Assert.All(new[] { "Star_1", "Star_2", "Star_3" }, s => Assert.Equal(F<Color>(over, "Star_ON_Color"), F<Image>(over, s).color));
         var summary = HyperGameSummaryInfoCanvasManager.current;
         Assert.StartsWith("ACCURACY", Text(summary, "HyperPercentCompleted_TMP"));
         Assert.True(F<Image>(summary, "Medal_Gold").gameObject.activeSelf);
