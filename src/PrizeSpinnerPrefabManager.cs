@@ -250,8 +250,8 @@ public class PrizeSpinnerPrefabManager : MonoBehaviour
 
 	void PlayRewardedAds()
 	{
-		// The handler removes itself after one result, so each ad request hears only its own
-		// finish event.
+		// The handler removes itself after one result, or at once when the request is refused, so
+		// each ad request hears only its own finish event.
 		AdvertisingManager.NotifyRewardedVideoFinish += GiveRewardedChest;//ATACH THE POINT TO THE ACTION
 		StartCoroutine(RewardedAdsChest_BTN_Actions());
 
@@ -268,6 +268,7 @@ public class PrizeSpinnerPrefabManager : MonoBehaviour
 		else
 		{
 			// When no ad can be requested, the spin button comes back after 5 seconds.
+			AdvertisingManager.NotifyRewardedVideoFinish -= GiveRewardedChest;
 			Invoke("ActivateButton", 5);
 			Debug.Log("RewardedAdsChest_BTN_Actions: ADVERTISING NOT INITIALIZED or ready.....tell user to try again later..!!!");
 		}

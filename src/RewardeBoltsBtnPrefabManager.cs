@@ -43,8 +43,8 @@ public class RewardeBoltsBtnPrefabManager : MonoBehaviour {
 
     private void PlayRewardedAds()
     {
-        // Subscribed per request and removed in GiveReward, so one video grants at most one
-        // reward.
+        // Subscribed per request and removed in GiveReward or when the request is refused, so one
+        // video grants at most one reward.
         AdvertisingManager.NotifyRewardedVideoFinish += GiveReward;
         myButton.interactable = false;
         StartCoroutine(RewardedAdsChest_BTN_Actions());
@@ -60,7 +60,9 @@ public class RewardeBoltsBtnPrefabManager : MonoBehaviour {
         }
         else
         {
-          // Request refused: the button stays locked and is re-evaluated after 5 seconds.
+          // Request refused: the handler is dropped, the button stays locked and is re-evaluated
+          // after 5 seconds.
+          AdvertisingManager.NotifyRewardedVideoFinish -= GiveReward;
           Invoke("ActivateButton",5);
           Debug.Log("RewardedAdsChest_BTN_Actions: ADVERTISING NOT INITIALIZED or ready.....tell user to try again later..!!!");
         }

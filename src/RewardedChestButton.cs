@@ -171,7 +171,7 @@ public class RewardedChestButton : MonoBehaviour
 
 	public void PlayRewardedAds(){
 		// Subscribes before requesting the ad so the finish notification cannot be missed.
-		// GiveRewardedChest unsubscribes itself.
+		// GiveRewardedChest unsubscribes itself; a refused request unsubscribes at once.
 		AdvertisingManager.NotifyRewardedVideoFinish += GiveRewardedChest;
 		StartCoroutine (RewardedAdsChest_BTN_Actions ());
 		InternalAnalyticsManager.current.AskForRewardedADSGiftChest (); //send analytics event
@@ -190,6 +190,7 @@ public class RewardedChestButton : MonoBehaviour
 
 		} else {
 
+			AdvertisingManager.NotifyRewardedVideoFinish -= GiveRewardedChest;
 			Invoke ("ActivateButton", 5f); //reactivate after 5 seconds
 			Debug.Log ("RewardedAdsChest_BTN_Actions: ADVERTISING NOT INITIALIZED or ready.....tell user to try again later..!!!");
 

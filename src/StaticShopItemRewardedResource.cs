@@ -47,6 +47,7 @@ public class StaticShopItemRewardedResource : MonoBehaviour {
         if(AdvertisingManager.current.RequestRewardedVideoAD()){
               Debug.Log("RewardedAdsChest_BTN_Actions: Video REWARDED ADS Available!! Playing");
         } else {
+            AdvertisingManager.NotifyRewardedVideoFinish -= GiveReward;
             Invoke("ActivateButton",5.0f);
               Debug.Log("RewardedAdsChest_BTN_Actions: ADVERTISING NOT INITIALIZED or ready.....tell user to try again later..!!!");
         }

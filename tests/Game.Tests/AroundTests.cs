@@ -28,6 +28,15 @@ public class AroundTests
         Assert.True(done());
     }
 
+    /// <summary>No ad network has a video to show (the ads manager finds no adapter) until the returned call.</summary>
+    static Action NoVideo()
+    {
+        var fields = new[] { "mMoPubAdapter", "mUnityVideoAdsProvider" }.Select(n => typeof(AdvertisingManager).GetField(n, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)).ToArray();
+        var kept = fields.Select(f => f.GetValue(AdvertisingManager.current)).ToArray();
+        foreach (var f in fields) f.SetValue(AdvertisingManager.current, null);
+        return () => { for (int i = 0; i < fields.Length; i++) fields[i].SetValue(AdvertisingManager.current, kept[i]); };
+    }
+
     /// <summary>Level-select tiles as shown: "C3" done with 3 stars, "N0" open, "L" locked.</summary>
     static string Tiles()
     {
@@ -295,5 +304,20 @@ public class AroundTests
         Assert.Equal(100, Bolts);
         game.Run("tap m_AppController.BTN_MainMenu ShopPageState", "frames 60", "tap StaticShopItemRewardedResource.AskForRewardedBolts_BTN", "frames 100");
         Assert.Equal(200, Bolts);
+    }
+
+    [Fact]
+    public void Job19_RewardedChestAndBolts_AVideoRefusedThenWatchedPaysOnce()
+    {
+        using var game = new Game().Run("frames 150");
+        void RefusedThenWatched(params string[] ask) { var back = NoVideo(); game.Run(ask).Run("frames 330"); back(); game.Run(ask).Run("frames 100"); }
+        RefusedThenWatched("tap RewardeBoltsBtnPrefabManager.AskForRewardedBolts_BTN");
+        Assert.Equal(100, Bolts);
+        game.Run("tap m_AppController.BTN_MainMenu ShopPageState", "frames 60");
+        RefusedThenWatched("tap StaticShopItemRewardedResource.AskForRewardedBolts_BTN");
+        Assert.Equal(200, Bolts);
+        game.Run(Home, "frames 60");
+        RefusedThenWatched("tap RewardedChestButton.RewardedAdsChest_BTN", "tap MessageWindow.BTN_Command RewardedChest_ShowADS");
+        Assert.Single(MyDataManager.newContentsAvailableList.contentList, i => i.type == ContentAvailableType.GemGiftBox);
     }
 }
