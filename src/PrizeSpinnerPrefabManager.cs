@@ -267,7 +267,7 @@ public class PrizeSpinnerPrefabManager : MonoBehaviour
 		}
 		else
 		{
-			// When no ad can be requested, the spin button comes back after 5 seconds.
+			// When no ad can be requested, the watch-ad button comes back after 5 seconds.
 			AdvertisingManager.NotifyRewardedVideoFinish -= GiveRewardedChest;
 			Invoke("ActivateButton", 5);
 			Debug.Log("RewardedAdsChest_BTN_Actions: ADVERTISING NOT INITIALIZED or ready.....tell user to try again later..!!!");
@@ -278,8 +278,8 @@ public class PrizeSpinnerPrefabManager : MonoBehaviour
 
 	void ActivateButton()
 	{
-		//after losing reward and errors this thing activates again the spin button
-		SpinButtonDisabler.EnableMe(true);
+		//after losing reward and errors this thing activates again the watch-ad button, not the spin button
+		RewardedSpinButton.interactable = true;
 	}
 	void GiveRewardedChest(bool canGive)
 	{
@@ -293,8 +293,8 @@ public class PrizeSpinnerPrefabManager : MonoBehaviour
 		}
 		else
 		{
-			// A skipped or failed video brings the spin button back after 15 seconds, without a
-			// spin being granted.
+			// A skipped or failed video brings the watch-ad button back after 15 seconds; the spin
+			// button stays off, so no spin is granted.
 			Invoke("ActivateButton", 15);
 			Debug.Log("RewardedAdsChest_BTN_Actions: Video probably skipped or Generig ERROR NO REWARD!!!");
 		}

@@ -283,6 +283,25 @@ public class AroundTests
     }
 
     [Fact]
+    public void Job18_PrizeWheel_ASecondChanceVideoRefusedOrSkippedGivesNoSecondSpin()
+    {
+        using var game = new Game().Run("frames 150");
+        PlayerPrefs.SetString("PrizeSpinnerDataPrefix_DateTimeLastPrizeGet", DateTime.UtcNow.AddDays(-1).ToBinary().ToString());  // due
+        game.Run(Home, "frames 60", "tap HomePageCanvasManager.OpenGift_BTN", "tap PrizeSpinnerPrefabManager.SpinNOW", "frames 480");
+        var wheel = PrizeSpinnerGeneralManager.current.GetSpinnerPrefabObject().GetComponent<PrizeSpinnerPrefabManager>();
+        var spin = Part<Button>(Part<GeometryButtonDisabler>(wheel, "SpinButtonDisabler"), "myButton");
+        Assert.True(PrizeSpinnerGeneralManager.current.isSecondChanceWindowOpen && !spin.interactable);
+        var back = NoVideo();
+        game.Run("tap PrizeSpinnerPrefabManager.WhatchADSToSpin_BTN", "frames 330");
+        back();
+        Assert.False(spin.interactable);
+        wheel.WhatchADSToSpin_BTN();
+        AdvertisingManager.current.CanGiveReward(false);  // the video is skipped
+        game.Run("frames 930");
+        Assert.False(spin.interactable);
+    }
+
+    [Fact]
     public void Job19_RewardedChestAndBolts_AWatchedVideoCreditsTheReward_TheChestWaitsItsInterval()
     {
         using var game = new Game().Run("frames 150", Home, "frames 60");
