@@ -39,8 +39,8 @@ public class PrizeSpinnerPrefabManager : MonoBehaviour
 		prizePosition = 0;
 		SpinsMade = 0;
 		RectTransform SpinnerRect = WheelContainer.GetComponent<RectTransform>();
-		// An all-zero quaternion is set here as the rotation reset before each use.
-		SpinnerRect.rotation = new Quaternion(0, 0, 0, 0);
+		// The wheel is reset to no rotation (sector zero) before each use, as prizePosition is.
+		SpinnerRect.rotation = Quaternion.identity;
 		SpinButtonDisabler.EnableMe(Enable);
 
 		SecondChanceWindow.SetActive(false);
