@@ -20,12 +20,16 @@ public class UnityVideoAds_ADV_Provider : MonoBehaviour
     // Use this for initialization
     public void Init () {
 
+#if UNITY_IOS
+        gameId = GameID_iOS;
+#else
         gameId = GameID_Android;	
+#endif
 
         if (Advertisement.isSupported){
             // Test mode is the inverse of the real-ads flag, so ads are test ads unless
-            // AdvertisingManager says to show real ones. Only the Android ID is used here,
-            // whatever the platform.
+            // AdvertisingManager says to show real ones. The game ID is the one of the platform
+            // built for (iOS, else Android).
             Advertisement.Initialize (gameId, !AdvertisingManager.current.GetSHOWREALADS());
         }
 
