@@ -654,7 +654,7 @@ public class ArcadeScoreManager : MonoBehaviour {
 
 
 
-        CrossPlatformNativesManager.current.GetLeaderboardScore(AsteringsLeaderboardsGlobalID.LeadAsteringsChampion.ToString());
+        CrossPlatformNativesManager.current.GetLeaderboardScore(GeometrySlalomLeaderboardsGlobalID.GeometrySlalomGlobalLead.ToString());
 
         StartCoroutine(CheckForScoreSyncCycle());
         
@@ -720,7 +720,7 @@ public class ArcadeScoreManager : MonoBehaviour {
 
 
            
-            CrossPlatformNativesManager.current.SendScoreToLeaderboard(AsteringsLeaderboardsGlobalID.LeadAsteringsChampion.ToString(), LocalTotalScore);
+            CrossPlatformNativesManager.current.SendScoreToLeaderboard(GeometrySlalomLeaderboardsGlobalID.GeometrySlalomGlobalLead.ToString(), LocalTotalScore);
         }
 
 
