@@ -328,8 +328,9 @@ public class MoPub_ADV_Adapter : MonoBehaviour
                 // The next rewarded video is requested as soon as this one is shown, so one is
                 // loading while the player watches.
                 RequestRewardedAds(GetRewardedVideoAdsUnitID());                
-                // OnRewardedVideoShownEvent grants the reward; without GDPR consent this timer also
-                // grants it half a second after the show call.
+                // OnRewardedVideoShownEvent grants the reward; without GDPR consent this timer grants
+                // it half a second after the show call unless the shown or failed-to-play event
+                // comes first and cancels it.
                 if (!HasGDPRConsent) Invoke("GiveRewardActions", 0.5f);
                 
                 return true;
@@ -653,6 +654,7 @@ public class MoPub_ADV_Adapter : MonoBehaviour
     void OnRewardedVideoShownEvent(string adUnitId)
     {
         Debug.Log("OnRewardedVideoShownEvent: " + adUnitId);
+        CancelInvoke("GiveRewardActions");
         GiveRewardActions();
         isRewardedVideoLoading = false;
 
@@ -670,6 +672,7 @@ public class MoPub_ADV_Adapter : MonoBehaviour
     {
         if (!m_AppController.current.isReleaseVersion) AdFailed(adUnitId, "play rewarded video", error);
         isRewardedVideoAvailable = false;             
+        CancelInvoke("GiveRewardActions");
         AdvertisingManager.current.CanGiveReward(false);
         Debug.LogError("Video failed to show");
         isRewardedVideoLoading = false;
