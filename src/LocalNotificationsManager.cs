@@ -24,6 +24,7 @@ public class LocalNotificationsManager : MonoBehaviour {
     string LocalNotificationsPrefix = "LocalNot_";
     List<string> LocalNotificationsList;
     public bool isNotificationCacheValid;
+    bool wasPaused;
     // Use this for initialization
     void Awake () {
 
@@ -74,12 +75,14 @@ public class LocalNotificationsManager : MonoBehaviour {
         {
             return;
         }
-        if (!pause)
+        if (!pause && wasPaused)
         {
             // Resuming counts as a launch, so backgrounding and returning also advances
-            // AppLaunches.
+            // AppLaunches. The unpaused call every object gets at startup does not: Start counts
+            // that launch.
             CheckAndSetNotifications();
         }
+        wasPaused = pause;
     }
 
 

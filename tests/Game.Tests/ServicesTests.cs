@@ -120,6 +120,19 @@ public class ServicesTests
         Assert.Equal("The gates are waiting! Come back and play.", NotificationService.ScheduledNotifications[4].AlertBody);
     }
 
+    [Fact]
+    public void Job23_LocalNotifications_TheUnpauseEachObjectGetsAtStartupIsNoLaunch_AResumeIs()
+    {
+        using var game = new Game();
+        var root = LocalNotificationsManager.current.gameObject;
+        root.SendMessage("OnApplicationPause", false);             // as the engine does at startup
+        game.Run("frames 100");
+        Assert.Equal(1, PlayerPrefs.GetInt("LocalNot_AppLaunches"));
+        root.SendMessage("OnApplicationPause", true);
+        root.SendMessage("OnApplicationPause", false);             // back from the background
+        Assert.Equal(2, PlayerPrefs.GetInt("LocalNot_AppLaunches"));
+    }
+
     // ---------------------------------------------------------------- 24 remote settings
 
     [Fact]
