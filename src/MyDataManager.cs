@@ -47,6 +47,7 @@ public class MyDataManager : MonoBehaviour {
 		LoadUnlockedContentListData();
 		LoadPlayerResources();
 		LoadHighScore();		
+		LoadPlanetsStats();
 		LoadNewContentsAvailableList();		
 		LoadHyperChallengeListData();
 
@@ -153,7 +154,7 @@ public class MyDataManager : MonoBehaviour {
 
 	public void UpdatePlanetStat(PlanetStatItem score){	
 
-		PlanetStatItem statItem;
+		PlanetStatItem statItem=null;
 		bool foundIt=false;
 
 		foreach(PlanetStatItem ps_item in planetsStatsList.StatsList){
@@ -164,7 +165,11 @@ public class MyDataManager : MonoBehaviour {
 			}
 		}
 
-		planetsStatsList.StatsList.Add(score);
+		if(foundIt){
+			planetsStatsList.StatsList[planetsStatsList.StatsList.IndexOf(statItem)]=score;
+		}else{
+			planetsStatsList.StatsList.Add(score);
+		}
 		SavePlanetsStats();
 	}
 

@@ -273,4 +273,14 @@ public class ServicesTests
         UnlockWithGemsManager.current.OpenUnlockWindow(-1, -1, UnlockWithGemsContext.UnlockRingFromNewContentsAvailable, 1);
         Assert.False(UnlockWithGemsManager.current.LastUnlockSucceeded);
     }
+
+    [Fact]
+    public void Job27_SavedData_APlanetStatIsUpdatedInPlaceAndReadBackByTheNextStart()
+    {
+        var game = new Game();
+        MyDataManager.current.UpdatePlanetStat(new PlanetStatItem { PlanetName = "Planet_0", LevelNumber = 2, NumberOfDeaths = 1 });
+        MyDataManager.current.UpdatePlanetStat(new PlanetStatItem { PlanetName = "Planet_0", LevelNumber = 2, NumberOfDeaths = 3 });
+        using var again = game.Restart();
+        Assert.Equal(3, Assert.Single(MyDataManager.planetsStatsList.StatsList).NumberOfDeaths);
+    }
 }
