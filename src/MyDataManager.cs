@@ -67,8 +67,11 @@ public class MyDataManager : MonoBehaviour {
 
 				BinaryFormatter bf =new BinaryFormatter();
 				FileStream file=File.Open(filePath, FileMode.Open);
-				obj=(T) bf.Deserialize(file);
-				file.Close();
+				try{
+					obj=(T) bf.Deserialize(file);
+				}finally{
+					file.Close();
+				}
 
 				Debug.Log("filePath FILE LOADED: "+filePath);	
 				return obj;
