@@ -149,9 +149,10 @@ public class DynamicQualitySystemManager : MonoBehaviour {
 
 	/// <summary>
 	/// Rebuilt whenever the orientation changes, so that width and height follow the screen. Older
-	/// textures are not released here.
+	/// textures are destroyed here.
 	/// </summary>
 	void GenerateGameTextures(){
+		if (GameTextureHigh != null) { Destroy (GameTextureHigh); Destroy (GameTextureStandard); Destroy (GameTextureLow); }
 		//--High
 		int textureWidth = (int)(Screen.width * ResizeResolutionHigh);
 		int textureHeight = (int)(Screen.height * ResizeResolutionHigh);
@@ -362,5 +363,9 @@ public class DynamicQualitySystemManager : MonoBehaviour {
 		StopAllCoroutines ();
 		// Disabling the component puts back the quality setup the user chose.
 		AppSettingsGeneralManager.current.SetQualitySetUp(appQualitySetUp, true);
+	}
+
+	void OnDestroy() {
+		Destroy (GameTextureHigh); Destroy (GameTextureStandard); Destroy (GameTextureLow);
 	}
 }

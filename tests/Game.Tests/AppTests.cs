@@ -193,6 +193,22 @@ public class AppTests
         Assert.DoesNotContain("[NiceVibrations]", again.Log.Substring(mark));
     }
 
+    [Fact]
+    public void Job5_Settings_AnOrientationChangeInTheGameRemakesTheQualityTexturesAndTheOldOnesAreDestroyed()
+    {
+        using var game = new Game().Run("frames 150");
+        var quality = DynamicQualitySystemManager.current;
+        RenderTexture[] Textures() => new[] { "GameTextureHigh", "GameTextureStandard", "GameTextureLow" }
+            .Select(n => (RenderTexture)typeof(DynamicQualitySystemManager).GetField(n, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(quality)).ToArray();
+        var old = Textures();
+        game.Run("tap AppSettingsGeneralManager.SetDeviceOrientation LandscapeLeft false", "frames 400");
+        Assert.All(Textures(), t => Assert.True(t != null && !old.Contains(t)));
+        Assert.All(old, t => Assert.True(t == null));
+        old = Textures();
+        Go(game, "MainPageState");                                  // the game scene goes, its textures with it
+        Assert.All(old, t => Assert.True(t == null));
+    }
+
     static ShopItemPrefabManager Item(string id) => Object.FindObjectsOfType<ShopItemPrefabManager>().FirstOrDefault(i => i.ItemSO.StringID == id);
 
     [Fact]
