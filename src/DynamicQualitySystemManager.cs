@@ -232,9 +232,8 @@ public class DynamicQualitySystemManager : MonoBehaviour {
 
 	void LateUpdate(){
 		if (calculateAverage) {
-			// Dividing by timeScale measures real frame time, not scaled game time. A timeScale of
-			// 0 would divide by zero.
-			actualFrameTime = (Time.deltaTime / Time.timeScale);
+			// Real frame time, not scaled game time, so a timeScale of 0 does not divide by zero.
+			actualFrameTime = Time.unscaledDeltaTime;
 
 			totalFrames++;
 
