@@ -176,13 +176,10 @@ public class IntegratedDynamicResolutionSystem : MonoBehaviour
 
 		// Get the timing for the last two frames on the GPU
 		FrameTimingManager.CaptureFrameTimings();
-		FrameTimingManager.GetLatestTimings(kNumFrameTimings, frameTimings);
-
-		// Calculate the AVERAGE of the last frames
-		UpdateAverageData();
+		uint numTimings = FrameTimingManager.GetLatestTimings(kNumFrameTimings, frameTimings);
 
 		// Handle getting no results from latest timings (GPU may not be done yet)
-		if (frameTimings.Length < kNumFrameTimings)
+		if (numTimings < kNumFrameTimings)
 		{
 			if (ShowDEBUGInfo && !m_AppController.current.isReleaseVersion)
 			{
@@ -191,6 +188,9 @@ public class IntegratedDynamicResolutionSystem : MonoBehaviour
 
 			return;
 		}
+
+		// Calculate the AVERAGE of the last frames
+		UpdateAverageData();
 
 		// GPU and CPU frame times from FrameTiming are in milliseconds, the same unit as
 		// AverageExpectedFrameTime.
