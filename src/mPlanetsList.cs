@@ -159,12 +159,16 @@ public class mPlanetsList : MonoBehaviour
 
         int number;
 
-        // Takes the part after the first '_'. For "PLANET_1@COMMON_1" that is "1@COMMON", which
-        // does not parse, so only codes ending in the number resolve. A code without '_' throws.
-        if (int.TryParse(mStringID.Split('_')[1], out number))
+        // Takes the number of the planet part: for "PLANET_1@COMMON_1" that is "1". A code
+        // without '_' throws.
+        if (int.TryParse(mStringID.Split('@')[0].Split('_')[1], out number))
         {
 
-            // The parsed number is not range-checked here, so an out-of-range number throws.
+            if (number >= PlanetsObject.Count)
+            {
+                Debug.Log("Requested planet does not exist yet! " + number);
+                return null;
+            }
             return PlanetsObject[number];
 
         }
@@ -189,7 +193,7 @@ public class mPlanetsList : MonoBehaviour
 
         int number;
 
-        if (int.TryParse(mStringID.Split('_')[1], out number))
+        if (int.TryParse(mStringID.Split('@')[0].Split('_')[1], out number))
         {
 
             if (number >= PlanetsList.Count)
