@@ -17,13 +17,16 @@ public class InGameReflectionMapManager : MonoBehaviour
         if ((GameModeManager.current.CurrentGameMode_SO.EnableReflectionMaps == false) || SystemInfo.graphicsDeviceType == UnityEngine.Rendering.GraphicsDeviceType.OpenGLES2)
         {
             DisableReflectionMaps();
-            // The listed wireframe materials are only touched on the disabled path and are left as
-            // they are when maps are on.
             DisableAllRefmapMaterialList();
         }
         else if (GameModeManager.current.CurrentGameMode_SO.EnableReflectionMaps == true)
         {
             EnableReflectionMaps();
+            // The listed wireframe materials get the keyword back after a mode that turned it off.
+            foreach (Material mMaterial in WireframeMaterialsWithRefMap_List)
+            {
+                mMaterial.EnableKeyword("V_WIRE_REFLECTION_CUBE_SIMPLE");
+            }
             // The cube textures are assigned only when maps are on; the disabled path leaves
             // whatever texture was set before.
             GameModeManager.current.CurrentGameMode_SO.RefMap_DefaultMaterial.SetTexture("_Cube", GameModeManager.current.CurrentGameMode_SO.RefMap_DefaultMaterialTexture);
