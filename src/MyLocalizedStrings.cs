@@ -88,7 +88,7 @@ public class MyLocalizedStrings : MonoBehaviour {
 		if(localizedStringsFile!=null){
 			Debug.Log("localizedStringsFile LOADED!!!!!!!!! ");
 			
-			string[] lines=localizedStringsFile.text.Split('\n');		
+			string[] lines=localizedStringsFile.text.Split('\r','\n');		
 			string[] Languages=lines[0].Split('\t');
 
 			
@@ -111,7 +111,8 @@ public class MyLocalizedStrings : MonoBehaviour {
 					
 					string[] splittedString=lines[i].Split('\t');
 
-					StringsData[splittedString[0]]=splittedString[SelectedLanguageIndex].Replace(@"\n","\n");
+					if(splittedString.Length>SelectedLanguageIndex)
+						StringsData[splittedString[0]]=splittedString[SelectedLanguageIndex].Replace(@"\n","\n");
 				}
 				
 			}
