@@ -28,4 +28,9 @@ public class MainGameTextureManager : MonoBehaviour
         GameCamera.targetTexture = mainGameTexture;
         RawImageToShowTexture.texture = mainGameTexture;
     }
+    void OnDestroy()
+    {
+        // The texture made in InitMe goes with the scene.
+        Destroy(mainGameTexture);
+    }
 }
