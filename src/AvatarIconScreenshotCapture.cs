@@ -11,6 +11,6 @@ public class AvatarIconScreenshotCapture : MonoBehaviour
     {
         // Runs once at Start; Unity writes the file at the end of the frame into the persistent
         // data folder.
-        ScreenCapture.CaptureScreenshot(Application.persistentDataPath + "\\testIcon.png");
+        ScreenCapture.CaptureScreenshot(Application.persistentDataPath + "/testIcon.png");
     }
 }
