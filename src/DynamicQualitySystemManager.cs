@@ -149,9 +149,10 @@ public class DynamicQualitySystemManager : MonoBehaviour {
 
 	/// <summary>
 	/// Rebuilt whenever the orientation changes, so that width and height follow the screen. Older
-	/// textures are not released here.
+	/// textures are destroyed here.
 	/// </summary>
 	void GenerateGameTextures(){
+		if (GameTextureHigh != null) { Destroy (GameTextureHigh); Destroy (GameTextureStandard); Destroy (GameTextureLow); }
 		//--High
 		int textureWidth = (int)(Screen.width * ResizeResolutionHigh);
 		int textureHeight = (int)(Screen.height * ResizeResolutionHigh);
@@ -231,9 +232,8 @@ public class DynamicQualitySystemManager : MonoBehaviour {
 
 	void LateUpdate(){
 		if (calculateAverage) {
-			// Dividing by timeScale measures real frame time, not scaled game time. A timeScale of
-			// 0 would divide by zero.
-			actualFrameTime = (Time.deltaTime / Time.timeScale);
+			// Real frame time, not scaled game time, so a timeScale of 0 does not divide by zero.
+			actualFrameTime = Time.unscaledDeltaTime;
 
 			totalFrames++;
 
@@ -362,5 +362,9 @@ public class DynamicQualitySystemManager : MonoBehaviour {
 		StopAllCoroutines ();
 		// Disabling the component puts back the quality setup the user chose.
 		AppSettingsGeneralManager.current.SetQualitySetUp(appQualitySetUp, true);
+	}
+
+	void OnDestroy() {
+		Destroy (GameTextureHigh); Destroy (GameTextureStandard); Destroy (GameTextureLow);
 	}
 }

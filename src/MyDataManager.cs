@@ -47,6 +47,7 @@ public class MyDataManager : MonoBehaviour {
 		LoadUnlockedContentListData();
 		LoadPlayerResources();
 		LoadHighScore();		
+		LoadPlanetsStats();
 		LoadNewContentsAvailableList();		
 		LoadHyperChallengeListData();
 
@@ -66,8 +67,11 @@ public class MyDataManager : MonoBehaviour {
 
 				BinaryFormatter bf =new BinaryFormatter();
 				FileStream file=File.Open(filePath, FileMode.Open);
-				obj=(T) bf.Deserialize(file);
-				file.Close();
+				try{
+					obj=(T) bf.Deserialize(file);
+				}finally{
+					file.Close();
+				}
 
 				Debug.Log("filePath FILE LOADED: "+filePath);	
 				return obj;
@@ -153,7 +157,7 @@ public class MyDataManager : MonoBehaviour {
 
 	public void UpdatePlanetStat(PlanetStatItem score){	
 
-		PlanetStatItem statItem;
+		PlanetStatItem statItem=null;
 		bool foundIt=false;
 
 		foreach(PlanetStatItem ps_item in planetsStatsList.StatsList){
@@ -164,7 +168,11 @@ public class MyDataManager : MonoBehaviour {
 			}
 		}
 
-		planetsStatsList.StatsList.Add(score);
+		if(foundIt){
+			planetsStatsList.StatsList[planetsStatsList.StatsList.IndexOf(statItem)]=score;
+		}else{
+			planetsStatsList.StatsList.Add(score);
+		}
 		SavePlanetsStats();
 	}
 
