@@ -105,19 +105,11 @@ public class NewContentAvailableState : IAppStates
 
     public void ToAchievementsState()
     {
-        // This route checks for pending content again, so while content stays available it reopens
-        // this screen.
-        if (NewContentsAvailableGeneralManager.current.AreContentsAvailable())
-        {
-            NewContentsAvailableGeneralManager.current.StateToGo = appStatesManager.achievementsPageState;
-            ToNewContentAvailableState();
-        }
-        else
-        {
-            appStatesManager.LoadScene(appStatesManager.achievementsPageState.SceneToLoadName);
-            appStatesManager.SetCurrentState(appStatesManager.achievementsPageState);
-            AdvertisingManager.current.HideADmobBanner();
-        }
+        // Like the routes above, this one skips the pending-content check, so it cannot loop back
+        // to this same screen.
+        appStatesManager.LoadScene(appStatesManager.achievementsPageState.SceneToLoadName);
+        appStatesManager.SetCurrentState(appStatesManager.achievementsPageState);
+        AdvertisingManager.current.HideADmobBanner();
     }
 
     public void ToAppSettingsPage()

@@ -89,6 +89,8 @@ public class AppTests
             Assert.Same(target, content.StateToGo);
             Assert.Equal("NewContentAvailableScene", Scene);
         }
+        Go(game, "AchievementsPageState");                 // from the new-content screen itself: no loop back to it
+        Assert.Equal((s.achievementsPageState, "AchievementsScene"), (States.currentState, Scene));
         Assert.DoesNotContain("Exception", game.Log);
     }
 
