@@ -15,6 +15,7 @@ public class AvatarIconPrefabManager : MonoBehaviour {
 	private string AvatarStringID;
 	private bool isAvatarSelected;
 	private bool isAvatarLocked;
+	private Color AvatarIconTint;
 
 	/// <summary>
 	/// Locked wins over selected. A locked special avatar shows the question mark icon instead of
@@ -26,6 +27,7 @@ public class AvatarIconPrefabManager : MonoBehaviour {
 		AvatarIcon.sprite = Icon;
 		isAvatarSelected = isSelected;
 		isAvatarLocked = isLocked;
+		AvatarIconTint = IconTint;
 		
 		if (isLocked) {
 			
@@ -70,14 +72,14 @@ public class AvatarIconPrefabManager : MonoBehaviour {
 		
 		if (SelectedAvatarStringID == AvatarStringID) {
 			
-			AvatarIcon.color = AvatarAvailable_Color;
+			AvatarIcon.color = AvatarIconTint;
 			AvatarButton.image.color = AvatarSelected_Color;
 			isAvatarSelected = true;
 			
 		}
 		else if (isAvatarSelected) {
 			
-			AvatarIcon.color = AvatarAvailable_Color;
+			AvatarIcon.color = AvatarIconTint;
 			AvatarButton.image.color = AvatarAvailable_Color;
 			isAvatarSelected = false;
 			

@@ -96,6 +96,7 @@ public class AroundTests
         icons.GetChild(2).GetComponent<AvatarIconPrefabManager>().ClickOnAvatar_BTN();  // locked: nothing
         Assert.Equal("Rocket", Avatar);
         icons.GetChild(1).GetComponent<AvatarIconPrefabManager>().ClickOnAvatar_BTN();
+        Assert.Equal(HyperAvatarManager.current.AvatarsList[1].AvatarTint_A, Part<Image>(icons.GetChild(1), "AvatarIcon").color);  // its own tint kept
         game.Run("frames 12");
         Assert.Equal("Comet", Avatar);
         Assert.False(AvatarSelectCanvasManager.current.isOpen);
