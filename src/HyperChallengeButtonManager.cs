@@ -21,6 +21,8 @@ public class HyperChallengeButtonManager : MonoBehaviour
     {
         isBlinking = false;
          StopAllCoroutines();
+        // A blink stopped in its hidden phase would leave the icon transparent.
+        ButtonIcon.color = OnColor;
     }
 
     private IEnumerator CheckIfShouldBlinkCycle()

@@ -208,6 +208,22 @@ public class AroundTests
     }
 
     [Fact]
+    public void Job17_Missions_TheNewChallengeButtonSeenMidBlinkIsShownAgain()
+    {
+        using var game = new Game().Run("frames 150", Home, "frames 60");
+        HyperChallengeSystemGeneralManager.current.NotifyChallengeCompleted();  // a new challenge: the button blinks
+        var button = Live<HyperChallengeButtonManager>().gameObject;
+        var icon = button.GetComponent<Button>().image;
+        for (int i = 0; i < 120 && icon.color.a > 0f; i++) game.Run("frames 1");
+        Assert.Equal(0f, icon.color.a);
+        button.SetActive(false);  // hidden in the blink's off time, then the challenge is seen
+        game.Run("tap HomePageCanvasManager.OpenChallenges_BTN", "tap HyperChallengeHomeCanvasManager.Close_BTN");
+        button.SetActive(true);
+        game.Run("frames 90");
+        Assert.Equal(1f, icon.color.a);
+    }
+
+    [Fact]
     public void Job17_Missions_EachRuleCountsTheRightSessions()
     {
         using var game = new Game().Run("frames 150");
