@@ -47,6 +47,13 @@ public class ActiveChallengesBoxManager : MonoBehaviour
             yield break;
         }
 
+        // Shown again, as an earlier enable with no challenge may have hidden them.
+        if(ActiveChallenge_TMP != null)
+        {
+            ActiveChallenge_TMP.gameObject.SetActive(true);
+        }
+        TitleBG.SetActive(true);
+
          GameObject Row = Instantiate(RowPrefab, RowContainer.transform);
          ChallengeRow_PrefabManager CRPM = Row.GetComponent<ChallengeRow_PrefabManager>();
         CRPM.InitME(ChallengeInfo);
