@@ -309,7 +309,7 @@ public class GameModesListCanvasManager : MonoBehaviour
         Canvas.ForceUpdateCanvases();
 
         // Uses the same 50-unit offset as SnapTo so both land at the same top margin.
-        contentPanel.DOAnchorPos(new Vector2(0f, 50f), 0.35f).SetEase(Ease.InOutCubic);
+        contentPanel.DOAnchorPos(new Vector2(0f, -50f), 0.35f).SetEase(Ease.InOutCubic);
 
     }
 
