@@ -23,9 +23,14 @@ public class HomePageController : MonoBehaviour
 
     private void OnDisable()
     {
-         // This unsubscribes the handler that Awake adds, so a disabled home page stops reacting
+         // This unsubscribes the handler that OnEnable adds, so a disabled home page stops reacting
          // to back events.
          m_AppController.GoBackGeneralEvent -= GoBackEventBrocker;
+    }
+
+    private void OnEnable()
+    {
+        m_AppController.GoBackGeneralEvent += GoBackEventBrocker;
     }
 
     private void GoBackEventBrocker(string windowToClose)
@@ -47,8 +52,6 @@ public class HomePageController : MonoBehaviour
         current = this;
         mAppStatesManager = m_AppController.current.GetComponent<AppStatesManager>();
 
-
-        m_AppController.GoBackGeneralEvent += GoBackEventBrocker;
 
         InitHomePage();
     }
