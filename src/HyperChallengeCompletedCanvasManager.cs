@@ -169,9 +169,8 @@ public class HyperChallengeCompletedCanvasManager : MonoBehaviour
 
     public void CollectPrize_BTN()
     {
-         // The order is the opposite of EvaluateAndShowPize, so an SO flagged for both shows a
-         // revive but animates the resource.
-         if(completedChallenge_SO.GiveResource_0)
+         // Revive before resource, as in EvaluateAndShowPize, so the prize animated is the one shown.
+         if(completedChallenge_SO.GiveResource_0 && !completedChallenge_SO.GiveRevive)
         {
             //Anim:
             DynamicCanvasSystemManager.current.FireAnimate_Add_Resource_0_Event(completedChallenge_SO.Resource_0ToGive, 1.1f);
