@@ -56,8 +56,8 @@ public class LanguageSelectState : IAppStates
 
     public void ToSplashScreenState()
     {
-        appStatesManager.LoadScene(appStatesManager.mainPageState.SceneToLoadName);
-        appStatesManager.SetCurrentState(appStatesManager.mainPageState);
+        appStatesManager.LoadScene(appStatesManager.splashScreenPageState.SceneToLoadName);
+        appStatesManager.SetCurrentState(appStatesManager.splashScreenPageState);
     }
 
     public void ToMainPage()
