@@ -185,7 +185,7 @@ public class NewContentsAvailableGeneralManager : MonoBehaviour {
 
     /// <summary>
     /// Maps an item to a game object to display. Placeholder types create a new empty GameObject on
-    /// each call, so repeated scans add objects to the scene.
+    /// each call, destroyed at the end of the frame: callers read only its name, at once.
     /// </summary>
     public GameObject getGOFromString(ContentAvailableItem mContentAvailableItem)
     {
@@ -236,16 +236,19 @@ public class NewContentsAvailableGeneralManager : MonoBehaviour {
             case ContentAvailableType.newAppVersion://newAppVersion@//1;
                  {
                     GameObject newAppVersion_GO = new GameObject("newAppVersion_PlaceHolder");
+                    Destroy(newAppVersion_GO);
                     return newAppVersion_GO;
                 }
             case ContentAvailableType.GemGiftBox:  //GemGiftBox@CurrentValue_Maxvalue;
                                                     {
                         GameObject GemGiftBox_GO = new GameObject("GemGiftBox_PlaceHolder");
+                        Destroy(GemGiftBox_GO);
                         return GemGiftBox_GO;
                     }
             case ContentAvailableType.newUserRank:
                 {
                     GameObject newUserRank_GO = new GameObject("newUserRank_PlaceHolder");
+                    Destroy(newUserRank_GO);
                     return newUserRank_GO;
                 }
 
