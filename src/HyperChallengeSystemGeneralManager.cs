@@ -148,7 +148,8 @@ public class HyperChallengeSystemGeneralManager : MonoBehaviour
             Debug.Log("GetChallengeStatusInfo called. Building ChallengeInfoStatus");
         }
 
-        // The cache is invalidated when a session ends, when a param is added, and on reset.
+        // The cache is invalidated when a session ends, when a temporary session is removed, when
+        // a param is added, and on reset.
         // Otherwise the last built info is returned unchanged.
         if (isChallengeInfoCachevalid)
         {
@@ -397,6 +398,7 @@ public class HyperChallengeSystemGeneralManager : MonoBehaviour
             if (MyDataManager.hyperChallengeTrackedParamsList.SessionsList[SessionCount - 1].isTemporarySession)
             {
                 MyDataManager.hyperChallengeTrackedParamsList.SessionsList.RemoveAt(SessionCount - 1);
+                isChallengeInfoCachevalid = false;
 
                 MyDataManager.current.SaveHyperChallengeListData();
             }
