@@ -355,6 +355,7 @@ public class HyperChallengeSystemGeneralManager : MonoBehaviour
 
 
         InternalAnalyticsManager.current.ChallengeCompletedEvent(CurrentChallengeIndex);
+        TotalChallengesCompletedSoFar++;
         StartNewChallenge();
     }
 
