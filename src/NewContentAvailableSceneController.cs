@@ -90,7 +90,7 @@ public class NewContentAvailableSceneController : MonoBehaviour
         {
             HapticSystemInternalManager.current.DoFeedback(HapticFeedbacksInGameType.Success);
             contentAvailableItem = NewContentsAvailableGeneralManager.current.GetNextContentToShow();
-            ItemStringID_Text.text = contentAvailableItem.type + "@" + contentAvailableItem.IDArray;
+            ItemStringID_Text.text = contentAvailableItem.type + "@" + string.Join("_", contentAvailableItem.IDArray);
 
             GameObject CurrentGO = NewContentsAvailableGeneralManager.current.getGOFromString(contentAvailableItem);
 
