@@ -130,9 +130,9 @@ public class NewContentAvailableSceneController : MonoBehaviour
 				StandardTextureObject.SetActive(true);
 				StandardTextureObject.GetComponent<RawImage>().texture = AchievementsManager.current.GetAchievementIcon(contentAvailableItem.Content_Params);
 
-				// The target is 359 rather than 360 degrees. With RotateMode.Fast, 360 equals the
-				// start angle, so the object would not turn.
-				StandardTextureObject.transform.DORotate(new Vector3(0, 359, 0),1f, RotateMode.Fast).SetEase(Ease.OutElastic);
+				// A full turn: RotateMode.LocalAxisAdd adds the 360 degrees to the current rotation,
+				// where RotateMode.Fast would take the shortest path and barely turn.
+				StandardTextureObject.transform.DORotate(new Vector3(0, 360, 0),1f, RotateMode.LocalAxisAdd).SetEase(Ease.OutElastic);
                 StandardTextureObject.transform.DOPunchScale(new Vector3(0.1f, 0.1f, 0.1f), 2f, 10, 1);
 
 				// The collect button appears only after 0.7 s, so the reveal animation plays
@@ -160,7 +160,7 @@ public class NewContentAvailableSceneController : MonoBehaviour
                 StandardTextureObject.SetActive(true);
                 StandardTextureObject.GetComponent<RawImage>().texture = GiftsManager.current.GetGiftBoxTexture();
 
-                StandardTextureObject.transform.DORotate(new Vector3(0, 359, 0), 1f, RotateMode.Fast).SetEase(Ease.OutElastic);
+                StandardTextureObject.transform.DORotate(new Vector3(0, 360, 0), 1f, RotateMode.LocalAxisAdd).SetEase(Ease.OutElastic);
                 StandardTextureObject.transform.DOPunchScale(new Vector3(0.1f, 0.1f, 0.1f), 2f, 10, 1);
 
                 yield return new WaitForSeconds(0.7f);
@@ -189,7 +189,7 @@ public class NewContentAvailableSceneController : MonoBehaviour
                 StandardTextureObject.SetActive(true);
                 StandardTextureObject.GetComponent<RawImage>().texture = newAppIcon;
 
-                StandardTextureObject.transform.DORotate(new Vector3(0, 359, 0), 1f, RotateMode.Fast).SetEase(Ease.OutElastic);
+                StandardTextureObject.transform.DORotate(new Vector3(0, 360, 0), 1f, RotateMode.LocalAxisAdd).SetEase(Ease.OutElastic);
                 StandardTextureObject.transform.DOPunchScale(new Vector3(0.1f, 0.1f, 0.1f), 2f, 10, 1);
 
                 yield return new WaitForSeconds(0.7f);
@@ -214,7 +214,7 @@ public class NewContentAvailableSceneController : MonoBehaviour
 				StandardTextureObject.SetActive(true);
 				StandardTextureObject.GetComponent<RawImage>().texture = PlayerRankingSystemManager.current.GetUserRankIcon();
 
-				StandardTextureObject.transform.DORotate(new Vector3(0, 359, 0), 1f, RotateMode.Fast).SetEase(Ease.OutElastic);
+				StandardTextureObject.transform.DORotate(new Vector3(0, 360, 0), 1f, RotateMode.LocalAxisAdd).SetEase(Ease.OutElastic);
 				StandardTextureObject.transform.DOPunchScale(new Vector3(0.1f, 0.1f, 0.1f), 2f, 10, 1);
 
 				yield return new WaitForSeconds(0.7f);
@@ -246,7 +246,7 @@ public class NewContentAvailableSceneController : MonoBehaviour
                 }
 
 
-                RenderedTextureObject.transform.DORotate(new Vector3(0, 359, 0), 1f, RotateMode.Fast).SetEase(Ease.OutElastic);
+                RenderedTextureObject.transform.DORotate(new Vector3(0, 360, 0), 1f, RotateMode.LocalAxisAdd).SetEase(Ease.OutElastic);
                 RenderedTextureObject.transform.DOPunchScale(new Vector3(0.1f, 0.1f, 0.1f), 3f, 10, 1);
 
                 // Rendered items show the dismiss button with no delay, unlike the placeholder
