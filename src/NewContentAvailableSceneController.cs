@@ -494,13 +494,13 @@ public class NewContentAvailableSceneController : MonoBehaviour
 		StartCoroutine("AnimatePrizeText");
 
 		// Caps the flying-gem effect, not the reward. Above 7 the count shown is a tenth of the
-		// prize, capped at 7. Examples: 5 gives 5, 50 gives 5, 100 gives 7. The full
-		// TotalGemsToCollect is still credited below.
+		// prize, at least 1 and capped at 7. Examples: 5 gives 5, 8 gives 1, 50 gives 5, 100
+		// gives 7. The full TotalGemsToCollect is still credited below.
 		int gemsClampValue = 7;
 		int GemsToCollect;
 		if (TotalGemsToCollect > gemsClampValue)
 		{
-			GemsToCollect = (int)(TotalGemsToCollect / PrizeFractionToBeShown); 
+			GemsToCollect = Mathf.Max(1, (int)(TotalGemsToCollect / PrizeFractionToBeShown)); 
 		}
 		else
 		{
