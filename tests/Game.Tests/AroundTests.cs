@@ -105,6 +105,7 @@ public class AroundTests
         icons.GetChild(2).GetComponent<AvatarIconPrefabManager>().ClickOnAvatar_BTN();  // locked: nothing
         Assert.Equal("Rocket", Avatar);
         icons.GetChild(1).GetComponent<AvatarIconPrefabManager>().ClickOnAvatar_BTN();
+        Assert.Equal(HyperAvatarManager.current.AvatarsList[1].AvatarTint_A, Part<Image>(icons.GetChild(1), "AvatarIcon").color);  // its own tint kept
         game.Run("frames 12");
         Assert.Equal("Comet", Avatar);
         Assert.False(AvatarSelectCanvasManager.current.isOpen);
@@ -213,6 +214,22 @@ public class AroundTests
         Assert.Equal(("Score 60 points", "0 of 60"), (Row("ChallengeDescription"), Row("ProgressText")));
         using var again = game.Restart();
         Assert.Equal(bolts + 50, Bolts);
+    }
+
+    [Fact]
+    public void Job17_Missions_TheNewChallengeButtonSeenMidBlinkIsShownAgain()
+    {
+        using var game = new Game().Run("frames 150", Home, "frames 60");
+        HyperChallengeSystemGeneralManager.current.NotifyChallengeCompleted();  // a new challenge: the button blinks
+        var button = Live<HyperChallengeButtonManager>().gameObject;
+        var icon = button.GetComponent<Button>().image;
+        for (int i = 0; i < 120 && icon.color.a > 0f; i++) game.Run("frames 1");
+        Assert.Equal(0f, icon.color.a);
+        button.SetActive(false);  // hidden in the blink's off time, then the challenge is seen
+        game.Run("tap HomePageCanvasManager.OpenChallenges_BTN", "tap HyperChallengeHomeCanvasManager.Close_BTN");
+        button.SetActive(true);
+        game.Run("frames 90");
+        Assert.Equal(1f, icon.color.a);
     }
 
     [Fact]
