@@ -61,6 +61,7 @@ public class InGameCanvasManager : MonoBehaviour
     private GameMode CurrentGameMode;
     private bool isAddingBolts;
     private int BoltsToAdd;
+    private Coroutine AddingBoltsRoutine;
     Vector3 VectorOne = new Vector3(1f, 1f, 1f);
 
     [Header("Timer")]
@@ -96,7 +97,7 @@ public class InGameCanvasManager : MonoBehaviour
         //Adding bolts function.
         if (BoltsToAdd > 0 && !isAddingBolts)
         {
-            StartCoroutine(AddingBolts());
+            AddingBoltsRoutine = StartCoroutine(AddingBolts());
         }
 
         if (showTimer)
@@ -126,10 +127,16 @@ public class InGameCanvasManager : MonoBehaviour
         CurrentSavedSessionScore = HyperScoreManager.current.GetCurrentSessionScore();
 
         TotalBolts               = 0;
+        BoltsToAdd               = 0;
         flagsMissed              = 0;
         // Shows the saved session score alone, since TotalBolts was just set to zero.
         BoltScore_TMP.text       = (HyperScoreManager.current.GetCurrentSessionScore()
                                     + TotalBolts).ToString();
+        // Stops a count still running from the last session, so two counts never run together.
+        if (AddingBoltsRoutine != null)
+        {
+            StopCoroutine(AddingBoltsRoutine);
+        }
         isAddingBolts            = false;
 
         ResetTimerText();

@@ -129,12 +129,13 @@ public class MainCylinderController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Penalty only drains while the cylinder moves, so pausing freezes it.
+        // Penalty and turbo only change while the cylinder moves, so pausing freezes them.
         if (moveCylinder)
         {
             if (penaltySpeed > 0) {
                 ReducePenaltySpeed();
             }
+            UpdateTurbo();
         }
 
         

@@ -131,6 +131,17 @@ public class PlayingTests
     }
 
     [Fact]
+    public void Job06_ARestartMidCountStartsAtZeroBolts_AHeldTouchBuildsTurboThatTheReleaseSpends()
+    {
+        using var game = new Game().Run(Run);
+        game.Run("touch 500 500", "frames 60", "release", "frames 1");
+        Assert.True(F<float>(Cyl, "TurboSpeedToAdd") > 0f);  // a second held: extra speed on release
+        Play(game, () => Taken == 5);  // a combo: its bolts are still counting up
+        game.Run(Restart, "frames 30");
+        Assert.Equal(0, Bolts);
+    }
+
+    [Fact]
     public void Job07_CrashAndRevive_AWallEndsTheRunAVideoRevivesItAndTheNextCrashShowsTheSummary()
     {
         using var game = AtLevel(3).Run(Run).Run("frames 400", "hit WallColliderTrigger", "frames 150");
