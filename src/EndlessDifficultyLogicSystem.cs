@@ -87,9 +87,9 @@ public class EndlessDifficultyLogicSystem : MonoBehaviour
 				NextSettingsIndexToReturn += 1;
 			}
 
-			if (NextSettingsIndexToReturn > TotalSettingsInList)
+			if (NextSettingsIndexToReturn > TotalSettingsInList - 1)
 			{
-				NextSettingsIndexToReturn = TotalSettingsInList;
+				NextSettingsIndexToReturn = TotalSettingsInList - 1;
 			}
 		}
 		

@@ -212,6 +212,15 @@ public class PlayingTests
     }
 
     [Fact]
+    public void Job08_EndlessRun_TheNextSettingsStayInsideTheList()
+    {
+        using var game = new Game().Run("frames 150");
+        var logic = F<EndlessDifficultyLogicSystem>(GameModeManager.current, "mEndlessDifficultyLogicSystem");
+        logic.InitGameSession(4, 1, 1);  // four settings, a chunk step of one
+        Assert.All(Enumerable.Range(0, 30).Select(_ => logic.GetNextGenerativeSettingsIndex()), i => Assert.InRange(i, 0, 3));
+    }
+
+    [Fact]
     public void Job09_PauseAndResume_ThePauseButtonAndTheFirstLevelTips()
     {
         using var game = new Game().Run(Run).Run("frames 30", "tap GameSceneController.PauseGame_BTN");
