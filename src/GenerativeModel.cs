@@ -335,6 +335,11 @@ public class GenerativeModel : MonoBehaviour
                 {
                     if (CustomRandomGen.Range(0, 2) < 1)
                     {
+                        // A flag right after an other item starts a new flag run.
+                        if (CurrentSubsequentOtherItemsShowed > 0)
+                        {
+                            CurrentSubsequentFlagsShowed = 0;
+                        }
                         SetFlagSectionData();
                         CurrentSubsequentFlagsShowed++;
                         CurrentSubsequentOtherItemsShowed = 0;

@@ -294,6 +294,18 @@ public class PlayingTests
     }
 
     [Fact]
+    public void Job11_TheGeneratorKeepsTheMinimumFlagsBetweenOtherItems()
+    {
+        using var game = new Game().Run("frames 150");
+        var model = Live<GenerativeModel>();
+        model.InitModel(1101);
+        model.SetGenerativeSettings((GenerativeModelSettings_SO)Resources.Load("GenerativeModelSettings_SO/Easy_Walls"));  // 2 flags at least
+        string items = string.Concat(Enumerable.Range(0, 400).Select(_ => model.GetNextSectionData()).Where(d => d.hasItem).Select(d => d.isFlag ? "F" : "O"));
+        Assert.Contains("O", items);
+        Assert.DoesNotContain("OFO", items);
+    }
+
+    [Fact]
     public void Job12_TheLevelGridPicksAndReplaysAnUnlockedLevelWithOneTipCycle()
     {
         using var game = new Game();
