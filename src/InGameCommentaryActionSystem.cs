@@ -395,9 +395,8 @@ public class InGameCommentaryActionSystem : MonoBehaviour
 
     public void ShowShockwaveMaxCharge()
     {
-        // Unlike ShowShockwaveReady, this does not enable the text, so it only shows if the text
-        // is already visible.
         ShockwaveText_TMP.text = "SHOCKWAVE CHARGED";
+        ShockwaveText_TMP.enabled = true;
         ShockwaveSound.pitch = Random.Range(0.7f, 0.9f);
         ShockwaveSound.Play();
         ShockwaveText_TMP.gameObject.transform.localScale = ScaleOne;

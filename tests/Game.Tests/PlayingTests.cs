@@ -258,6 +258,15 @@ public class PlayingTests
         .OrderBy(s => s.transform.position.y).Select(s => s.transform.position.y.ToString("F2") + (s.isFlag ? "F" + s.mFlagPrefabManager.transform.localEulerAngles.y.ToString("F1") : "O")));
 
     [Fact]
+    public void Job10_Shockwave_AFullChargeShowsTheChargedMessage()
+    {
+        using var game = new Game().Run(Endless);
+        Play(game.Run(Go), () => Scene.GetMaxChargesInSession() == 1);
+        var text = F<TMPro.TextMeshProUGUI>(InGameCommentaryActionSystem.current, "ShockwaveText_TMP");
+        Assert.True(text.enabled && text.text == "SHOCKWAVE CHARGED");
+    }
+
+    [Fact]
     public void Job11_TheSeedLaysOutTheSameLevelAndTheBalanceIndexIsKept()
     {
         using var game = new Game().Run("frames 150");
