@@ -10,6 +10,7 @@ public class InGameMusicManager : MonoBehaviour
 
     int nextClip;
     double nextStartTime;
+    double pauseStartTime;
     int toggle;
 
     double CurrentClipDuration;
@@ -124,6 +125,7 @@ public class InGameMusicManager : MonoBehaviour
 
 
         isPlayingMusic = false;
+        pauseStartTime = AudioSettings.dspTime;
 
         // Pausing the listener stops all audio that does not ignore listener pause, including the
         // scheduled music.
@@ -133,6 +135,8 @@ public class InGameMusicManager : MonoBehaviour
     public void UnPauseMusic()
     {
         isPlayingMusic = true;
+        // The DSP clock ran on during the pause, so the next start moves on by the time paused.
+        nextStartTime += AudioSettings.dspTime - pauseStartTime;
         
         AudioListener.pause = false;
     }

@@ -240,6 +240,13 @@ public class PlayingTests
     }
 
     [Fact]
+    public void Job09_PauseAndResume_TheNextMusicClipIsNotDueInThePast()
+    {
+        using var game = new Game().Run(Run).Run("frames 30", "tap GameSceneController.PauseGame_BTN", "frames 600", "tap GameSceneController.PauseGame_BTN", "frames 1");
+        Assert.True(F<double>(InGameMusicManager.current, "nextStartTime") > AudioSettings.dspTime);
+    }
+
+    [Fact]
     public void Job10_Shockwave_GatesChargeItTouchUpReleasesItAndItClearsTheItemsAhead()
     {
         using var game = new Game().Run(Run);
