@@ -69,7 +69,11 @@ public class AvatarEnergyChargeController : MonoBehaviour
             EnergyCharge_C.gameObject.SetActive(false);
             // Pitch rises slightly within the band, e.g. charge 20 of 90 gives 0.6 + 0.022 ≈ 0.62.
             ChargeSoundLoop.pitch = 0.6f+((float)CurrentCharge/(float)MaxCharge)*0.1f;
-            ChargeSoundLoop.Play();
+            // Started only when not yet playing, so the loop plays through instead of restarting.
+            if (!ChargeSoundLoop.isPlaying)
+            {
+                ChargeSoundLoop.Play();
+            }
             // "Ready" is announced once per climb past MinCharge; the flag clears only on a drop
             // below it or InitMe, so the vibrato strength comes from whichever band is entered
             // first.
@@ -93,7 +97,10 @@ public class AvatarEnergyChargeController : MonoBehaviour
             EnergyCharge_B.gameObject.SetActive(true);
             EnergyCharge_C.gameObject.SetActive(false);
             ChargeSoundLoop.pitch = 0.8f + ((float)CurrentCharge / (float)MaxCharge) * 0.1f;
-            ChargeSoundLoop.Play();
+            if (!ChargeSoundLoop.isPlaying)
+            {
+                ChargeSoundLoop.Play();
+            }
             if (!isChargeReadyHasBeenNotified)
             {
                 if (!GameModeManager.current.CurrentGameMode_SO.ReleaseShockwaveAuto)
@@ -119,7 +126,10 @@ public class AvatarEnergyChargeController : MonoBehaviour
             EnergyCharge_B.gameObject.SetActive(true);
             EnergyCharge_C.gameObject.SetActive(true);
             ChargeSoundLoop.pitch = 1.35f;
-            ChargeSoundLoop.Play();
+            if (!ChargeSoundLoop.isPlaying)
+            {
+                ChargeSoundLoop.Play();
+            }
         }
     }
     public void ReleaseCharge()
