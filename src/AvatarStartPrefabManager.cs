@@ -22,7 +22,7 @@ public class AvatarStartPrefabManager : MonoBehaviour {
 	void RingAppearingActions(){
 
 		// The first punch is after 0.4 s, then one every 2.3 s. The 3 s punch duration is longer
-		// than that period, so punches overlap.
+		// than that period, so each punch cuts the previous one short.
 		this.InvokeRepeating ("GameStartActions", 0.4f, 2.3f);
 	}
 
@@ -33,7 +33,9 @@ public class AvatarStartPrefabManager : MonoBehaviour {
 
 		// Punch vectors are relative offsets: 0.03 adds to the current scale, and each tween
 		// returns the scale to where it started.
-		this.gameObject.transform.DOPunchScale(new Vector3(0.03f,0.03f,0.03f),3,5,0.3f);
+		OpenPortalAction.Kill();
+		this.gameObject.transform.localScale = DefaultPortalLocalScale;
+		OpenPortalAction = this.gameObject.transform.DOPunchScale(new Vector3(0.03f,0.03f,0.03f),3,5,0.3f);
 
 	}
 

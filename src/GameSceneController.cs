@@ -661,6 +661,7 @@ public class GameSceneController : MonoBehaviour
         HapticSystemInternalManager.current.DoFeedback(HapticFeedbacksInGameType.ImpactHeavy);
 
         CameraShakeTween.Kill();
+        mMainCamera.transform.localPosition = CameraDefaultLocalPosition;
         CameraShakeTween = mMainCamera.DOShakePosition(0.65f, new Vector3(0.027f, 0.015f, -0.07f), 15, 90, true);
 
         UpdateLevelCompletitionSlider();
@@ -687,6 +688,7 @@ public class GameSceneController : MonoBehaviour
 
 
         CameraShakeTween.Kill();
+        mMainCamera.transform.localPosition = CameraDefaultLocalPosition;
         CameraShakeTween = mMainCamera.DOShakePosition(0.35f, new Vector3(0.045f, 0.015f, -0.07f), 13, 90, true);
 
         InGameCommentaryActionSystem.current.NotifyFlagMissed();
@@ -754,6 +756,7 @@ public class GameSceneController : MonoBehaviour
         InGameCommentaryActionSystem.current.NotifyAlmostHit();
 
         CameraShakeTween.Kill();
+        mMainCamera.transform.localPosition = CameraDefaultLocalPosition;
         CameraShakeTween = mMainCamera.DOShakePosition(0.3f, 0.1f, 7, 90, true);
 
         AlmostHitSound.ignoreListenerPause = true;

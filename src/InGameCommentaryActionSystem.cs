@@ -223,6 +223,8 @@ public class InGameCommentaryActionSystem : MonoBehaviour
         // Setting scale to one before the punch stops interrupted punches from building up a
         // leftover scale.
         ComboText_TMP.gameObject.transform.localScale = ScaleOne;
+        // Kills the small punch UpdateComboText has just started, so only the combo punch runs.
+        ComboText_Tween.Kill();
         ComboText_Tween = ComboTextContainer.gameObject.transform.DOPunchScale(new Vector3(0.25f,0.25f, 0.25f), 0.45f, 3, 1f).OnComplete(ComboShowCompleted);
         ShowMoraleMSG();
         HapticSystemInternalManager.current.DoFeedback(HapticFeedbacksInGameType.Success);
