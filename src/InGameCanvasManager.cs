@@ -433,6 +433,7 @@ public class InGameCanvasManager : MonoBehaviour
 
         // The bars animate to zero over the impulse duration that the discharge returns, while the
         // stored charge is set to zero at once.
+        EnergySliderTween.Kill();
         EnergySliderTween                = DOTween.To(()=> EnergySliderImage.fillAmount, x=> EnergySliderImage.fillAmount = x, 0f, ReleaseEnergyImpulseDuration);
 
         SliderShockwaveTween.Kill();
