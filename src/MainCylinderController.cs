@@ -190,7 +190,7 @@ public class MainCylinderController : MonoBehaviour
         CylinderPosition = new Vector3(0f, -SectionHeight, 0f);
         SectionsContainer.transform.localPosition = CylinderPosition;
 
-        SectionsRotation.transform.localEulerAngles = new Vector3(SectionsRotation.transform.localRotation.x, 14.78f, SectionsRotation.transform.localRotation.z);
+        SectionsRotation.transform.localEulerAngles = new Vector3(SectionsRotation.transform.localEulerAngles.x, 14.78f, SectionsRotation.transform.localEulerAngles.z);
         TouchPanelManager.current.ResetControls();
 
         SectionsNumber = 0;
@@ -205,6 +205,7 @@ public class MainCylinderController : MonoBehaviour
         EndlessLoopIncrementalSpeed = 0f;
         FlagAddedSpeed = 0f;
 
+        SpeedVariationObstacleTween.Kill();
         SpeedVariationObstacle = 0f;
 
 
@@ -441,15 +442,15 @@ public class MainCylinderController : MonoBehaviour
         
         if (!Snapped)
         {
-            SectionsRotation.transform.localEulerAngles = new Vector3(SectionsRotation.transform.localRotation.x, newRotationY,
-                                                            SectionsRotation.transform.localRotation.z);
+            SectionsRotation.transform.localEulerAngles = new Vector3(SectionsRotation.transform.localEulerAngles.x, newRotationY,
+                                                            SectionsRotation.transform.localEulerAngles.z);
         } else
         {
 
             AngleToSnapTo = newRotationY;
 
-            SnapTween = SectionsRotation.transform.DOLocalRotate(new Vector3(SectionsRotation.transform.localRotation.x, 
-                                                AngleToSnapTo, SectionsRotation.transform.localRotation.z), 0.07f).SetEase(Ease.Linear);
+            SnapTween = SectionsRotation.transform.DOLocalRotate(new Vector3(SectionsRotation.transform.localEulerAngles.x, 
+                                                AngleToSnapTo, SectionsRotation.transform.localEulerAngles.z), 0.07f).SetEase(Ease.Linear);
             
             lastAngleToSnapTo = newRotationY;
         }
@@ -570,6 +571,9 @@ public class MainCylinderController : MonoBehaviour
     void ReducePenaltySpeed()
     {
         penaltySpeed -= penaltySpeedReductionStep  * Time.deltaTime;
+        if (penaltySpeed < 0) {
+            penaltySpeed = 0;
+        }
     }
 
     public void ReleaseFlagsSpeed() {
