@@ -39,10 +39,12 @@ public class CylinderSectionPrefabManager : MonoBehaviour
         {
             SectionRotationTween.Pause();
             SectionDestroyTween.Pause();
+            OtherItemDestroyTween.Pause();
         } else
         {
             SectionRotationTween.Play();
             SectionDestroyTween.Play();
+            OtherItemDestroyTween.Play();
             
         }
     }
@@ -103,8 +105,9 @@ public class CylinderSectionPrefabManager : MonoBehaviour
 
         } else if (other.gameObject.CompareTag("EnergyDischarge"))
         {
-            // Empty sections ignore the discharge; only sections with a flag or item count as hit.
-            if (isFlag || hasOtherItem)
+            // Empty or already cleared sections ignore the discharge; only sections with a flag or
+            // item count as hit.
+            if ((isFlag || hasOtherItem) && !isDestroingItems)
             {
                 EnergyDischargeManager.current.HitObject();
                 if (isFlag)
