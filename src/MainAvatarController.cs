@@ -391,7 +391,8 @@ public class MainAvatarController : MonoBehaviour {
 	/// </summary>
 	void UpdateAvatarRotation () {
 		
-		if (AvatarDirectionRotation == AvatarDefaultRotation) {
+		// Returns only once both the turn and the yaw are back at rest.
+		if (AvatarDirectionRotation == AvatarDefaultRotation && AvatarCurrentRotation == AvatarDefaultRotation) {
 			return;
 		}
 		
