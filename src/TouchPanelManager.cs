@@ -223,6 +223,7 @@ public class TouchPanelManager : MonoBehaviour {
                     break;
 
                 case TouchPhase.Ended:
+                case TouchPhase.Canceled:
                     OnTouchUP();
 
                     break;

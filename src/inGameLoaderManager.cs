@@ -39,6 +39,9 @@ public class inGameLoaderManager : MonoBehaviour
         {
             return;
         }
+        // A close still pending or fading would hide the loader just opened.
+        CancelInvoke("CloseCanvasAnimation");
+        CanvasAnimTween.Kill();
         Canvas_GO.SetActive(true);
 
         canvasGroup.alpha = 1.0f;
