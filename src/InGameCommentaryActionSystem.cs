@@ -223,6 +223,8 @@ public class InGameCommentaryActionSystem : MonoBehaviour
         // Setting scale to one before the punch stops interrupted punches from building up a
         // leftover scale.
         ComboText_TMP.gameObject.transform.localScale = ScaleOne;
+        // Kills the small punch UpdateComboText has just started, so only the combo punch runs.
+        ComboText_Tween.Kill();
         ComboText_Tween = ComboTextContainer.gameObject.transform.DOPunchScale(new Vector3(0.25f,0.25f, 0.25f), 0.45f, 3, 1f).OnComplete(ComboShowCompleted);
         ShowMoraleMSG();
         HapticSystemInternalManager.current.DoFeedback(HapticFeedbacksInGameType.Success);
@@ -395,9 +397,8 @@ public class InGameCommentaryActionSystem : MonoBehaviour
 
     public void ShowShockwaveMaxCharge()
     {
-        // Unlike ShowShockwaveReady, this does not enable the text, so it only shows if the text
-        // is already visible.
         ShockwaveText_TMP.text = "SHOCKWAVE CHARGED";
+        ShockwaveText_TMP.enabled = true;
         ShockwaveSound.pitch = Random.Range(0.7f, 0.9f);
         ShockwaveSound.Play();
         ShockwaveText_TMP.gameObject.transform.localScale = ScaleOne;

@@ -133,6 +133,17 @@ public class PlayingTests
     }
 
     [Fact]
+    public void Job06_ARestartMidCountStartsAtZeroBolts_AHeldTouchBuildsTurboThatTheReleaseSpends()
+    {
+        using var game = new Game().Run(Run);
+        game.Run("touch 500 500", "frames 60", "release", "frames 1");
+        Assert.True(F<float>(Cyl, "TurboSpeedToAdd") > 0f);  // a second held: extra speed on release
+        Play(game, () => Taken == 5);  // a combo: its bolts are still counting up
+        game.Run(Restart, "frames 30");
+        Assert.Equal(0, Bolts);
+    }
+
+    [Fact]
     public void Job07_CrashAndRevive_AWallEndsTheRunAVideoRevivesItAndTheNextCrashShowsTheSummary()
     {
         using var game = AtLevel(3).Run(Run).Run("frames 400", "hit WallColliderTrigger", "frames 150");
@@ -203,6 +214,15 @@ public class PlayingTests
     }
 
     [Fact]
+    public void Job08_EndlessRun_TheNextSettingsStayInsideTheList()
+    {
+        using var game = new Game().Run("frames 150");
+        var logic = F<EndlessDifficultyLogicSystem>(GameModeManager.current, "mEndlessDifficultyLogicSystem");
+        logic.InitGameSession(4, 1, 1);  // four settings, a chunk step of one
+        Assert.All(Enumerable.Range(0, 30).Select(_ => logic.GetNextGenerativeSettingsIndex()), i => Assert.InRange(i, 0, 3));
+    }
+
+    [Fact]
     public void Job09_PauseAndResume_ThePauseButtonAndTheFirstLevelTips()
     {
         using var game = new Game().Run(Run).Run("frames 30", "tap GameSceneController.PauseGame_BTN");
@@ -222,6 +242,13 @@ public class PlayingTests
     }
 
     [Fact]
+    public void Job09_PauseAndResume_TheNextMusicClipIsNotDueInThePast()
+    {
+        using var game = new Game().Run(Run).Run("frames 30", "tap GameSceneController.PauseGame_BTN", "frames 600", "tap GameSceneController.PauseGame_BTN", "frames 1");
+        Assert.True(F<double>(InGameMusicManager.current, "nextStartTime") > AudioSettings.dspTime);
+    }
+
+    [Fact]
     public void Job10_Shockwave_GatesChargeItTouchUpReleasesItAndItClearsTheItemsAhead()
     {
         using var game = new Game().Run(Run);
@@ -238,6 +265,15 @@ public class PlayingTests
 
     static string Layout() => string.Join(";", Sections.Where(s => s.isFlag || s.hasOtherItem)
         .OrderBy(s => s.transform.position.y).Select(s => s.transform.position.y.ToString("F2") + (s.isFlag ? "F" + s.mFlagPrefabManager.transform.localEulerAngles.y.ToString("F1") : "O")));
+
+    [Fact]
+    public void Job10_Shockwave_AFullChargeShowsTheChargedMessage()
+    {
+        using var game = new Game().Run(Endless);
+        Play(game.Run(Go), () => Scene.GetMaxChargesInSession() == 1);
+        var text = F<TMPro.TextMeshProUGUI>(InGameCommentaryActionSystem.current, "ShockwaveText_TMP");
+        Assert.True(text.enabled && text.text == "SHOCKWAVE CHARGED");
+    }
 
     [Fact]
     public void Job11_TheSeedLaysOutTheSameLevelAndTheBalanceIndexIsKept()
@@ -273,6 +309,18 @@ public class PlayingTests
         Assert.Equal(6f, Balance);  // an endless crash raises it by 2
         using var again = game.Restart().Run("frames 150");
         Assert.Equal(6f, Balance);
+    }
+
+    [Fact]
+    public void Job11_TheGeneratorKeepsTheMinimumFlagsBetweenOtherItems()
+    {
+        using var game = new Game().Run("frames 150");
+        var model = Live<GenerativeModel>();
+        model.InitModel(1101);
+        model.SetGenerativeSettings((GenerativeModelSettings_SO)Resources.Load("GenerativeModelSettings_SO/Easy_Walls"));  // 2 flags at least
+        string items = string.Concat(Enumerable.Range(0, 400).Select(_ => model.GetNextSectionData()).Where(d => d.hasItem).Select(d => d.isFlag ? "F" : "O"));
+        Assert.Contains("O", items);
+        Assert.DoesNotContain("OFO", items);
     }
 
     [Fact]
