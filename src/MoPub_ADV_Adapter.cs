@@ -325,8 +325,10 @@ public class MoPub_ADV_Adapter : MonoBehaviour
             try
             {
                 MoPubAndroid.ShowRewardedVideo(_rewardedVideoAdUnits[GetRewardedVideoAdsUnitID()]);
-                // The next rewarded video is requested as soon as this one is shown, so one is
-                // loading while the player watches.
+                // The shown video is used up here. The next rewarded video is requested as soon as
+                // this one is shown, so one is loading while the player watches; its loaded event
+                // may come before this one is closed, so the close event leaves the flag alone.
+                isRewardedVideoAvailable = false;
                 RequestRewardedAds(GetRewardedVideoAdsUnitID());                
                 // OnRewardedVideoShownEvent grants the reward; without GDPR consent this timer grants
                 // it half a second after the show call unless the shown or failed-to-play event
@@ -609,7 +611,6 @@ public class MoPub_ADV_Adapter : MonoBehaviour
 
     void OnInterstitialDismissedEvent(string adUnitId)
     {
-        isInterstitialLoaded = false;
         Debug.Log("OnInterstitialDismissedEvent: " + adUnitId);
     }
 
@@ -688,7 +689,6 @@ public class MoPub_ADV_Adapter : MonoBehaviour
     void OnRewardedVideoClosedEvent(string adUnitId)
     {
         Debug.Log("OnRewardedVideoClosedEvent: " + adUnitId);
-        isRewardedVideoAvailable = false;
         isRewardedVideoLoading = false;
     }
 
