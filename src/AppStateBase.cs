@@ -35,102 +35,78 @@ public abstract class AppStateBase : IAppStates
 
     public void ToSplashScreenState()
     {
-        appStatesManager.LoadScene(appStatesManager.splashScreenPageState.SceneToLoadName);
-        appStatesManager.SetCurrentState(appStatesManager.splashScreenPageState);
+        GoTo(appStatesManager.splashScreenPageState);
     }
 
     public void ToMainPage()
     {
         // Main, game, level select e achievements passano prima dalla schermata dei nuovi contenuti.
-        if (NewContentsAvailableGeneralManager.current.AreContentsAvailable())
-        {
-            NewContentsAvailableGeneralManager.current.StateToGo = appStatesManager.mainPageState;
-            ToNewContentAvailableState();
-        }
-        else
-        {
-            appStatesManager.LoadScene(appStatesManager.mainPageState.SceneToLoadName);
-            appStatesManager.SetCurrentState(appStatesManager.mainPageState);
-        }
+        GoToOrNewContent(appStatesManager.mainPageState);
     }
 
     public void ToGamePage()
     {
-        if (NewContentsAvailableGeneralManager.current.AreContentsAvailable())
-        {
-            NewContentsAvailableGeneralManager.current.StateToGo = appStatesManager.gamePageState;
-            ToNewContentAvailableState();
-        }
-        else
-        {
-            appStatesManager.LoadScene(appStatesManager.gamePageState.SceneToLoadName);
-            appStatesManager.SetCurrentState(appStatesManager.gamePageState);
-        }
+        GoToOrNewContent(appStatesManager.gamePageState);
     }
 
     public void ToLevelSelectPage()
     {
-        if (NewContentsAvailableGeneralManager.current.AreContentsAvailable())
-        {
-            NewContentsAvailableGeneralManager.current.StateToGo = appStatesManager.levelSelectPageState;
-            ToNewContentAvailableState();
-        }
-        else
-        {
-            appStatesManager.LoadScene(appStatesManager.levelSelectPageState.SceneToLoadName);
-            appStatesManager.SetCurrentState(appStatesManager.levelSelectPageState);
-        }
+        GoToOrNewContent(appStatesManager.levelSelectPageState);
     }
 
     public void ToShopPage()
     {
         // Shop, leaderboards, lingua, impostazioni e tutorial si aprono direttamente.
-        appStatesManager.LoadScene(appStatesManager.shopPageState.SceneToLoadName);
-        appStatesManager.SetCurrentState(appStatesManager.shopPageState);
+        GoTo(appStatesManager.shopPageState);
     }
 
     public void ToLeaderboardsPage()
     {
-        appStatesManager.LoadScene(appStatesManager.leaderboardsPageState.SceneToLoadName);
-        appStatesManager.SetCurrentState(appStatesManager.leaderboardsPageState);
+        GoTo(appStatesManager.leaderboardsPageState);
     }
 
     public void ToNewContentAvailableState()
     {
-        appStatesManager.LoadScene(appStatesManager.newContentAvailableState.SceneToLoadName);
-        appStatesManager.SetCurrentState(appStatesManager.newContentAvailableState);
+        GoTo(appStatesManager.newContentAvailableState);
     }
 
     public virtual void ToLanguageSelectState()
     {
-        appStatesManager.LoadScene(appStatesManager.languageSelectState.SceneToLoadName);
-        appStatesManager.SetCurrentState(appStatesManager.languageSelectState);
+        GoTo(appStatesManager.languageSelectState);
     }
 
     public void ToAchievementsState()
     {
-        if (NewContentsAvailableGeneralManager.current.AreContentsAvailable())
-        {
-            NewContentsAvailableGeneralManager.current.StateToGo = appStatesManager.achievementsPageState;
-            ToNewContentAvailableState();
-        }
-        else
-        {
-            appStatesManager.LoadScene(appStatesManager.achievementsPageState.SceneToLoadName);
-            appStatesManager.SetCurrentState(appStatesManager.achievementsPageState);
-        }
+        GoToOrNewContent(appStatesManager.achievementsPageState);
     }
 
     public void ToAppSettingsPage()
     {
-        appStatesManager.LoadScene(appStatesManager.appSettingsState.SceneToLoadName);
-        appStatesManager.SetCurrentState(appStatesManager.appSettingsState);
+        GoTo(appStatesManager.appSettingsState);
     }
 
     public void ToTutorialPage()
     {
-        appStatesManager.LoadScene(appStatesManager.tutorialSceneState.SceneToLoadName);
-        appStatesManager.SetCurrentState(appStatesManager.tutorialSceneState);
+        GoTo(appStatesManager.tutorialSceneState);
+    }
+
+    void GoTo(IAppStates state)
+    {
+        appStatesManager.LoadScene(state.SceneToLoadName);
+        appStatesManager.SetCurrentState(state);
+    }
+
+    void GoToOrNewContent(IAppStates state)
+    {
+        if (NewContentsAvailableGeneralManager.current.AreContentsAvailable())
+        {
+            NewContentsAvailableGeneralManager.current.StateToGo = state;
+            ToNewContentAvailableState();
+        }
+        else
+        {
+            GoTo(state);
+        }
     }
 
     ///<summary>
