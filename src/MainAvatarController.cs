@@ -132,7 +132,7 @@ public class MainAvatarController : MonoBehaviour {
 		
 		AvatarSO = HyperAvatarManager.current.GetSelectedAvatar_SO ();
 
-		GameObject TargetAV = (GameObject)Instantiate (AvatarSO.AvatarPrefab, AvatarPrefabContainerTransform);
+		GameObject TargetAV = Instantiate (AvatarSO.AvatarPrefab, AvatarPrefabContainerTransform);
 		
 		Texture AvatarTexture;
 		Color AvatarTextureColor;
