@@ -215,18 +215,18 @@ public class MainAvatarController : MonoBehaviour {
 			return;
 		}
 		
-		float OffsetFromDefault_b = AvatarDefaultRotation.y - AvatarCurrentRotation.y;
-		AvatarRotationOffsetFromDefault = OffsetFromDefault_b;
+		float RotationOffsetFromDefault = AvatarDefaultRotation.y - AvatarCurrentRotation.y;
+		AvatarRotationOffsetFromDefault = RotationOffsetFromDefault;
 		
-		if (OffsetFromDefault_b >= -MinRotationOffset && OffsetFromDefault_b <= MinRotationOffset) {
+		if (RotationOffsetFromDefault >= -MinRotationOffset && RotationOffsetFromDefault <= MinRotationOffset) {
 			AvatarCurrentRotation = AvatarDefaultRotation;
 			AvatarGeometryContainer.transform.localEulerAngles = AvatarDefaultRotation;
 			
-		} else if (OffsetFromDefault_b < MinRotationOffset) {
+		} else if (RotationOffsetFromDefault < MinRotationOffset) {
 			AvatarCurrentRotation.y -= MinRotationOffset;
 			AvatarGeometryContainer.transform.localEulerAngles = AvatarCurrentRotation;
 			
-		} else if (OffsetFromDefault_b > MinRotationOffset) {
+		} else if (RotationOffsetFromDefault > MinRotationOffset) {
 			AvatarCurrentRotation.y += MinRotationOffset;
 			AvatarGeometryContainer.transform.localEulerAngles = AvatarCurrentRotation;
 		}
