@@ -217,7 +217,7 @@ public class TouchPanelManager : MonoBehaviour {
                         }
 
                         else
-                            OnTouchMove((Vector3)direction);
+                            OnTouchMove(direction);
                     }
 
                     break;
