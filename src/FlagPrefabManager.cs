@@ -52,8 +52,8 @@ public class FlagPrefabManager : MonoBehaviour {
     [SerializeField]
     Material FlagMaterial_WHITE_Flash;
 
-    Renderer FalgLeftMaterialComponent;
-    Renderer FalgRightMaterialComponent;
+    Renderer FlagLeftLightRenderer;
+    Renderer FlagRightLightRenderer;
 
     [SerializeField]
     GameObject GeometryContainer;
@@ -67,8 +67,8 @@ public class FlagPrefabManager : MonoBehaviour {
     int BoltsToGive = 1;
     private void Awake()
     {
-        FalgLeftMaterialComponent = FlagLight_left.GetComponent<Renderer>();
-        FalgRightMaterialComponent = FlagLight_right.GetComponent<Renderer>();
+        FlagLeftLightRenderer = FlagLight_left.GetComponent<Renderer>();
+        FlagRightLightRenderer = FlagLight_right.GetComponent<Renderer>();
 
     }
 
@@ -239,15 +239,15 @@ public class FlagPrefabManager : MonoBehaviour {
 
     IEnumerator FlagMissedAnimations()
     {
-        Material currentMaterial = FalgLeftMaterialComponent.material;
+        Material currentMaterial = FlagLeftLightRenderer.material;
 
-        FalgLeftMaterialComponent.material = FlagMaterial_OFF;
-        FalgRightMaterialComponent.material = FlagMaterial_OFF;
+        FlagLeftLightRenderer.material = FlagMaterial_OFF;
+        FlagRightLightRenderer.material = FlagMaterial_OFF;
 
         yield return new WaitForSeconds(0.1f);
 
-        FalgLeftMaterialComponent.material = currentMaterial; ;
-        FalgRightMaterialComponent.material = currentMaterial;
+        FlagLeftLightRenderer.material = currentMaterial;
+        FlagRightLightRenderer.material = currentMaterial;
 
         yield return null;
     }
