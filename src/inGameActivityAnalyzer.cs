@@ -5,10 +5,6 @@ using UnityEngine;
 /// </summary>
 public class inGameActivityAnalyzer : MonoBehaviour
 {
-    public inGameActivityAnalyzer()
-    {
-    }
-
     private void Start()
     {
 
