@@ -460,9 +460,9 @@ public class EndlessGameOverCanvasManager : MonoBehaviour
     {
         // Destroy is deferred to the end of the frame, so changing children during this loop is
         // allowed. Old rows still exist for the rest of this frame, alongside the new ones.
-        foreach (Transform currentSco2Row in ScoreRowContainer.transform)
+        foreach (Transform row in ScoreRowContainer.transform)
         {
-            Destroy(currentSco2Row.gameObject);
+            Destroy(row.gameObject);
         }
     }
 
