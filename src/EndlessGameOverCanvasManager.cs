@@ -481,7 +481,7 @@ public class EndlessGameOverCanvasManager : MonoBehaviour
         // These starting values are replaced on the first pass, since each band sets its own step
         // and delay.
         float timeToWait = 0.1f;
-        int starsToAddStep = 1;
+        int boltsToAddStep = 1;
         int BoltsToAdd = TotalBolts;
         int BoltsToFill = 0;
 
@@ -495,22 +495,22 @@ public class EndlessGameOverCanvasManager : MonoBehaviour
         {
             if (BoltsToAdd >= 5 && BoltsToAdd <= 20)
             {
-                starsToAddStep = 2;
+                boltsToAddStep = 2;
                 timeToWait = 0.05f;
             }
             else if (BoltsToAdd < 5)
             {
-                starsToAddStep = 1;
+                boltsToAddStep = 1;
                 timeToWait = 0.07f;
             }
             else if (BoltsToAdd >  200)
             {
-                starsToAddStep = 100;
+                boltsToAddStep = 100;
                 timeToWait = 0.001f;
             }
             else
             {
-                starsToAddStep = 10;
+                boltsToAddStep = 10;
                 timeToWait = 0.025f;
             }
 
@@ -521,8 +521,8 @@ public class EndlessGameOverCanvasManager : MonoBehaviour
             BoltsScore_TMP.gameObject.transform.localScale = new Vector3(1, 1, 1);
             ScoreBoltTween = BoltsScore_TMP.gameObject.transform.DOPunchScale(new Vector3(0.2f, 0.2f, 0.2f), 0.46f, 3, 1).SetEase(Ease.OutBounce);
 
-            BoltsToFill += starsToAddStep;
-            BoltsToAdd -= starsToAddStep;
+            BoltsToFill += boltsToAddStep;
+            BoltsToAdd -= boltsToAddStep;
             BoltsScore_TMP.text = BoltsToFill.ToString();
             BoltSound.pitch = UnityEngine.Random.Range(1f, 1.25f);
             BoltSound.Play();

@@ -190,7 +190,7 @@ public class InGameCanvasManager : MonoBehaviour
     {
         float timeToWait         = 0.1f;
         isAddingBolts            = true;
-        int starsToAddStep       = 1;
+        int boltsToAddStep       = 1;
 
         // Drains the queued amount in steps sized by what is left, so large rewards finish quickly
         // and small ones tick one by one. Example: 230 queued gives two steps of 100 and then
@@ -200,22 +200,22 @@ public class InGameCanvasManager : MonoBehaviour
 
             if(BoltsToAdd >= 5 && BoltsToAdd <= 20)
             {
-                starsToAddStep   = 2;
+                boltsToAddStep   = 2;
                 timeToWait       = 0.04f;
             }
             else if(BoltsToAdd < 5)
             {
-                starsToAddStep   = 1;
+                boltsToAddStep   = 1;
                 timeToWait       = 0.05f;
             }
             else if(BoltsToAdd > 200)
             {
-                starsToAddStep   = 100;
+                boltsToAddStep   = 100;
                 timeToWait       = 0.001f;
             }
             else
             {
-                starsToAddStep   = 15;
+                boltsToAddStep   = 15;
                 timeToWait       = 0.035f;
             }
             BoltIconTween.Kill();
@@ -225,8 +225,8 @@ public class InGameCanvasManager : MonoBehaviour
             // The step is added in full even when it exceeds what is queued, so BoltsToAdd can end
             // below zero and the total can overshoot by up to step minus one. The loop still stops
             // because the check is greater than zero.
-            TotalBolts           += starsToAddStep;
-            BoltsToAdd           -= starsToAddStep;
+            TotalBolts           += boltsToAddStep;
+            BoltsToAdd           -= boltsToAddStep;
 
             BoltScore_TMP.text   = (CurrentSavedSessionScore + TotalBolts).ToString();
 
