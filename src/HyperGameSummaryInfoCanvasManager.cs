@@ -246,13 +246,13 @@ public class HyperGameSummaryInfoCanvasManager : MonoBehaviour
     void UpdateBonusSCORE()
     {
         //**Acxuracy
-        int CollectedGems = GameModeManager.current.GetFlagsTakenInThisSession();
-        int AvaibleGems = GameModeManager.current.GetCurrentLevelTotalFlags();
+        int TakenLevelGates = GameModeManager.current.GetFlagsTakenInThisSession();
+        int TotalLevelGates = GameModeManager.current.GetCurrentLevelTotalFlags();
 
         // A level with zero flags gives 0/0 = NaN (or Infinity if flags were collected); NaN fails
         // every medal test, so the multiplier stays 0 and the count-up loop never runs. Example: 9
         // of 12 flags gives 75.
-        Accuracy = ((float)CollectedGems / (float)AvaibleGems) * 100f;
+        Accuracy = ((float)TakenLevelGates / (float)TotalLevelGates) * 100f;
 
         EvaluateBonusMultiplyer();
         UpdateLevelMedal(BonusMultiplier);
