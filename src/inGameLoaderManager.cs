@@ -51,7 +51,7 @@ public class inGameLoaderManager : MonoBehaviour
 
     private void StartAnimation_A()
     {
-        InGameSFXManager.current.PlaySound(global::InGameSFXManagerSoundTypes.LoaderOnSound);
+        InGameSFXManager.current.PlaySound(InGameSFXManagerSoundTypes.LoaderOnSound);
         Logo_GO.transform.localScale = new Vector3(1, 1, 1f);
 
 
