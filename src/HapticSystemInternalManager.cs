@@ -25,15 +25,11 @@ public class HapticSystemInternalManager : MonoBehaviour {
 
 
     private bool IsHapticSupported_iOS() {
-        bool isHapticSupported = MoreMountains.NiceVibrations.MMVibrationManager.iOS();
-
-        return isHapticSupported;
+        return MoreMountains.NiceVibrations.MMVibrationManager.iOS();
     }
 
     private bool IsHapticSupported_Android() {
-        bool isHapticSupported = MoreMountains.NiceVibrations.MMVibrationManager.Android();
-
-        return isHapticSupported;
+        return MoreMountains.NiceVibrations.MMVibrationManager.Android();
     }
 
     public void DoFeedback(HapticFeedbacksInGameType type) {
