@@ -16,10 +16,6 @@ public class LevelClearedAnimationSystem : MonoBehaviour
     Tween PositionTween;
     Tween ScaleTween;
 
-    public LevelClearedAnimationSystem()
-    {
-    }
-
     private void Awake()
     {
         current = this;
