@@ -49,7 +49,7 @@ public class InGameContextualInfoManager : MonoBehaviour
 
 		//Initializes the item list and creates new items based on the initial pool size.
 		ItemsList = new List<InGameContextualItemPrefabManager>();
-		for (int newItem = 0; newItem < startSize; newItem++)
+		for (int i = 0; i < startSize; i++)
 		{
 			AddItemToList();
 		}
