@@ -118,12 +118,12 @@ public class RewardedChestButton : MonoBehaviour
 
 		// When nothing is saved, the default is two days ago, so a first launch counts the
 		// interval as already elapsed whenever it is under 48 hours.
-		TimeSpan aa = new TimeSpan(2,0,0,0); // wait 2 days for giftbox to be initialized for first time without any saved data from serialization
-		DateTime Def = DateTime.UtcNow.Subtract (aa);
+		TimeSpan twoDays = new TimeSpan(2,0,0,0); // wait 2 days for giftbox to be initialized for first time without any saved data from serialization
+		DateTime defaultLastTime = DateTime.UtcNow.Subtract (twoDays);
 
 		// Stored as DateTime.ToBinary text. A non-numeric saved value makes Convert.ToInt64 throw.
-		long tempa = Convert.ToInt64(PlayerPrefs.GetString(RewardedChestButtonStringIDPrefix + "LastTimeChestWasTaken", Def.ToBinary ().ToString ()) );
-		LastTimeChestWasTaken  = DateTime.FromBinary(tempa);
+		long lastTimeBinary = Convert.ToInt64(PlayerPrefs.GetString(RewardedChestButtonStringIDPrefix + "LastTimeChestWasTaken", defaultLastTime.ToBinary ().ToString ()) );
+		LastTimeChestWasTaken  = DateTime.FromBinary(lastTimeBinary);
 		
 		//or whatever remote is configured with
 
