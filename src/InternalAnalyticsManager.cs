@@ -92,8 +92,8 @@ public class InternalAnalyticsManager : MonoBehaviour {
 		}
 
 		// With no saved start time it defaults to now, which gives a load time of about 0.
-		long temp = Convert.ToInt64 (PlayerPrefs.GetString ("AppStartDateTime", DateTime.UtcNow.ToBinary ().ToString ()));
-		DateTime  AppStartDateTime = DateTime.FromBinary (temp);
+		long startTimeBinary = Convert.ToInt64 (PlayerPrefs.GetString ("AppStartDateTime", DateTime.UtcNow.ToBinary ().ToString ()));
+		DateTime  AppStartDateTime = DateTime.FromBinary (startTimeBinary);
 
 		double TotalLoadingTime = DateTime.UtcNow.Subtract (AppStartDateTime).TotalSeconds;
 
