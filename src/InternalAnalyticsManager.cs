@@ -234,7 +234,7 @@ public class InternalAnalyticsManager : MonoBehaviour {
 			
 			FirebaseAnalytics.LogEvent (
 				"ChallengeCompleted",
-				new Parameter(FirebaseAnalytics.ParameterItemId, (int)index)
+				new Parameter(FirebaseAnalytics.ParameterItemId, index)
 			);
 		}
 	}
@@ -355,7 +355,7 @@ public class InternalAnalyticsManager : MonoBehaviour {
 			// naming rules.
 			FirebaseAnalytics.LogEvent (
 				EventName,
-				new Parameter(FirebaseAnalytics.ParameterItemId, (int)value)
+				new Parameter(FirebaseAnalytics.ParameterItemId, value)
 			);
 		}
 	}
@@ -381,7 +381,7 @@ public class InternalAnalyticsManager : MonoBehaviour {
 			
 			FirebaseAnalytics.LogEvent (
 				"Player_Rank",
-				new Parameter("XP_Level", (int)rank)
+				new Parameter("XP_Level", rank)
 			);
 		}
 	}
