@@ -123,8 +123,8 @@ public class LocalNotificationsManager : MonoBehaviour {
             // Rotating by AppLaunches changes which message goes first on each launch, e.g. with 4
             // messages and AppLaunches 5, slot 0 uses message 1.
             LocalNotificationIndex = (i + AppLaunches) % LocalNotificationsList.Count;
-            string[] tempString = LocalNotificationsList[LocalNotificationIndex].Split('@');
-            if (tempString.Length <= 1)
+            string[] messageParts = LocalNotificationsList[LocalNotificationIndex].Split('@');
+            if (messageParts.Length <= 1)
             {
                 CrossPlatformNativesManager.current.SetNotification(
                 Application.productName,
@@ -139,11 +139,11 @@ public class LocalNotificationsManager : MonoBehaviour {
                 long actualsecondsDelay = GetNotificationInterval(i);
                 // A message holding '@' is split into parts sent 7 seconds apart so they arrive in
                 // order.
-                for (int j = 0; j < tempString.Length; j++)
+                for (int j = 0; j < messageParts.Length; j++)
                 {
                     CrossPlatformNativesManager.current.SetNotification(
                    Application.productName,
-                   tempString[j],
+                   messageParts[j],
                    actualsecondsDelay + (j) * 7,
                    eNotificationRepeatInterval.NONE,
                    i.ToString() + "_" + j.ToString()
@@ -181,19 +181,19 @@ public class LocalNotificationsManager : MonoBehaviour {
 
         bool tempEnd = false;
 
-        string tmpString = string.Empty;
+        string notificationText = string.Empty;
         int localIndex = 0;
         while (!tempEnd)
         {
-            tmpString = MyLocalizedStrings.current.GetLocalizedString("LocalNotification_" + localIndex.ToString());
+            notificationText = MyLocalizedStrings.current.GetLocalizedString("LocalNotification_" + localIndex.ToString());
             // Reading stops at the first missing key, so the LocalNotification_ keys must be
             // numbered with no gaps.
-            if (tmpString == string.Empty)
+            if (notificationText == string.Empty)
             {
                 tempEnd = true;
                 break;
             }
-            LocalNotificationsList.Add(tmpString);
+            LocalNotificationsList.Add(notificationText);
             localIndex++;
 
         }
