@@ -241,10 +241,10 @@ public class MyDataManager : MonoBehaviour {
 
 	public void LoadNewContentsAvailableList(){
 
-		var loadedvar=LoadData(newContentsAvailableList,NewAvailableContentsListFile);
+		var loadedNewContentsAvailableList=LoadData(newContentsAvailableList,NewAvailableContentsListFile);
 
-		if(loadedvar!=null){
-			newContentsAvailableList=(NewContentsAvailableList)loadedvar;
+		if(loadedNewContentsAvailableList!=null){
+			newContentsAvailableList=(NewContentsAvailableList)loadedNewContentsAvailableList;
 			
 			foreach(ContentAvailableItem newContentAvailable in newContentsAvailableList.contentList){
 				Debug.Log("ContentAvailableItem: "+newContentAvailable.type+"@"+newContentAvailable.IDArray[0]+"_"+newContentAvailable.IDArray+" Params"+newContentAvailable.Content_Params+" Reason:"+newContentAvailable.Reason);
