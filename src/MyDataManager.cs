@@ -106,7 +106,7 @@ public class MyDataManager : MonoBehaviour {
 		var loadedPlayerData=LoadData(playerData,PlayerDataFile);
 
 		if(loadedPlayerData!=null){
-			playerData=(PlayerData) loadedPlayerData;
+			playerData=loadedPlayerData;
 		}else{
 			SavePlayerData();
 		}
@@ -123,7 +123,7 @@ public class MyDataManager : MonoBehaviour {
 		var loadedPlayerResources=LoadData(playerResources,PlayerResourcesDataFile);
 
 		if(loadedPlayerResources!=null){
-			playerResources=(PlayerResources)loadedPlayerResources;
+			playerResources=loadedPlayerResources;
 		}else{			
 			SavePlayerResources();
 		}
@@ -146,7 +146,7 @@ public class MyDataManager : MonoBehaviour {
 		var loadedHighScore=LoadData(highScore,HighScoreDataFile);
 
 		if(loadedHighScore!=null){
-			highScore=(HighScore)loadedHighScore;
+			highScore=loadedHighScore;
 			Debug.Log("HighScoreDataFile loaded!");
 		}else{			
 			SaveHighscore();
@@ -186,7 +186,7 @@ public class MyDataManager : MonoBehaviour {
 		var loadedPlanetsStatsList=LoadData(planetsStatsList,PlanetsStatsDataFile);
 
 		if(loadedPlanetsStatsList!=null){
-			planetsStatsList=(PlanetsStatsList)loadedPlanetsStatsList;
+			planetsStatsList=loadedPlanetsStatsList;
 			Debug.Log("PlanetsStatsList loaded!");	
 
 			foreach(PlanetStatItem ps_item in planetsStatsList.StatsList){
@@ -207,7 +207,7 @@ public class MyDataManager : MonoBehaviour {
 		var loadedUnlockedContentList=LoadData(unlockedContentList,UnlockedContentListFile);
 
 		if(loadedUnlockedContentList!=null){
-			unlockedContentList=(UnlockedContentList)loadedUnlockedContentList;
+			unlockedContentList=loadedUnlockedContentList;
 		}else{
 			
 			ArcadeLockedContentsManager.current.UnlockContentsAtFirstRun();
@@ -244,7 +244,7 @@ public class MyDataManager : MonoBehaviour {
 		var loadedNewContentsAvailableList=LoadData(newContentsAvailableList,NewAvailableContentsListFile);
 
 		if(loadedNewContentsAvailableList!=null){
-			newContentsAvailableList=(NewContentsAvailableList)loadedNewContentsAvailableList;
+			newContentsAvailableList=loadedNewContentsAvailableList;
 			
 			foreach(ContentAvailableItem newContentAvailable in newContentsAvailableList.contentList){
 				Debug.Log("ContentAvailableItem: "+newContentAvailable.type+"@"+newContentAvailable.IDArray[0]+"_"+newContentAvailable.IDArray+" Params"+newContentAvailable.Content_Params+" Reason:"+newContentAvailable.Reason);
@@ -281,7 +281,7 @@ public class MyDataManager : MonoBehaviour {
 		var loadedHyperChallengeTrackedParamsList=LoadData(hyperChallengeTrackedParamsList,HyperChallengeTrackedParamsListFile);
 
 		if(loadedHyperChallengeTrackedParamsList!=null){
-			hyperChallengeTrackedParamsList=(HyperChallengeTrackedParamsList)loadedHyperChallengeTrackedParamsList;
+			hyperChallengeTrackedParamsList=loadedHyperChallengeTrackedParamsList;
 			Debug.Log("HyperChallengeTrackedParamsListFile loaded!");
 		}else{			
 			SaveHyperChallengeListData();
