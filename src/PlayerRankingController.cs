@@ -38,21 +38,21 @@ public class PlayerRankingController : MonoBehaviour {
         float RankTextAnimationsTime = 1;
 
 
-        int totalRank = playerRank;
+        int remainingRank = playerRank;
         float interval = 0.066f;
 
 
 
-        float RankStepPerSecond = totalRank / RankTextAnimationsTime;
+        float RankStepPerSecond = remainingRank / RankTextAnimationsTime;
         // Counts up over about one second in steps of at least 1. For example, rank 30 gives
         // 30*0.066 = 1.98, so steps of 1 and about 31 ticks.
         int deltaRank = interval * RankStepPerSecond > 1 ? (int)(interval * RankStepPerSecond) : 1;
 
-        while (totalRank >= 0)
+        while (remainingRank >= 0)
         {
-            totalRank = totalRank - deltaRank;
+            remainingRank = remainingRank - deltaRank;
             yield return new WaitForSeconds(interval);
-            TMP_PlayerRankNumber.text = (playerRank - totalRank).ToString();
+            TMP_PlayerRankNumber.text = (playerRank - remainingRank).ToString();
         }
 
         // The loop can overshoot, so the exact rank is shown at the end.
