@@ -433,7 +433,7 @@ public class ArcadeScoreManager : MonoBehaviour {
     {
 
 
-        int ScoreGroup = 0;
+        int groupScore = 0;
         int totalScore = 0;
 
         // The group sum covers every mode and level that shares this ScoreGroupStringID.
@@ -442,7 +442,7 @@ public class ArcadeScoreManager : MonoBehaviour {
 
             if (mActualScore.ScoreGroupStringID == actualScore.ScoreGroupStringID)
             {
-                ScoreGroup += mActualScore.score;
+                groupScore += mActualScore.score;
             }
 
         }
@@ -459,13 +459,13 @@ public class ArcadeScoreManager : MonoBehaviour {
 
 
         DelayedPlanetLead = "Lead" + actualScore.ScoreGroupStringID;
-        DelayedPlanetLeadScore = ScoreGroup;
+        DelayedPlanetLeadScore = groupScore;
         // The world board is sent 1.3 seconds after the global one, so that the two calls do not
         // overlap.
         Invoke("DelayedPlanetScoreToLeaderboards", 1.3f);
 
 
-        Debug.Log("ArcadeScoreManager__ SEND HIGHSCORE TO ONLINE LEADERBOARDS!!! aCTUALsCORE: ScoreGroupStringID:" + actualScore.ScoreGroupStringID + " GROUP SCORE:" + ScoreGroup + " TOTAL SCORE:" + totalScore);
+        Debug.Log("ArcadeScoreManager__ SEND HIGHSCORE TO ONLINE LEADERBOARDS!!! aCTUALsCORE: ScoreGroupStringID:" + actualScore.ScoreGroupStringID + " GROUP SCORE:" + groupScore + " TOTAL SCORE:" + totalScore);
 
     }
 
