@@ -92,8 +92,8 @@ public class InternalAnalyticsManager : MonoBehaviour {
 		}
 
 		// With no saved start time it defaults to now, which gives a load time of about 0.
-		long temp = Convert.ToInt64 (PlayerPrefs.GetString ("AppStartDateTime", DateTime.UtcNow.ToBinary ().ToString ()));
-		DateTime  AppStartDateTime = DateTime.FromBinary (temp);
+		long startTimeBinary = Convert.ToInt64 (PlayerPrefs.GetString ("AppStartDateTime", DateTime.UtcNow.ToBinary ().ToString ()));
+		DateTime  AppStartDateTime = DateTime.FromBinary (startTimeBinary);
 
 		double TotalLoadingTime = DateTime.UtcNow.Subtract (AppStartDateTime).TotalSeconds;
 
@@ -234,7 +234,7 @@ public class InternalAnalyticsManager : MonoBehaviour {
 			
 			FirebaseAnalytics.LogEvent (
 				"ChallengeCompleted",
-				new Parameter(FirebaseAnalytics.ParameterItemId, (int)index)
+				new Parameter(FirebaseAnalytics.ParameterItemId, index)
 			);
 		}
 	}
@@ -355,7 +355,7 @@ public class InternalAnalyticsManager : MonoBehaviour {
 			// naming rules.
 			FirebaseAnalytics.LogEvent (
 				EventName,
-				new Parameter(FirebaseAnalytics.ParameterItemId, (int)value)
+				new Parameter(FirebaseAnalytics.ParameterItemId, value)
 			);
 		}
 	}
@@ -381,7 +381,7 @@ public class InternalAnalyticsManager : MonoBehaviour {
 			
 			FirebaseAnalytics.LogEvent (
 				"Player_Rank",
-				new Parameter("XP_Level", (int)rank)
+				new Parameter("XP_Level", rank)
 			);
 		}
 	}
