@@ -18,7 +18,6 @@ public class LanguageSelectState : IAppStates
     /// when consumed.
     /// </summary>
     public bool ReturnToAppSettingsPage;
-    private static Dictionary<string, int> hl;
 
     public LanguageSelectState(AppStatesManager AppStatesManager)
     {
