@@ -427,15 +427,15 @@ public class GameModeManager : MonoBehaviour
 
     public int GetCurrentLevelTotalFlags()
     {
-        int index = 0;
+        int totalFlags = 0;
         // The last setting is left out of the sum, so its FlagsForNextSettings never counts toward
         // the level total; with settings of 5, 5, 3 the total is 10.
         for (int i = 0; i < GenerativeSettingsList.GenerativeSettingsList.Count-1; i++)
         {
-            index += GenerativeSettingsList.GenerativeSettingsList[i].FlagsForNextSettings;
+            totalFlags += GenerativeSettingsList.GenerativeSettingsList[i].FlagsForNextSettings;
         }
 
-        return index;
+        return totalFlags;
     }
 
     public int GetFlagsTakenInThisSession()
