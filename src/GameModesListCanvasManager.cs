@@ -218,7 +218,7 @@ public class GameModesListCanvasManager : MonoBehaviour
     {
         GameModesListItemsList = GameModesDataListManager.current.GetGameModesItemsList();
 
-        GameObject itemPrefab;
+        GameObject newItem;
 
         
 
@@ -226,21 +226,21 @@ public class GameModesListCanvasManager : MonoBehaviour
         // sits directly under its header.
         for (int x = 0; x < GameModesListItemsList.Count; x++)
         {
-            itemPrefab = Instantiate(AccordionHeaderPrefab, ScrollingContentTransform);
+            newItem = Instantiate(AccordionHeaderPrefab, ScrollingContentTransform);
             
 
-            AccordionItemHeaderPrefabManager mAccordionItemHeaderPrefabManager = itemPrefab.GetComponent<AccordionItemHeaderPrefabManager>();
+            AccordionItemHeaderPrefabManager mAccordionItemHeaderPrefabManager = newItem.GetComponent<AccordionItemHeaderPrefabManager>();
             mAccordionItemHeaderPrefabManager.InitMe(GameModesListItemsList[x], this);
 
 
-            itemPrefab = Instantiate(AccordionInfoPanelPrefab, ScrollingContentTransform);
+            newItem = Instantiate(AccordionInfoPanelPrefab, ScrollingContentTransform);
 
-            AccordionItemContentPrefabManager mAccordionRowPrefabManager = itemPrefab.GetComponent<AccordionItemContentPrefabManager>();
-            mAccordionRowPrefabManager.InitMe(GameModesListItemsList[x], this);
+            AccordionItemContentPrefabManager mAccordionItemContentPrefabManager = newItem.GetComponent<AccordionItemContentPrefabManager>();
+            mAccordionItemContentPrefabManager.InitMe(GameModesListItemsList[x], this);
 
 
             AccordionHeadersList.Add(mAccordionItemHeaderPrefabManager);
-            AccordionPanelsList.Add(mAccordionRowPrefabManager);
+            AccordionPanelsList.Add(mAccordionItemContentPrefabManager);
         }
 
 
