@@ -92,7 +92,7 @@ public class m_SceneManager : MonoBehaviour
              x => LoaderCavasGroup.alpha = x, 0, fadeDuration).OnComplete(FadeComplete);
     }
     
-    private void OnSceneLoaded(Scene loadedScene, LoadSceneMode Single)
+    private void OnSceneLoaded(Scene loadedScene, LoadSceneMode mode)
     {
         FadeComplete();
     }
