@@ -23,7 +23,7 @@ public class GameModeRulesListPrefabManager : MonoBehaviour
     [SerializeField]
     private bool AutoSetSelectedGameModeRules;
 
-    private GameModeContainer_SO GameMode;
+    private GameModeContainer_SO GameModeSO;
 
     void OnEnable()
     {
@@ -72,16 +72,16 @@ public class GameModeRulesListPrefabManager : MonoBehaviour
 
     private void SetGameMode(int index)
     {
-        this.GameMode = GameModesDataListManager.current.GetGameModeSO(index);
+        GameModeSO = GameModesDataListManager.current.GetGameModeSO(index);
     }
 
     private void DrawRules()
     {
         // RulesEnabledList must be at least as long as RulesSpriteList; icons past index 2 are
         // ignored by SetRuleIcon.
-        for (int i=0; i < GameMode.RulesSpriteList.Count; i++)
+        for (int i=0; i < GameModeSO.RulesSpriteList.Count; i++)
         {
-            SetRuleIcon(i, GameMode.RulesSpriteList[i], GameMode.RulesEnabledList[i]);
+            SetRuleIcon(i, GameModeSO.RulesSpriteList[i], GameModeSO.RulesEnabledList[i]);
         }
     }
 

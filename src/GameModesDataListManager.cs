@@ -26,11 +26,11 @@ public class GameModesDataListManager : MonoBehaviour
 
     public string GetGameModeNameByStringID(string GameModeStringID)
     {
-        foreach(GameModeContainer_SO GameMode in GameModesSOList)
+        foreach(GameModeContainer_SO GameModeSO in GameModesSOList)
         {
-            if (GameMode.GameModeFIXEDStringID == GameModeStringID)
+            if (GameModeSO.GameModeFIXEDStringID == GameModeStringID)
             {
-                return GameMode.GameModeName;
+                return GameModeSO.GameModeName;
             }
         }
 
