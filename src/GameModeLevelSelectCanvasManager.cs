@@ -81,8 +81,6 @@ public class GameModeLevelSelectCanvasManager : MonoBehaviour
     {
         GameObject thisButton;
         LevelItemPrefabManager lipm;
-        int i;
-        LevelItemStatus LevelItemStatus;
 
         var LevelsEasyDifficultyScore = ArcadeScoreManager.current.GetAllLevelsWithScoreInAGameMode(currentGameMode_SO.GameModeFIXEDStringID, GameMode.Normal);
 
@@ -90,7 +88,7 @@ public class GameModeLevelSelectCanvasManager : MonoBehaviour
         // of levels without gaps.
         int HighestCompletedLevel = LevelsEasyDifficultyScore.Count;
 
-        for (i = 0; i < currentGameMode_SO.Levels_EASY_LevelsList.Count; i++)
+        for (int i = 0; i < currentGameMode_SO.Levels_EASY_LevelsList.Count; i++)
         {
             thisButton = Instantiate(LevelItemPrefab, LevelsGroupContainer_EASY);
             lipm = thisButton.GetComponent<LevelItemPrefabManager>();
@@ -99,8 +97,7 @@ public class GameModeLevelSelectCanvasManager : MonoBehaviour
             if (DEBUG_SHOWALLLEVELS && !m_AppController.current.isReleaseVersion)
             {
                 Debug.Log("DrawEasyLevelsGroup NO SCORE");
-                LevelItemStatus = LevelItemStatus.NotCompleted;
-                lipm.InitME(i, LevelsDifficultyGroup.Easy, LevelItemStatus, 0);
+                lipm.InitME(i, LevelsDifficultyGroup.Easy, LevelItemStatus.NotCompleted, 0);
                 continue;
             }
 
@@ -108,8 +105,7 @@ public class GameModeLevelSelectCanvasManager : MonoBehaviour
             if (i == 0 && HighestCompletedLevel == 0)
             {
                 Debug.Log("DrawEasyLevelsGroup NO SCORE");
-                LevelItemStatus = LevelItemStatus.NotCompleted;
-                lipm.InitME(i, LevelsDifficultyGroup.Easy, LevelItemStatus, 0);
+                lipm.InitME(i, LevelsDifficultyGroup.Easy, LevelItemStatus.NotCompleted, 0);
                 continue;
             }
 
@@ -124,8 +120,7 @@ public class GameModeLevelSelectCanvasManager : MonoBehaviour
             //Levels COMPLETED
             if (i < HighestCompletedLevel - 1) //LEVEL COMPLETED
             {
-                LevelItemStatus = LevelItemStatus.Completed;
-                lipm.InitME(i, LevelsDifficultyGroup.Easy, LevelItemStatus, LevelsEasyDifficultyScore[i].levelStars);
+                lipm.InitME(i, LevelsDifficultyGroup.Easy, LevelItemStatus.Completed, LevelsEasyDifficultyScore[i].levelStars);
                 continue;
             }
 
@@ -134,16 +129,14 @@ public class GameModeLevelSelectCanvasManager : MonoBehaviour
                 //AND LEVEL COMPLETED
                 if (LevelsEasyDifficultyScore[i].percentComplete == 100) //utilizza 100 come % di default per il livello completato
                 {
-                    LevelItemStatus = LevelItemStatus.Completed;
-                    lipm.InitME(i, LevelsDifficultyGroup.Easy, LevelItemStatus, LevelsEasyDifficultyScore[i].levelStars);
+                    lipm.InitME(i, LevelsDifficultyGroup.Easy, LevelItemStatus.Completed, LevelsEasyDifficultyScore[i].levelStars);
                     continue;
                 }
 
                 //AND LEVEL NOT COMPLETED
                 else //se l'utimo livello in fila non ha il 100%, deve essere replayabile anche dopo..
                 {
-                    LevelItemStatus = LevelItemStatus.NotCompleted;
-                    lipm.InitME(i, LevelsDifficultyGroup.Easy, LevelItemStatus, 0);
+                    lipm.InitME(i, LevelsDifficultyGroup.Easy, LevelItemStatus.NotCompleted, 0);
                     continue;
                 }
             }
@@ -151,8 +144,7 @@ public class GameModeLevelSelectCanvasManager : MonoBehaviour
             //Levels UNLOCKED
             if (i == HighestCompletedLevel && LevelsEasyDifficultyScore[i - 1].percentComplete == 100) //utilizza 100 come % di default per il livello completato
             {
-                LevelItemStatus = LevelItemStatus.NotCompleted;
-                lipm.InitME(i, LevelsDifficultyGroup.Easy, LevelItemStatus, 0);
+                lipm.InitME(i, LevelsDifficultyGroup.Easy, LevelItemStatus.NotCompleted, 0);
                 continue;
             }
 
