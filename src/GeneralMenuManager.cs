@@ -85,31 +85,31 @@ public class GeneralMenuManager : MonoBehaviour {
 
     private void OpenCreditsPanel() {
         isCreditsPanelOpen = true;
-        CreditsPanel.gameObject.SetActive(true);
+        CreditsPanel.SetActive(true);
     }
 
     private void CloseCreditsPanel() {
-        CreditsPanel.gameObject.SetActive(false);
+        CreditsPanel.SetActive(false);
         isCreditsPanelOpen = false;
     }
 
     private void OpenContactUsPanel() {
         isContactUsPanelOpen = true;
-        ContactUsPanel.gameObject.SetActive(true);
+        ContactUsPanel.SetActive(true);
     }
 
     private void CloseContactUsPanel() {
-        ContactUsPanel.gameObject.SetActive(false);
+        ContactUsPanel.SetActive(false);
         isContactUsPanelOpen = false;
     }
     
     private void OpenPrivacyPanel() {
         isPrivacyPanelOpen = true;
-        PrivacyPanel.gameObject.SetActive(true);
+        PrivacyPanel.SetActive(true);
     }
 
     private void ClosePrivacyPanel() {
-        PrivacyPanel.gameObject.SetActive(false);
+        PrivacyPanel.SetActive(false);
         isPrivacyPanelOpen = false;
     }
 

@@ -18,7 +18,7 @@ public class LanguageButton : MonoBehaviour
     void Start()
     {
         // Requires an object tagged "mAppController"; otherwise Start throws.
-        mAppController = GameObject.FindGameObjectWithTag("mAppController").gameObject.GetComponent<m_AppController>();
+        mAppController = GameObject.FindGameObjectWithTag("mAppController").GetComponent<m_AppController>();
         // Any other code, including "NOR", leaves the sprite set in the editor unchanged.
         switch (MyLocalizedStrings.current.selectedLanguage)
         {

@@ -23,7 +23,7 @@ public class LanguageSelectController : MonoBehaviour
     {
         // Requires an object tagged "mAppController" in the scene at Awake, otherwise this throws
         // before Start runs.
-        mAppController = GameObject.FindGameObjectWithTag("mAppController").gameObject.GetComponent<m_AppController>();
+        mAppController = GameObject.FindGameObjectWithTag("mAppController").GetComponent<m_AppController>();
         mAppStatesManager = mAppController.gameObject.GetComponent<AppStatesManager>();
     }
 
