@@ -127,7 +127,7 @@ public class InfoCircleListController : MonoBehaviour
     {
         string[] comTok = Command.Split('@');
 
-        if ((comTok[0] == "SHOW-ITN")) // usata nella versione nuova
+        if (comTok[0] == "SHOW-ITN") // usata nella versione nuova
         {
             mSoundsManager.current.PlayAppSound("internalBTNBeep");
             mItinerario itn = mItinerariManager.current.GetItinerario(comTok[1]);
