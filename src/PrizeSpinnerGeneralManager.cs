@@ -202,7 +202,7 @@ public class PrizeSpinnerGeneralManager : MonoBehaviour {
             // compounding the text's size.
             ResourceAnimTween.Kill(false);
             TotalBolts_TMP.gameObject.transform.localScale = new Vector3(1, 1, 1);
-            ResourceAnimTween = (Tween)TotalBolts_TMP.gameObject.transform
+            ResourceAnimTween = TotalBolts_TMP.gameObject.transform
                 .DOPunchScale(new Vector3(0.2f, 0.2f, 0.2f), 0.46f, 3, 1)
                 .SetEase(Ease.OutBounce);
             Resource_0_Sound.pitch = UnityEngine.Random.Range(0.8f, 1.1f);
@@ -234,7 +234,7 @@ public class PrizeSpinnerGeneralManager : MonoBehaviour {
             TotalHearts_TMP.text = ((int)CurrentResource).ToString();
             ResourceAnimTween.Kill(false);
             TotalHearts_TMP.gameObject.transform.localScale = new Vector3(1, 1, 1);
-            ResourceAnimTween = (Tween)TotalHearts_TMP.gameObject.transform
+            ResourceAnimTween = TotalHearts_TMP.gameObject.transform
                 .DOPunchScale(new Vector3(0.2f, 0.2f, 0.2f), 0.46f, 3, 1)
                 .SetEase(Ease.OutBounce);
             Revive_Sound.pitch = UnityEngine.Random.Range(0.8f, 1.1f);
