@@ -66,7 +66,7 @@ public class PrizeSpinnerPrefabManager : MonoBehaviour
 		SpinButtonDisabler.EnableMe(false);
 
 		// Adds 0.5 to 2 seconds, so a spin lasts 5 to 6.5 seconds.
-		float RndSleed = Random.Range(0.5f, 2f);
+		float RndExtraTime = Random.Range(0.5f, 2f);
 
 		//ROTATE THE ITEM AND THEN STORE IT INTERGER POSITION!!
 		RectTransform SpinnerRect = WheelContainer.GetComponent<RectTransform>();
@@ -77,10 +77,10 @@ public class PrizeSpinnerPrefabManager : MonoBehaviour
 		
 		//WOOOOSHHHAAA
 		SpinnerTween.Kill();
-		// Each sector is 45 degrees, so the extra angle is j*45 on top of five full turns (-1800).
+		// Each sector is 45 degrees, so the extra angle is sectorsToAdd*45 on top of five full turns (-1800).
 		// The angle is added to the current rotation, so the wheel keeps its offset between spins
 		// and prizePosition accumulates to match.
-		SpinnerTween = SpinnerRect.DOLocalRotate(new Vector3(0f, 0f, -1800 - AngleToSpin()), 4.5f + RndSleed, RotateMode.WorldAxisAdd).SetEase(Ease.InOutCubic).OnComplete(SpinCompleted);
+		SpinnerTween = SpinnerRect.DOLocalRotate(new Vector3(0f, 0f, -1800 - AngleToSpin()), 4.5f + RndExtraTime, RotateMode.WorldAxisAdd).SetEase(Ease.InOutCubic).OnComplete(SpinCompleted);
 
 
 		//WKEEP HOW MANY SPINS DOES THE USER HAS DONE----CAN BE ONLY 1 FOR FREE SPIN OR 2 IF HE INTERACTS WITH THE SECOND CHANCE ADS
@@ -89,11 +89,11 @@ public class PrizeSpinnerPrefabManager : MonoBehaviour
 
 	float AngleToSpin()
     {
-		// Random.Range with ints excludes the upper bound, so j is 0 to 7, one of eight sectors;
-		// e.g. a first spin of j=3 then j=6 gives prizePosition 9, sector 1.
-		int j = Random.Range(0, 8);
-		prizePosition += j;
-		return j * 45;
+		// Random.Range with ints excludes the upper bound, so sectorsToAdd is 0 to 7, one of eight sectors;
+		// e.g. a first spin of sectorsToAdd=3 then sectorsToAdd=6 gives prizePosition 9, sector 1.
+		int sectorsToAdd = Random.Range(0, 8);
+		prizePosition += sectorsToAdd;
+		return sectorsToAdd * 45;
     }
 
 	void SpinCompleted()
