@@ -162,7 +162,7 @@ public class PrizeSpinnerPrefabManager : MonoBehaviour
 		}
 
 		//NOTIFY THIS INSTANCE TO THE GENERAL MANAGER TO MANAGE THAT THE FREE SPIN HAS BEEN DONE
-		if ((CurrentContext == PrizeSpinnerContext.SpinnerWindow))
+		if (CurrentContext == PrizeSpinnerContext.SpinnerWindow)
 		{
 			PrizeSpinnerGeneralManager.current.RestartNextPrizeSpinnerTimer();
 		}
