@@ -515,7 +515,7 @@ public class NewContentAvailableSceneController : MonoBehaviour
 
 		// Spreads the emitted gems over 70% of the animation time. Example: 0.9 * 0.7 / 5 = 0.126
 		// s between gems.
-		mCollectingEffectController._emissionRate = PrizeCollectAnimationsTime * 0.7f / (float)GemsToCollect;
+		mCollectingEffectController._emissionRate = PrizeCollectAnimationsTime * 0.7f / GemsToCollect;
         mCollectingEffectController.CollectItem(GemsToCollect);
         
         // Resources are credited only after the effect ends (0.9 + 0.5 s). Leaving the screen
@@ -550,7 +550,7 @@ public class NewContentAvailableSceneController : MonoBehaviour
         int totalGems = TotalGemsToCollect;
         float interval = 0.066f;
 
-        float gemsPerSecond = (float)totalGems / PrizeCollectAnimationsTime;
+        float gemsPerSecond = totalGems / PrizeCollectAnimationsTime;
         int deltaGems = interval * gemsPerSecond > 1 ? (int)(interval * gemsPerSecond) : 1;
 
         while (totalGems >= 0)
