@@ -274,8 +274,6 @@ public class NewContentAvailableSceneController : MonoBehaviour
             case ContentAvailableType.HyperAvatar:
                 if (mContentAvailableItem.Reason == ContentAvailabilityReason.NewlyAvailable)
                 {
-                    string TitlePart = "A NEW AVATAR";
-
                     TitleText_TMP.text = "NEW AVATAR \n<b>UNLOCKED";
                     DescriptionText.text = string.Empty;
 
@@ -285,8 +283,6 @@ public class NewContentAvailableSceneController : MonoBehaviour
                 }
                 else
                 {
-                    string TitlePart = "A NEW AVATAR";
-
                     TitleText_TMP.text = "NEW AVATAR \n<b>UNLOCKED";
                     DescriptionText.text = string.Empty;
                     DefaultCollectButton_TMP.text = "DISMISS";
