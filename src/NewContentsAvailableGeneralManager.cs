@@ -196,8 +196,7 @@ public class NewContentsAvailableGeneralManager : MonoBehaviour {
 
                     // Content_Params must contain '@' followed by the ID, as in
                     // "HyperAvatar@IDString", or indexing [1] throws.
-                    GameObject Hyper_AvatarPrefab = HyperAvatarManager.current.GetAvatarGameobjectByContentStringID(mContentAvailableItem.Content_Params.Split('@')[1]);
-                    return Hyper_AvatarPrefab;
+                    return HyperAvatarManager.current.GetAvatarGameobjectByContentStringID(mContentAvailableItem.Content_Params.Split('@')[1]);
                 }
             case ContentAvailableType.Avatar:  //Avatar@32;
                                                {
@@ -229,8 +228,7 @@ public class NewContentsAvailableGeneralManager : MonoBehaviour {
 
             case ContentAvailableType.Achievement://Achievement@CoinCollector_12;
                 {
-                    GameObject ach_go = AchievementsManager.current.GetAchPlaceHolderForNewContentsAvailable(mContentAvailableItem.Content_Params);
-                    return ach_go;
+                    return AchievementsManager.current.GetAchPlaceHolderForNewContentsAvailable(mContentAvailableItem.Content_Params);
 
                 }
             case ContentAvailableType.newAppVersion://newAppVersion@//1;
