@@ -25,11 +25,6 @@ public class ChallengeRow_PrefabManager : MonoBehaviour
     [SerializeField]
     Slider ProgressSlider;
 
-    public ChallengeRow_PrefabManager()
-    {
-        
-    }
-
     public void InitME(HyperChallengeInfo CurrentChallengeInfoStatus)
     {
         StartCoroutine(ShowRowActions(CurrentChallengeInfoStatus));

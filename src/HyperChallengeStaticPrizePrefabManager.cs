@@ -22,10 +22,6 @@ public class HyperChallengeStaticPrizePrefabManager : MonoBehaviour
 
     HyperChallengeCompletedCanvasManager mHyperChallengeCompletedCanvasManager;
 
-    public HyperChallengeStaticPrizePrefabManager()
-    {
-    }
-
     public void InitMe(string prizeType, int prizeValue, HyperChallengeCompletedCanvasManager iHyperChallengeCompletedCanvasManager)
     {
         mHyperChallengeCompletedCanvasManager = iHyperChallengeCompletedCanvasManager;
