@@ -52,7 +52,7 @@ public class HyperChallengeSystemGeneralManager : MonoBehaviour
         // -1 is the default when nothing is saved, so this is the first launch.
         if (CurrentChallengeIndex == -1)
         {
-            isFirstRun();
+            StartFirstRun();
         }
         else
         {
@@ -84,7 +84,7 @@ public class HyperChallengeSystemGeneralManager : MonoBehaviour
     }
     
 
-    void isFirstRun()
+    void StartFirstRun()
     {
         Debug.Log("HyperChallenge:: isFirstRUN!!");
 
