@@ -182,9 +182,6 @@ public class HyperChallengeSystemGeneralManager : MonoBehaviour
 
         int ResultValue = 0;
 
-        int Param1 = CurrentChallenge.Param_1;
-        int Param2 = CurrentChallenge.Param_2;
-
         bool ForceOnlyLastSession = false;
 
         string OnlyThisSessionString = " <#FFFFFF>[ <b>IN ONE SESSION <#FFFFFF>]";
