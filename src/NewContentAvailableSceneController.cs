@@ -274,8 +274,6 @@ public class NewContentAvailableSceneController : MonoBehaviour
             case ContentAvailableType.HyperAvatar:
                 if (mContentAvailableItem.Reason == ContentAvailabilityReason.NewlyAvailable)
                 {
-                    string TitlePart = "A NEW AVATAR";
-
                     TitleText_TMP.text = "NEW AVATAR \n<b>UNLOCKED";
                     DescriptionText.text = string.Empty;
 
@@ -285,8 +283,6 @@ public class NewContentAvailableSceneController : MonoBehaviour
                 }
                 else
                 {
-                    string TitlePart = "A NEW AVATAR";
-
                     TitleText_TMP.text = "NEW AVATAR \n<b>UNLOCKED";
                     DescriptionText.text = string.Empty;
                     DefaultCollectButton_TMP.text = "DISMISS";
@@ -515,7 +511,7 @@ public class NewContentAvailableSceneController : MonoBehaviour
 
 		// Spreads the emitted gems over 70% of the animation time. Example: 0.9 * 0.7 / 5 = 0.126
 		// s between gems.
-		mCollectingEffectController._emissionRate = PrizeCollectAnimationsTime * 0.7f / (float)GemsToCollect;
+		mCollectingEffectController._emissionRate = PrizeCollectAnimationsTime * 0.7f / GemsToCollect;
         mCollectingEffectController.CollectItem(GemsToCollect);
         
         // Resources are credited only after the effect ends (0.9 + 0.5 s). Leaving the screen
@@ -550,7 +546,7 @@ public class NewContentAvailableSceneController : MonoBehaviour
         int totalGems = TotalGemsToCollect;
         float interval = 0.066f;
 
-        float gemsPerSecond = (float)totalGems / PrizeCollectAnimationsTime;
+        float gemsPerSecond = totalGems / PrizeCollectAnimationsTime;
         int deltaGems = interval * gemsPerSecond > 1 ? (int)(interval * gemsPerSecond) : 1;
 
         while (totalGems >= 0)
