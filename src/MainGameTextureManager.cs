@@ -23,7 +23,7 @@ public class MainGameTextureManager : MonoBehaviour
         // The assigned texture is released and replaced at runtime, and both the camera and the
         // RawImage are pointed at the new one.
         mainGameTexture.Release();
-        mainGameTexture = new RenderTexture((int)width,(int)height,(int)16);
+        mainGameTexture = new RenderTexture((int)width,(int)height,16);
         mainGameTexture.Create();
         GameCamera.targetTexture = mainGameTexture;
         RawImageToShowTexture.texture = mainGameTexture;
