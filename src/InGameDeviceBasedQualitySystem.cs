@@ -24,12 +24,12 @@ public class InGameDeviceBasedQualitySystem : MonoBehaviour
 
 	private void CheckAndSetIOSDevices()
 	{
-		if ((SystemInfo.graphicsDeviceType == GraphicsDeviceType.OpenGLES2))
+		if (SystemInfo.graphicsDeviceType == GraphicsDeviceType.OpenGLES2)
 		{
 			IntegratedDynamicResolutionSystem.current.DisableMe();
 			DynamicQualitySystemManager.current.EnableMe();
 		}
-		else if ((SystemInfo.graphicsDeviceType == GraphicsDeviceType.OpenGLES3))
+		else if (SystemInfo.graphicsDeviceType == GraphicsDeviceType.OpenGLES3)
 		{
 			IntegratedDynamicResolutionSystem.current.DisableMe();
 			DynamicQualitySystemManager.current.EnableMe();
@@ -37,11 +37,11 @@ public class InGameDeviceBasedQualitySystem : MonoBehaviour
 		else
 		{
 			IntegratedDynamicResolutionSystem.current.enabled = true;
-			if ((AppSettingsGeneralManager.current.currentQualitySetup == QualitySetUp.HighQuality))
+			if (AppSettingsGeneralManager.current.currentQualitySetup == QualitySetUp.HighQuality)
 			{
 				IntegratedDynamicResolutionSystem.current.SetParameters(1f, 1f, 0.5f, 0.5f, 0.9f, 0.9f);
 			}
-			else if ((AppSettingsGeneralManager.current.currentQualitySetup == QualitySetUp.BatterySaveQuality))
+			else if (AppSettingsGeneralManager.current.currentQualitySetup == QualitySetUp.BatterySaveQuality)
 			{
 				IntegratedDynamicResolutionSystem.current.SetParameters(0.7f, 0.7f, 0.5f, 0.5f, 0.7f, 0.7f);
 			}
