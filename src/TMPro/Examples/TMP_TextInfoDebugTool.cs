@@ -16,7 +16,7 @@ namespace TMPro.Examples
         public bool ShowTextBounds;
 
         [Space(10)]
-        [TextAreaAttribute(2, 2)]
+        [TextArea(2, 2)]
         public string ObjectStats;
 
         private TMP_Text m_TextComponent;
