@@ -27,8 +27,8 @@ public class BgEnvironmentItemPrefabManager : MonoBehaviour
     {
         mBackgroundEnvironmentManager = BEM;
 
-        float gemStyleScale;
-        float topStyleScale;
+        float leftScale;
+        float rightScale;
 
         // Non-uniform mode draws width, height and depth separately, so the height can range from
         // 0.1 to 6 while the base stays between 0.3 and 1.
@@ -41,11 +41,11 @@ public class BgEnvironmentItemPrefabManager : MonoBehaviour
         {
             // Uniform mode draws one factor per side, so the left and right meshes differ in size
             // but keep their proportions.
-            gemStyleScale = UnityEngine.Random.Range(MinBaseScale, MaxBaseScale);
-            topStyleScale = UnityEngine.Random.Range(MinBaseScale, MaxBaseScale);
+            leftScale = UnityEngine.Random.Range(MinBaseScale, MaxBaseScale);
+            rightScale = UnityEngine.Random.Range(MinBaseScale, MaxBaseScale);
 
-            GeometryLeft.transform.localScale = new Vector3(gemStyleScale, gemStyleScale, gemStyleScale);
-            GeometryRight.transform.localScale = new Vector3(topStyleScale, topStyleScale, topStyleScale);
+            GeometryLeft.transform.localScale = new Vector3(leftScale, leftScale, leftScale);
+            GeometryRight.transform.localScale = new Vector3(rightScale, rightScale, rightScale);
         }
 
         if(DoRandomRotation==true)
