@@ -82,8 +82,7 @@ public class BackgroundEnvironmentManager : MonoBehaviour
 
         GameObject NewItem = Instantiate(EnvironmentItemsList[prefabIndexToUse], new Vector3(0f, 0f, 0f), Quaternion.identity, GeometryContainer);
         NewItem.transform.localPosition = new Vector3(0f, 0f, ItemsLocalPozitionZ);
-        BgEnvironmentItemPrefabManager tmpLuckyScript = NewItem.GetComponent<BgEnvironmentItemPrefabManager>();
-        tmpLuckyScript.InitMe(this);
+        NewItem.GetComponent<BgEnvironmentItemPrefabManager>().InitMe(this);
     }
     
     public void MoveBackground(float amount)
