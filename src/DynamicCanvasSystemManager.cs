@@ -45,17 +45,17 @@ public class DynamicCanvasSystemManager : MonoBehaviour
         }
     }
 
-    public void FireAnimate_Add_Revive_Event(int Resource_0_ToAdd, float animationTime)
+    public void FireAnimate_Add_Revive_Event(int ReviveToAdd, float animationTime)
     {
 
         if (Animate_Add_Revive_Event != null)
         {
-            Animate_Add_Revive_Event(Resource_0_ToAdd, animationTime);
+            Animate_Add_Revive_Event(ReviveToAdd, animationTime);
         }
         else
         {
             // Same fallback as above: Revive is credited and saved directly.
-            MyDataManager.playerResources.Revive += Resource_0_ToAdd;
+            MyDataManager.playerResources.Revive += ReviveToAdd;
             MyDataManager.current.SavePlayerResources();
         }
     }
