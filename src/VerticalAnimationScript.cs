@@ -46,10 +46,10 @@ public class VerticalAnimationScript : MonoBehaviour
 
     void GoDown()
     {
-        MovementTween = gameObject.transform.DOLocalMoveX(DownPosition, DownAnimDuration).SetEase(mEaseType_2).OnComplete(ShakeCamera);
+        MovementTween = gameObject.transform.DOLocalMoveX(DownPosition, DownAnimDuration).SetEase(mEaseType_2).OnComplete(Impact);
         if (ShouldBePaused) { MovementTween.Pause(); }
     }
-    void ShakeCamera()
+    void Impact()
     {
         AnimationPlayed++;
         if (AnimationPlayed <= AnimationToDoBeforePlayingFX)
