@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 
 /// <summary>
-/// Debug readout of smoothed frame time. The averageFps field actually holds a mean frame time in
+/// Debug readout of smoothed frame time. The "average fps" it shows is actually a mean frame time in
 /// seconds, not frames per second.
 /// </summary>
 public class FPSManager : MonoBehaviour {
@@ -12,7 +12,7 @@ public class FPSManager : MonoBehaviour {
 	private Text averageFPS;
 
 	float singleFrameExpectedTime;
-	float actualFrameTime, averageFps;
+	float actualFrameTime, averageFrameTime;
 	private int totalFrames;
 	bool calculateAverage = false;
 
@@ -29,10 +29,10 @@ public class FPSManager : MonoBehaviour {
 
 			totalFrames++;
 
-			averageFps += (actualFrameTime - averageFps) / totalFrames;
+			averageFrameTime += (actualFrameTime - averageFrameTime) / totalFrames;
 
-			averageFPS.text = "average fps: " + (averageFps).ToString() + "\n ActualFrameTime: " + actualFrameTime.ToString();
-			Debug.Log ("FPSManager ActualFrameTime:" + actualFrameTime + " average fps: " + averageFps + "expected frameTime: " + singleFrameExpectedTime);
+			averageFPS.text = "average fps: " + (averageFrameTime).ToString() + "\n ActualFrameTime: " + actualFrameTime.ToString();
+			Debug.Log ("FPSManager ActualFrameTime:" + actualFrameTime + " average fps: " + averageFrameTime + "expected frameTime: " + singleFrameExpectedTime);
 		}
 	}
 
@@ -41,7 +41,7 @@ public class FPSManager : MonoBehaviour {
 		singleFrameExpectedTime = 1.0f / Application.targetFrameRate;
 
 		actualFrameTime = 0;
-		averageFps = 0;
+		averageFrameTime = 0;
 		totalFrames = 0;
 		calculateAverage = true;
 	}
