@@ -157,19 +157,19 @@ public class mPlanetsList : MonoBehaviour
     {
         // PLANET_1@COMMON_1
 
-        int number;
+        int planetID;
 
         // Takes the number of the planet part: for "PLANET_1@COMMON_1" that is "1". A code
         // without '_' throws.
-        if (int.TryParse(mStringID.Split('@')[0].Split('_')[1], out number))
+        if (int.TryParse(mStringID.Split('@')[0].Split('_')[1], out planetID))
         {
 
-            if (number >= PlanetsObject.Count)
+            if (planetID >= PlanetsObject.Count)
             {
-                Debug.Log("Requested planet does not exist yet! " + number);
+                Debug.Log("Requested planet does not exist yet! " + planetID);
                 return null;
             }
-            return PlanetsObject[number];
+            return PlanetsObject[planetID];
 
         }
         else
@@ -191,19 +191,19 @@ public class mPlanetsList : MonoBehaviour
 
         // PLANET_1@COMMON_1
 
-        int number;
+        int planetID;
 
-        if (int.TryParse(mStringID.Split('@')[0].Split('_')[1], out number))
+        if (int.TryParse(mStringID.Split('@')[0].Split('_')[1], out planetID))
         {
 
-            if (number >= PlanetsList.Count)
+            if (planetID >= PlanetsList.Count)
             {
-                Debug.Log("Requested planet does not exist yet! " + number);
+                Debug.Log("Requested planet does not exist yet! " + planetID);
                 return null;
             }
 
 
-            return PlanetsList[number];
+            return PlanetsList[planetID];
 
         }
         else
